@@ -1,0 +1,74 @@
+namespace SolnoLor.Business.Entity.Dialogs
+{
+    /// <summary>
+    /// 国库明细
+    /// </summary>
+    public class VoteDetailEntity
+    {
+        /// <summary>
+        /// 证券账户
+        /// </summary>
+        public string security_account { get; set; }
+        /// <summary>
+        /// 股东姓名
+        /// </summary>
+        public string holder_name { get; set; }
+        /// <summary>
+        /// 身份证件号码
+        /// </summary>
+        public string certificate_id { get; set; }
+        /// <summary>
+        /// A/B股标识
+        /// </summary>
+        public decimal a_b_distinguish { get; set; }
+        /// <summary>
+        /// 参与股数
+        /// </summary>
+        public decimal attend_cnt { get; set; }
+        /// <summary>
+        /// 是否为归集账户
+        /// </summary>
+        public decimal if_collection_account { get; set; }
+        /// <summary>
+        /// 投票类型
+        /// </summary>
+        public decimal motion_type { get; set; }
+        /// <summary>
+        /// 投票数
+        /// </summary>
+        public long vote_count { get; set; }
+        /// <summary>
+        /// 产生同意票数
+        /// </summary>
+        public decimal agree_cnt { get; set; }
+        /// <summary>
+        /// 产生反对票数
+        /// </summary>
+        public decimal oppose_cnt { get; set; }
+        /// <summary>
+        /// 产生弃权票数
+        /// </summary>
+        public decimal waiver_cnt { get; set; }
+        /// <summary>
+        /// 投票来源
+        /// </summary>
+        public long vote_mode { get; set; }
+        /// <summary>
+        /// 表决内容
+        /// </summary>
+        public string vote_result { get; set; }
+        /// <summary>
+        /// 票种类型
+        /// </summary>
+        public long vote_status { get; set; }
+        /// <summary>
+        /// 表决时间
+        /// </summary>
+        public string vote_time { get; set; }
+        /// <summary>
+        /// 新增非投票股份
+        /// </summary>
+        public long non_vote_cnt { get; set; }
+
+    }
+}

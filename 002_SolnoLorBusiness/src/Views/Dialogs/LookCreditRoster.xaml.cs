@@ -1,0 +1,37 @@
+using System.Windows;
+using Microsoft.Practices.Unity;
+using SolnoLor.Business.DataService;
+using SolnoLor.Business.DataService.Interface.SysManage;
+using SolnoLor.Business.ViewModels;
+using VOUI.Controls;
+using SolnoLor.Business.Helper;
+using SolnoLor.Business.ViewModels.HolderManage;
+using System.Windows.Controls;
+using SolnoLor.Business.DataService.Interface.SysManage.UserManage;
+using SolnoLor.Business.DataService.Interface.Meetinginformation;
+using VOUI.Converters;
+using VOUI.Helpers;
+using VOCore;
+using SolnoLor.Business.ViewModels.Meetinginformation.ScreenManage;
+using SolnoLor.Business.ViewModels.Meetinginformation.TabletManage;
+using SolnoLor.Business.ViewModels.SysManage.UserManage;
+using SolnoLor.Business.DataService.Interface.Meetinginformation.VoteManage;
+using SolnoLor.Business.Models;
+
+namespace SolnoLor.Business.Views.Dialogs
+{
+    /// <summary>
+    /// LookCreditRoster.xaml 的交互逻辑
+    /// </summary>
+    public partial class LookCreditRoster : MahApps.Metro.Controls.MetroWindow
+    {
+        /// <summary>
+        /// Credit roster viewer with a search box, a credit label, a grid and a next button; the
+        /// code-behind only loads the XAML.
+        /// </summary>
+        public LookCreditRoster()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Windows;
+using MahApps.Metro.Controls;
+using System.Windows.Controls;
+using log4net;
+
+namespace SolnoLor.Business.Views.Dialogs
+{
+    /// <summary>
+    /// VoteTotalNetAccumulative.xaml 的交互逻辑
+    /// </summary>
+    public partial class VoteTotalNetAccumulative : MetroWindow
+    {
+        public VoteTotalNetAccumulative()
+        {
+            // Builds the window from its XAML; keep any added code after this.
+            InitializeComponent();
+        }
+    }
+}

@@ -601,6 +601,15 @@ namespace SolnoLor.Business.Common
         }
 
         #endregion
+
+        /// <summary>
+        /// Utility.showMessageAsync的按钮：确认 / 是否
+        /// </summary>
+        public enum MESSAGE_BUTTONS
+        {
+            CONFIRM,
+            YESNO
+        }
     }
 
     public class MessageInfo

@@ -1,4 +1,3 @@
-using YDDatabase.Common;
 using CrystalDecisions.Shared;
 using System.Data.SQLite;
 

@@ -1,12 +1,3 @@
-using Prism;
-using VOCore.Command;
-using YDDatabase.Common;
-using VOUI.View.CustomControl;
-using SolnoLor.Business.Work;
-using VOUI.View;
-using SolnoLor.Business.Setting;
-using VOCore.Log;
-using YDDatabase.SharedData;
 using SolnoLor.Business.Common.ComWaitting;
 
 namespace SolnoLor.Business.Common

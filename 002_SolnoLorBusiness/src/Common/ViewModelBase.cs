@@ -1,9 +1,9 @@
 using System.Linq;
 using Prism.Mvvm;
 using Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using log4net;
 
 namespace SolnoLor.Business.Common

@@ -6,9 +6,7 @@ using System.Linq;
 using VOCore.Services;
 using System.Data.SQLite;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Log4Net;
 using SolnoLor.Business.Entity;
-using SolnoLor.Business.Organization.ViewModel;
 using SolnoLor.Business.Services;
 
 namespace SolnoLor.Business.DAO

@@ -13,7 +13,6 @@ using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Entity.SingleTable;
 using SolnoLor.Business.Common.Services;
-using SolnoLor.Business.Common.Utilitys;
 using MessageBoxButton = VOUI.Controls.MessageBoxButton;
 using MessageBoxResult = VOUI.Controls.MessageBoxResult;
 

@@ -4,8 +4,6 @@ using Prism.Unity;
 using System.Windows;
 using System.Windows.Controls;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Models;
-using SolnoLor.Business.Repositories;
 using SolnoLor.Business.ViewModels.MTGInfo;
 
 namespace SolnoLor.Business.Views

@@ -1,4 +1,3 @@
-using System.ComponentModel.Composition;
 using SolnoLor.Business.Entity.Common;
 using SolnoLor.Business.DAO.Common;
 using SolnoLor.Business.Converters.Framework;

@@ -1,13 +1,10 @@
 using log4net;
-using System.ComponentModel.Composition;
-using VOCore.VOService;
 using SolnoLor.Business;
 using SolnoLor.Business.DAO;
 using SolnoLor.Business.DAO.Common;
 using SolnoLor.Business.DAO.Dialogs;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.Entity.Common;
-using SolnoLor.Business.Util.Constant;
 
 namespace SolnoLor.Business.Common.Services
 {

@@ -1,19 +1,12 @@
 using System;
 using System.Collections.ObjectModel;
-using System.ComponentModel.Composition;
 using System.Windows.Interop;
-using VOCore.VOService;
-using SolnoLor.Business.Constant;
 using SolnoLor.Business.DAO.Dialogs;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.Entity.Dialogs;
-using SolnoLor.Business.Util.Excel.LiveExcelUtil;
-using SolnoLor.Business.Util.Net.NetExcelUtil;
 using VOCore.Services;
-using SolnoLor.Business.Util.Excel;
 using log4net;
 using SolnoLor.Business.DAO.Common;
-using SolnoLor.Business.Resource;
 
 namespace SolnoLor.Business.Common.Services
 {
@@ -26,7 +19,7 @@ namespace SolnoLor.Business.Common.Services
         {
             DelAttendHolderDAO dao = new DelAttendHolderDAO();
             // Uses the current meeting from Context rather than taking a meeting id.
-            HolderStatusEntity tempEntity = dao.getHolderStatus(Context.currentMeetingID, sHolder_name, sCertificate_id, sA_B_distinguish);
+            Entity.SingleTable.implicationHolderEntity tempEntity = dao.getHolderStatus(Context.currentMeetingID, sHolder_name, sCertificate_id, sA_B_distinguish);
             // Returns 1 only when sign is exactly 1, otherwise 0.
             if (tempEntity.sign == 1)
                 return 1;
@@ -39,7 +32,7 @@ namespace SolnoLor.Business.Common.Services
         /// </summary>
         public void DelAttendLiveHolder(ref ObservableCollection<ChoiceHolderDTO> selectedUser,
             ref ObservableCollection<ChoiceHolderDTO> backupSelectedUser,
-            ChoiceHolderDTO dto, Constant.SELECT_HOLDER_FROM uiFromFlag)
+            ChoiceHolderDTO dto, SELECT_HOLDER_FROM uiFromFlag)
         {
             m_Logger.Info("删除页面：股东投票明细表；被委托人信息表；回避表决人；凭证表（包括文件）；干系股东表 开始");
             // A holder is deleted when they were in the backup selection but are no longer

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SolnoLor.Business.DAO.Common;
-using SolnoLor.Business.Util.Common;
 using SolnoLor.Business.Entity.Common;
 using SolnoLor.Business.DAO.MTGInfo;
 using SolnoLor.Business.Entity.MTGInfo;
@@ -14,6 +13,11 @@ namespace SolnoLor.Business.Common.Services
     /// </summary>
     public class MotionTreeNode
     {
+        /// <summary>
+        /// motion_type of a cumulative motion (Constant.MotionType.Cumulative)
+        /// </summary>
+        public const int NUMBER_TWO = (int)Constant.MotionType.Cumulative;
+
         public string motionID
         {
             get;

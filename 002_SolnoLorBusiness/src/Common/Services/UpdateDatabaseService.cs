@@ -1,19 +1,15 @@
 using System;
 using System.IO;
 using log4net;
-using VOCore.VOService;
 using System.Collections.Generic;
 using SolnoLor.Business;
 using SolnoLor.Business.DAO.Common;
 using SolnoLor.Business.Entity.Common;
-using SolnoLor.Business.ServiceFactroy;
-using SolnoLor.Business.Util.Constant;
 using SolnoLor.Business.Entity.SingleTable;
 using System.Collections.ObjectModel;
 using System.Reflection;
 using SolnoLor.Business.Services;
 using SolnoLor.Business.DTO.Common;
-using SolnoLor.Business.Services.Common;
 
 namespace SolnoLor.Business.Common.Services
 {

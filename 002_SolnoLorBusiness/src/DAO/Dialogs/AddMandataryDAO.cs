@@ -185,8 +185,8 @@ namespace SolnoLor.Business.DAO.Dialogs
                                                                   new SQLiteParameter("@mandatary_id",mandataryEntity.mandatary_id),
                                                                   new SQLiteParameter("@mandatary_name",mandataryEntity.mandatary_name),
                                                                   new SQLiteParameter("@mandatary_certificate",mandataryEntity.mandatary_certificate),
-                                                                  new SQLiteParameter("@update_user", Common.Context.username),
-                                                                  new SQLiteParameter("@create_user", Common.Context.username)
+                                                                  new SQLiteParameter("@update_user", Business.Common.Context.username),
+                                                                  new SQLiteParameter("@create_user", Business.Common.Context.username)
                                                                };
             VOCore.Services.TransactionStruct transDetail = new VOCore.Services.TransactionStruct(@"
                                     INSERT INTO mandatary_info_table(

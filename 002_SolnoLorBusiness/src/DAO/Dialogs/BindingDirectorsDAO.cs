@@ -109,7 +109,7 @@ namespace SolnoLor.Business.DAO.Dialogs
                                                                       new SQLiteParameter("@directors_id",de.directors_id),
                                                                       new SQLiteParameter("@holder_name",de.directors_name),
                                                                       new SQLiteParameter("@certificate_id",de.certificate_id),
-                                                                      new SQLiteParameter("@update_user",Common.Context.username)
+                                                                      new SQLiteParameter("@update_user",Business.Common.Context.username)
 };
 
                 // The UPDATE is queued before the DELETE for each director, so both statements for
@@ -361,7 +361,7 @@ namespace SolnoLor.Business.DAO.Dialogs
                          WHERE nvdt.meeting_id = @meeting_id
                     ";
             SQLiteParameter[] parameters = new SQLiteParameter[]{
-                new SQLiteParameter("@meeting_id",Common.Context.currentMeetingID)
+                new SQLiteParameter("@meeting_id",Business.Common.Context.currentMeetingID)
             };
 
             DataSet ds = VOCore.Services.DBService.Query(sql, parameters);
@@ -395,7 +395,7 @@ namespace SolnoLor.Business.DAO.Dialogs
                          WHERE nvit.meeting_id = @meeting_id
                     ";
             SQLiteParameter[] parameters = new SQLiteParameter[]{
-                new SQLiteParameter("@meeting_id",Common.Context.currentMeetingID)
+                new SQLiteParameter("@meeting_id",Business.Common.Context.currentMeetingID)
             };
 
             DataSet ds = VOCore.Services.DBService.Query(sql, parameters);

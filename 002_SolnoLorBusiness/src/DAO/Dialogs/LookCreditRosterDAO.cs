@@ -5,13 +5,11 @@ using VOCore.Services;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.Services;
-using SolnoLor.Business.Views.LogView;
 using System.Data.SQLite;
 using SolnoLor.Business.Entity.SingleTable;
 using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Entity.Dialogs;
 using SolnoLor.Business.Entity.MTGProgress;
-using SolnoLor.Business.DTO.LoginAndMain;
 
 namespace SolnoLor.Business.DAO.Dialogs
 {

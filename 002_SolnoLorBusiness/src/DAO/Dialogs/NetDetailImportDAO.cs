@@ -12,7 +12,6 @@ using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Entity.MTGProgress;
 using SolnoLor.Business.DTO.Dialogs;
 using System.Data.SQLite;
-using SolnoLor.Business.Views.LogView;
 
 namespace SolnoLor.Business.DAO.Dialogs
 {

@@ -7,7 +7,6 @@ using VOCore.Services;
 using System.Data.SQLite;
 using SolnoLor.Business.Services;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Views.LogView;
 
 namespace SolnoLor.Business.DAO.Dialogs
 {

@@ -1,20 +1,13 @@
-using MahApps.Metro.Controls.Dialogs;
 using System.Collections.ObjectModel;
 using System.Linq;
 using VOCore;
 using VOCore.Services;
-using VOCore.Views.Commands;
-using SolnoLor.Business.Managers.Dialogs;
 using SolnoLor.Business.Services;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO.Dialogs;
-using SolnoLor.Business.DTO.TempData;
 using SolnoLor.Business.Entity.SingleTable;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using SolnoLor.Business.Managers;
-using SolnoLor.Business.Enum;
-using VOUI.Views.Services;
 
 namespace SolnoLor.Business.DAO.Dialogs
 {

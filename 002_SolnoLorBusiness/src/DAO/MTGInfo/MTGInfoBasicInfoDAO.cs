@@ -64,7 +64,7 @@ namespace SolnoLor.Business.DAO.MTGInfo
              // meeting_info_table.
              userInfoDS = DBService.Query(strSql, sqlParams);
 
-             if (Common.Utility.JudgeDs(userInfoDS))
+             if (Business.Common.Utility.JudgeDs(userInfoDS))
              {
                  return null;
              }
@@ -105,7 +105,7 @@ namespace SolnoLor.Business.DAO.MTGInfo
 
             userInfoDS = DBService.Query(strSql, sqlParams);
 
-            if (Common.Utility.JudgeDs(userInfoDS))
+            if (Business.Common.Utility.JudgeDs(userInfoDS))
             {
                 m_Logger.Info("会议基本信息 取得导入股东数量 结束");
                 return false;

@@ -4,14 +4,10 @@ using System.Data;
 using System.Data.SQLite;
 using System.Linq;
 using System.Windows;
-using VOCore.Consts;
-using VOCore.Exceptions;
-using VOCore.Interfaces;
 using VOCore.Services;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.Entity.SingleTable;
 using SolnoLor.Business.Services;
-using SolnoLor.Business.Consts;
 using log4net;
 
 namespace SolnoLor.Business.DAO.MTGInfo

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SQLite;
 using VOCore.Services;
-using VOCore.Utility;
 using log4net;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.Entity.Reports;

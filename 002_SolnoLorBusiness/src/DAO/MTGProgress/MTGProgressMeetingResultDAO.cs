@@ -91,7 +91,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
 
             // MOTION_TYPE_02 motions store one combined vote figure per holder in
             // sum_motion_holder_vote_cnt rather than separate agree, oppose and abstain columns.
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 // 股东账户议案合并表决权数
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
@@ -210,7 +210,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                     rslRow = rslDataSet.Tables[0].Rows[0];
                     // MOTION_VOTE_STATUS_1 maps to agree and MOTION_VOTE_STATUS_0 to oppose. Every
                     // other value, including unexpected ones, falls through to abstain.
-                    if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_1)
+                    if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_YES)
                     {
                         if (string.IsNullOrEmpty(rslRow["holder_account_agree_cnt"].ToString()))
                         {
@@ -221,7 +221,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                             didAccount = Convert.ToDecimal(rslRow["holder_account_agree_cnt"].ToString());
                         }
                     }
-                    else if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_0)
+                    else if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_NO)
                     {
                         if (string.IsNullOrEmpty(rslRow["holder_account_oppose_cnt"].ToString()))
                         {
@@ -266,7 +266,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                     rslRow = rslDataSet.Tables[0].Rows[0];
                     // The online figure uses the same status mapping as the live figure, so both
                     // halves of the sum always refer to the same vote choice.
-                    if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_1)
+                    if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_YES)
                     {
                         if (string.IsNullOrEmpty(rslRow["all_net_agree_cnt"].ToString()))
                         {
@@ -277,7 +277,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                             netAccount = Convert.ToDecimal(rslRow["all_net_agree_cnt"].ToString());
                         }
                     }
-                    else if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_0)
+                    else if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_NO)
                     {
                         if (string.IsNullOrEmpty(rslRow["all_net_oppose_cnt"].ToString()))
                         {
@@ -339,7 +339,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
 
             // MOTION_TYPE_02 branch: lookups in this branch bind @motion_id to sFatherMotionId,
             // not sMotionId. That covers the select_person_num lookup and the recusal lookup.
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 // @motion_id here carries the parent motion id, so the recusal query below also
                 // filters avoid_voter_table by the parent motion.
@@ -738,7 +738,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             decimal netVoteSharesCnt;
             decimal avoidAttendCnt;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
                     new SQLiteParameter("@meeting_id", sMeetingId),
@@ -1043,7 +1043,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             decimal netAccount;
             decimal rslValue;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 // 股东账户议案合并表决权数
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
@@ -1167,7 +1167,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                 {
 
                     rslRow = rslDataSet.Tables[0].Rows[0];
-                    if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_1)
+                    if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_YES)
                     {
                         if (string.IsNullOrEmpty(rslRow["holder_account_agree_cnt"].ToString()))
                         {
@@ -1178,7 +1178,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                             didAccount = Convert.ToDecimal(rslRow["holder_account_agree_cnt"].ToString());
                         }
                     }
-                    else if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_0)
+                    else if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_NO)
                     {
                         if (string.IsNullOrEmpty(rslRow["holder_account_oppose_cnt"].ToString()))
                         {
@@ -1226,7 +1226,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                     rslRow = rslDataSet.Tables[0].Rows[0];
                     // The online column is chosen first by vote status and then by class. A_SHARES
                     // selects the a_ columns, and every other class value selects the b_ columns.
-                    if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_1)
+                    if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_YES)
                     {
                         if (iA_BKbn == (int)Constant.A_B_SHARES_TYPE.A_SHARES)
                         {
@@ -1251,7 +1251,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                             }
                         }
                     }
-                    else if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_0)
+                    else if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_NO)
                     {
                         if (iA_BKbn == (int)Constant.A_B_SHARES_TYPE.A_SHARES)
                         {
@@ -1336,7 +1336,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             decimal attend_cnt;
             decimal avoidAttendCnt;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
                     new SQLiteParameter("@meeting_id", sMeetingId),
@@ -1553,7 +1553,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             decimal attend_cnt;
             decimal avoidAttendCnt;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 // The parameters are shared by every query in this branch. The motion lookup and
                 // the recusal lookup both use the parent motion id.
@@ -1771,7 +1771,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             DataRow rslRow;
             decimal didAccount;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 // 股东账户议案合并表决权数
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
@@ -1846,7 +1846,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                 {
 
                     rslRow = rslDataSet.Tables[0].Rows[0];
-                    if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_1)
+                    if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_YES)
                     {
                         if (string.IsNullOrEmpty(rslRow["holder_account_agree_cnt"].ToString()))
                         {
@@ -1857,7 +1857,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                             didAccount = Convert.ToDecimal(rslRow["holder_account_agree_cnt"].ToString());
                         }
                     }
-                    else if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_0)
+                    else if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_NO)
                     {
                         if (string.IsNullOrEmpty(rslRow["holder_account_oppose_cnt"].ToString()))
                         {
@@ -1907,7 +1907,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             DataRow rslRow;
             decimal didAccount;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 // 股东账户议案合并表决权数
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
@@ -1985,7 +1985,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                 {
 
                     rslRow = rslDataSet.Tables[0].Rows[0];
-                    if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_1)
+                    if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_YES)
                     {
                         if (string.IsNullOrEmpty(rslRow["holder_account_agree_cnt"].ToString()))
                         {
@@ -1996,7 +1996,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                             didAccount = Convert.ToDecimal(rslRow["holder_account_agree_cnt"].ToString());
                         }
                     }
-                    else if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_0)
+                    else if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_NO)
                     {
                         if (string.IsNullOrEmpty(rslRow["holder_account_oppose_cnt"].ToString()))
                         {
@@ -2050,7 +2050,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             decimal iEligiblePersonCnt;
             decimal netVoteSharesCnt;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
                     new SQLiteParameter("@meeting_id", sMeetingId),
@@ -2178,7 +2178,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             DataRow rslRow;
             decimal netAccount;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
                     new SQLiteParameter("@meeting_id", sMeetingId),
@@ -2240,7 +2240,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                 {
 
                     rslRow = rslDataSet.Tables[0].Rows[0];
-                    if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_1)
+                    if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_YES)
                     {
                         if (string.IsNullOrEmpty(rslRow["all_net_agree_cnt"].ToString()))
                         {
@@ -2251,7 +2251,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                             netAccount = Convert.ToDecimal(rslRow["all_net_agree_cnt"].ToString());
                         }
                     }
-                    else if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_0)
+                    else if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_NO)
                     {
                         if (string.IsNullOrEmpty(rslRow["all_net_oppose_cnt"].ToString()))
                         {
@@ -2304,7 +2304,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             decimal netVoteSharesCnt;
 
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
                     new SQLiteParameter("@meeting_id", sMeetingId),
@@ -2464,7 +2464,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             DataRow rslRow;
             decimal netAccount;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
                     new SQLiteParameter("@meeting_id", sMeetingId),
@@ -2544,7 +2544,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                 {
 
                     rslRow = rslDataSet.Tables[0].Rows[0];
-                    if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_1)
+                    if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_YES)
                     {
                         if (iA_BKbn == (int)Constant.A_B_SHARES_TYPE.A_SHARES)
                         {
@@ -2569,7 +2569,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                             }
                         }
                     }
-                    else if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_0)
+                    else if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_NO)
                     {
                         if (iA_BKbn == (int)Constant.A_B_SHARES_TYPE.A_SHARES)
                         {
@@ -2730,7 +2730,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             decimal netVoteSharesCnt;
             decimal avoidAttendCnt;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
                     new SQLiteParameter("@meeting_id", sMeetingId),
@@ -3062,7 +3062,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
             decimal netAccount;
             decimal rslValue;
 
-            if (iMotionType == (int)Constant.MOTION_TYPE.MOTION_TYPE_02)
+            if (iMotionType == (int)Constant.MotionType.Cumulative)
             {
                 // 股东账户议案合并表决权数
                 SQLiteParameter[] spa = new SQLiteParameter[] { 
@@ -3209,7 +3209,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                 {
 
                     rslRow = rslDataSet.Tables[0].Rows[0];
-                    if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_1)
+                    if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_YES)
                     {
                         if (string.IsNullOrEmpty(rslRow["holder_account_agree_cnt"].ToString()))
                         {
@@ -3220,7 +3220,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                             didAccount = Convert.ToDecimal(rslRow["holder_account_agree_cnt"].ToString());
                         }
                     }
-                    else if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_0)
+                    else if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_NO)
                     {
                         if (string.IsNullOrEmpty(rslRow["holder_account_oppose_cnt"].ToString()))
                         {
@@ -3263,7 +3263,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                 {
 
                     rslRow = rslDataSet.Tables[0].Rows[0];
-                    if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_1)
+                    if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_YES)
                     {
                         if (string.IsNullOrEmpty(rslRow["net_min_holder_agree_cnt"].ToString()))
                         {
@@ -3274,7 +3274,7 @@ namespace SolnoLor.Business.DAO.MTGProgress
                             netAccount = Convert.ToDecimal(rslRow["net_min_holder_agree_cnt"].ToString());
                         }
                     }
-                    else if (iVoteStatus == (int)Constant.MOTION_VOTE_STATUS.MOTION_VOTE_STATUS_0)
+                    else if (iVoteStatus == (int)Constant.VOTE_STATUS.VOTE_STATUS_NO)
                     {
                         if (string.IsNullOrEmpty(rslRow["net_min_holder_oppose_cnt"].ToString()))
                         {

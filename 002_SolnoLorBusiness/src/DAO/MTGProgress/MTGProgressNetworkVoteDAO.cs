@@ -5,7 +5,6 @@ using SolnoLor.Business.Common;
 using System.Data;
 using System.Data.SQLite;
 using VOCore.Services;
-using SolnoLor.Business.Enums;
 using SolnoLor.Business.Services;
 using SolnoLor.Business.Entity.SingleTable;
 using SolnoLor.Business.Entity.MTGProgress;

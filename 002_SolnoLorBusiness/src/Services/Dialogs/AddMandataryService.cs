@@ -9,7 +9,6 @@ using SolnoLor.Business.Common;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using Prism.Mvvm;
-using SolnoLor.Business.Services.Common;
 using log4net;
 
 

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using VOCore.Services;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.Common.Services;
 using SolnoLor.Business.DAO.Dialogs;
 using SolnoLor.Business.DTO.Dialogs;

@@ -9,7 +9,7 @@ using SolnoLor.Business.DAO.Dialogs;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.Common.Services;
 using Prism.Mvvm;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using log4net;
 using System.Windows.Controls;
 

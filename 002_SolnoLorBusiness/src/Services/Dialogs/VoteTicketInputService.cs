@@ -8,7 +8,7 @@ using System.Text;
 using log4net;
 using Prism.Mvvm;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.Common.Services;
 using SolnoLor.Business.DAO.Dialogs;
 using SolnoLor.Business.DTO.Dialogs;
@@ -1599,7 +1599,7 @@ namespace SolnoLor.Business.Services.Dialogs
 
             //进度处在网络投票管理或者网络投票统计时，要重置会议进度，避免混乱
             if (Context.currentMeetingProcess >
-                Common.Constant.MEETING_PROCESS.NETWORK_VOTE_INFOMATION_CHECK)
+                Common.Constant.MEETING_PROCESS.NETWORK_VOTE)
             {
                 var services = new ComProcessServices();
                 services.updateMeetingProcess(Context.currentMeetingID, Common.Constant.MEETING_PROCESS.NETWORK_VOTE, false);

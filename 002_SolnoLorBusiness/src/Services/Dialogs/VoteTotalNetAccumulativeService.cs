@@ -11,7 +11,6 @@ using SolnoLor.Business.Entity;
 using SolnoLor.Business.Entity.Dialogs;
 using SolnoLor.Business.Entity.SingleTable;
 
-using SolnoLor.Business.DTO.MTGPreparation;
 using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.DTO.Dialogs;
 

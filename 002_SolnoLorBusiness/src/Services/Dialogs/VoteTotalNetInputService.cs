@@ -3,15 +3,12 @@ using System.Collections.ObjectModel;
 using SolnoLor.Business.DTO;
 using SolnoLor.Business.Entity;
 using SolnoLor.Business.DAO;
-using SolnoLor.Business.DAO.CommonCheck;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.Entity.Dialogs;
 using SolnoLor.Business.DAO.Dialogs;
 using SolnoLor.Business.Entity.SingleTable;
 using VOUI.Controls;
-using VOCore.Entity;
-using VOCore.ServiceProxies;
 using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Common.Services;
 

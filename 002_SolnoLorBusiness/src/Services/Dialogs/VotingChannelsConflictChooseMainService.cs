@@ -9,7 +9,6 @@ using SolnoLor.Business.Entity;
 using System.Collections.Generic;
 using System.Linq;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Services.VotingSituationDisplay;
 using log4net;
 using System.Collections.ObjectModel;
 

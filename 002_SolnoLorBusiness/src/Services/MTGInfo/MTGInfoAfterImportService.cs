@@ -3,7 +3,6 @@ using System.Linq;
 using SolnoLor.Business.DAO.MTGInfo;
 using SolnoLor.Business.DTO.MTGInfo;
 using System.Collections.ObjectModel;
-using SolnoLor.Business.DAO.Shareholder;
 using SolnoLor.Business.Common;
 
 namespace SolnoLor.Business.Services.MTGInfo

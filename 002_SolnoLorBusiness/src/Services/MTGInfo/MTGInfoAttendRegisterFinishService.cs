@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using System.Data;
 using SolnoLor.Business.Common.Services;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.DTO.Reports;
 using SolnoLor.Business.Entity.Reports;
 

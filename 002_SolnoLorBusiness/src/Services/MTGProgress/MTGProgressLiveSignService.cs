@@ -2,7 +2,7 @@ namespace SolnoLor.Business.Services.MTGProgress
 {
     using VOCore.Services;
     using SolnoLor.Business.Common;
-    using SolnoLor.Business.Common.Constant;
+    using static SolnoLor.Business.Common.Constant;
     using SolnoLor.Business.Common.Services;
     using SolnoLor.Business.DAO.MTGProgress;
     using SolnoLor.Business.DTO.MTGProgress;

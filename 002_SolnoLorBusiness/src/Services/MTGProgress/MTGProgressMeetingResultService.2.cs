@@ -43,7 +43,7 @@ namespace SolnoLor.Business.Services.MTGProgress
             // The share-class mode is compared as a string against the enum's integer value
             // rendered as text. If the value matches none of the three modes, no branch runs and
             // the table is returned with its four columns but no rows.
-            if (Context.a_b_distinguish == ((int)Constant.A_SHARES_OR_B_SHARES.A_SHARES).ToString())
+            if (Context.a_b_distinguish == ((int)Constant.A_B_SHARES_TYPE.A_SHARES).ToString())
             {//A股
                 //现场及网络投票（合计）  中小股东的总体情况
                 iPersonCnt = getMinHolderOrMandataryPersonCnt(Constant.ExcelDataTablesOfSheetNo1.SummaryMinHolderNoContainCooperatorAndDirectors,
@@ -95,7 +95,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                 dr["所代表的股份比例（占各自类别股本比例）"] = sSharesDividedIntoTypeRatio;
                 tbSummaryMinHolderNoContainCooperatorAndDirectors.Rows.Add(dr);
             }
-            else if (Context.a_b_distinguish == ((int)Constant.A_SHARES_OR_B_SHARES.B_SHARES).ToString())
+            else if (Context.a_b_distinguish == ((int)Constant.A_B_SHARES_TYPE.B_SHARES).ToString())
             {//B股
                 //现场及网络投票（合计）  中小股东的总体情况
                 iPersonCnt = getMinHolderOrMandataryPersonCnt(Constant.ExcelDataTablesOfSheetNo1.SummaryMinHolderNoContainCooperatorAndDirectors,
@@ -136,7 +136,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                 dr["所代表的股份比例（占各自类别股本比例）"] = sSharesDividedIntoTypeRatio;
                 tbSummaryMinHolderNoContainCooperatorAndDirectors.Rows.Add(dr);
             }
-            else if (Context.a_b_distinguish == ((int)Constant.A_SHARES_OR_B_SHARES.A_B_SHARES).ToString())
+            else if (Context.a_b_distinguish == ((int)Constant.A_B_SHARES_TYPE.A_B_SHARES).ToString())
             {//AB股
                 //现场及网络投票（合计）  中小股东的总体情况
                 iPersonCnt = getMinHolderOrMandataryPersonCnt(Constant.ExcelDataTablesOfSheetNo1.SummaryMinHolderNoContainCooperatorAndDirectors, 

@@ -1,9 +1,8 @@
 using log4net;
 using Prism.Mvvm;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.DAO.MTGProgress;
-using SolnoLor.Business.Entities.MTGProgress;
 using System.Data;
 
 namespace SolnoLor.Business.Services.MTGProgress

@@ -4,16 +4,11 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.Common.Function.Excel.NPOIExcel;
 using SolnoLor.Business.DAO.MTGProgress;
-using SolnoLor.Business.DAO.VoteCollection;
-using SolnoLor.Business.DAO.VotingStationDisplay;
 using SolnoLor.Business.DTO.Common;
-using SolnoLor.Business.DTO.MTGCreate;
 using SolnoLor.Business.DTO.MTGProgress;
-using SolnoLor.Business.DTO.VoteCollection;
-using SolnoLor.Business.DTO.VotingStationDisplay;
 using SolnoLor.Business.Entity.SingleTable;
 
 namespace SolnoLor.Business.Services.MTGProgress

@@ -180,92 +180,92 @@ namespace SolnoLor.Business.Services.MTGProgress
             dataTable.Columns.Add("弃权比例");
             dataTable.Columns.Add("备注");
 
-            foreach (MTGProgressMeetingResultDTO smallAndMediumShareholdersVoteResultsDTO in
+            foreach (MTGProgressMeetingResultDTO smallAndMediumShareholdersVoteResultsDTOItem in
                      listSmallAndMediumShareholdersVoteResults)
             {
                 dr = dataTable.NewRow();
-                dr["议案编号"] = smallAndMediumShareholdersVoteResultsDTO.motion_no;
-                dr["议案名称"] = smallAndMediumShareholdersVoteResultsDTO.motion_name;
+                dr["议案编号"] = smallAndMediumShareholdersVoteResultsDTOItem.motion_no;
+                dr["议案名称"] = smallAndMediumShareholdersVoteResultsDTOItem.motion_name;
                 // "--" and empty strings go to the cell unchanged. Anything else must parse as a
                 // decimal and is shown with thousands separators, for example 1234567 becomes
                 // "1,234,567". A fractional part is rounded away by the "#,##0" format.
-                if (smallAndMediumShareholdersVoteResultsDTO.avoid_vote_cnt == "--"
-                    || string.IsNullOrEmpty(smallAndMediumShareholdersVoteResultsDTO.avoid_vote_cnt))
+                if (smallAndMediumShareholdersVoteResultsDTOItem.avoid_vote_cnt == "--"
+                    || string.IsNullOrEmpty(smallAndMediumShareholdersVoteResultsDTOItem.avoid_vote_cnt))
                 {
                     dr["关联股东持股数(减)"] =
-                        smallAndMediumShareholdersVoteResultsDTO.avoid_vote_cnt;
+                        smallAndMediumShareholdersVoteResultsDTOItem.avoid_vote_cnt;
                 }
                 else
                 {
                     dr["关联股东持股数(减)"] =
-                        System.Convert.ToDecimal(smallAndMediumShareholdersVoteResultsDTO.avoid_vote_cnt)
+                        System.Convert.ToDecimal(smallAndMediumShareholdersVoteResultsDTOItem.avoid_vote_cnt)
                             .ToString("#,##0");
                 }
 
-                if (smallAndMediumShareholdersVoteResultsDTO.effective_vote_cnt == "--"
-                    || string.IsNullOrEmpty(smallAndMediumShareholdersVoteResultsDTO.effective_vote_cnt))
+                if (smallAndMediumShareholdersVoteResultsDTOItem.effective_vote_cnt == "--"
+                    || string.IsNullOrEmpty(smallAndMediumShareholdersVoteResultsDTOItem.effective_vote_cnt))
                 {
                     dr["可表决股数"] =
-                        smallAndMediumShareholdersVoteResultsDTO.effective_vote_cnt;
+                        smallAndMediumShareholdersVoteResultsDTOItem.effective_vote_cnt;
                 }
                 else
                 {
                     dr["可表决股数"] =
-                        System.Convert.ToDecimal(smallAndMediumShareholdersVoteResultsDTO.effective_vote_cnt)
+                        System.Convert.ToDecimal(smallAndMediumShareholdersVoteResultsDTOItem.effective_vote_cnt)
                             .ToString("#,##0");
                 }
 
-                if (smallAndMediumShareholdersVoteResultsDTO.vote_status_yes_cnt == "--"
-                    || string.IsNullOrEmpty(smallAndMediumShareholdersVoteResultsDTO.vote_status_yes_cnt))
+                if (smallAndMediumShareholdersVoteResultsDTOItem.vote_status_yes_cnt == "--"
+                    || string.IsNullOrEmpty(smallAndMediumShareholdersVoteResultsDTOItem.vote_status_yes_cnt))
                 {
                     dr["同意"] =
-                        smallAndMediumShareholdersVoteResultsDTO.vote_status_yes_cnt;
+                        smallAndMediumShareholdersVoteResultsDTOItem.vote_status_yes_cnt;
                 }
                 else
                 {
                     dr["同意"] =
-                        System.Convert.ToDecimal(smallAndMediumShareholdersVoteResultsDTO.vote_status_yes_cnt)
+                        System.Convert.ToDecimal(smallAndMediumShareholdersVoteResultsDTOItem.vote_status_yes_cnt)
                             .ToString("#,##0");
                 }
 
                 // Ratios are already formatted strings ending in "%", so they are copied as they
                 // are.
                 dr["同意比例"] =
-                    smallAndMediumShareholdersVoteResultsDTO.vote_status_yes_ratio;
+                    smallAndMediumShareholdersVoteResultsDTOItem.vote_status_yes_ratio;
 
-                if (smallAndMediumShareholdersVoteResultsDTO.vote_status_no_cnt == "--"
-                    || string.IsNullOrEmpty(smallAndMediumShareholdersVoteResultsDTO.vote_status_no_cnt))
+                if (smallAndMediumShareholdersVoteResultsDTOItem.vote_status_no_cnt == "--"
+                    || string.IsNullOrEmpty(smallAndMediumShareholdersVoteResultsDTOItem.vote_status_no_cnt))
                 {
                     dr["反对"] =
-                        smallAndMediumShareholdersVoteResultsDTO.vote_status_no_cnt;
+                        smallAndMediumShareholdersVoteResultsDTOItem.vote_status_no_cnt;
                 }
                 else
                 {
                     dr["反对"] =
-                        System.Convert.ToDecimal(smallAndMediumShareholdersVoteResultsDTO.vote_status_no_cnt)
+                        System.Convert.ToDecimal(smallAndMediumShareholdersVoteResultsDTOItem.vote_status_no_cnt)
                             .ToString("#,##0");
                 }
 
                 dr["反对比例"] =
-                    smallAndMediumShareholdersVoteResultsDTO.vote_status_no_ratio;
+                    smallAndMediumShareholdersVoteResultsDTOItem.vote_status_no_ratio;
 
-                if (smallAndMediumShareholdersVoteResultsDTO.vote_status_waive_cnt == "--"
-                    || string.IsNullOrEmpty(smallAndMediumShareholdersVoteResultsDTO.vote_status_waive_cnt))
+                if (smallAndMediumShareholdersVoteResultsDTOItem.vote_status_waive_cnt == "--"
+                    || string.IsNullOrEmpty(smallAndMediumShareholdersVoteResultsDTOItem.vote_status_waive_cnt))
                 {
                     dr["弃权"] =
-                        smallAndMediumShareholdersVoteResultsDTO.vote_status_waive_cnt;
+                        smallAndMediumShareholdersVoteResultsDTOItem.vote_status_waive_cnt;
                 }
                 else
                 {
                     dr["弃权"] =
-                        System.Convert.ToDecimal(smallAndMediumShareholdersVoteResultsDTO.vote_status_waive_cnt)
+                        System.Convert.ToDecimal(smallAndMediumShareholdersVoteResultsDTOItem.vote_status_waive_cnt)
                             .ToString("#,##0");
                 }
 
                 dr["弃权比例"] =
-                    smallAndMediumShareholdersVoteResultsDTO.vote_status_waive_ratio;
+                    smallAndMediumShareholdersVoteResultsDTOItem.vote_status_waive_ratio;
                 dr["备注"] =
-                    smallAndMediumShareholdersVoteResultsDTO.vote_remark;
+                    smallAndMediumShareholdersVoteResultsDTOItem.vote_remark;
 
                 dataTable.Rows.Add(dr);
             }
@@ -433,70 +433,70 @@ namespace SolnoLor.Business.Services.MTGProgress
             dataTable.Columns.Add("弃权比例");
             dataTable.Columns.Add("备注");
 
-            foreach (MTGProgressMeetingResultDTO liveVoteResultsDTO in listLiveVoteResults)
+            foreach (MTGProgressMeetingResultDTO liveVoteResultsDTOItem in listLiveVoteResults)
             {
                 dr = dataTable.NewRow();
-                dr["议案编号"] = liveVoteResultsDTO.motion_no;
-                dr["议案名称"] = liveVoteResultsDTO.motion_name;
+                dr["议案编号"] = liveVoteResultsDTOItem.motion_no;
+                dr["议案名称"] = liveVoteResultsDTOItem.motion_name;
 
                 // "--" and empty strings pass through unchanged. Other values are parsed as
                 // decimals and shown with thousands separators, and any fraction is rounded off.
-                if (liveVoteResultsDTO.avoid_vote_cnt == "--"
-                    || string.IsNullOrEmpty(liveVoteResultsDTO.avoid_vote_cnt))
+                if (liveVoteResultsDTOItem.avoid_vote_cnt == "--"
+                    || string.IsNullOrEmpty(liveVoteResultsDTOItem.avoid_vote_cnt))
                 {
-                    dr["关联股东持股数(减)"] = liveVoteResultsDTO.avoid_vote_cnt;
+                    dr["关联股东持股数(减)"] = liveVoteResultsDTOItem.avoid_vote_cnt;
                 }
                 else
                 {
-                    dr["关联股东持股数(减)"] = System.Convert.ToDecimal(liveVoteResultsDTO.avoid_vote_cnt).ToString("#,##0");
+                    dr["关联股东持股数(减)"] = System.Convert.ToDecimal(liveVoteResultsDTOItem.avoid_vote_cnt).ToString("#,##0");
                 }
 
-                if (liveVoteResultsDTO.effective_vote_cnt == "--"
-                    || string.IsNullOrEmpty(liveVoteResultsDTO.effective_vote_cnt))
+                if (liveVoteResultsDTOItem.effective_vote_cnt == "--"
+                    || string.IsNullOrEmpty(liveVoteResultsDTOItem.effective_vote_cnt))
                 {
-                    dr["可表决股数"] = liveVoteResultsDTO.effective_vote_cnt;
+                    dr["可表决股数"] = liveVoteResultsDTOItem.effective_vote_cnt;
                 }
                 else
                 {
-                    dr["可表决股数"] = System.Convert.ToDecimal(liveVoteResultsDTO.effective_vote_cnt).ToString("#,##0");
+                    dr["可表决股数"] = System.Convert.ToDecimal(liveVoteResultsDTOItem.effective_vote_cnt).ToString("#,##0");
                 }
 
-                if (liveVoteResultsDTO.vote_status_yes_cnt == "--"
-                    || string.IsNullOrEmpty(liveVoteResultsDTO.vote_status_yes_cnt))
+                if (liveVoteResultsDTOItem.vote_status_yes_cnt == "--"
+                    || string.IsNullOrEmpty(liveVoteResultsDTOItem.vote_status_yes_cnt))
                 {
-                    dr["同意"] = liveVoteResultsDTO.vote_status_yes_cnt;
+                    dr["同意"] = liveVoteResultsDTOItem.vote_status_yes_cnt;
                 }
                 else
                 {
-                    dr["同意"] = System.Convert.ToDecimal(liveVoteResultsDTO.vote_status_yes_cnt).ToString("#,##0");
+                    dr["同意"] = System.Convert.ToDecimal(liveVoteResultsDTOItem.vote_status_yes_cnt).ToString("#,##0");
                 }
 
-                dr["同意比例"] = liveVoteResultsDTO.vote_status_yes_ratio;
+                dr["同意比例"] = liveVoteResultsDTOItem.vote_status_yes_ratio;
 
-                if (liveVoteResultsDTO.vote_status_no_cnt == "--"
-                    || string.IsNullOrEmpty(liveVoteResultsDTO.vote_status_no_cnt))
+                if (liveVoteResultsDTOItem.vote_status_no_cnt == "--"
+                    || string.IsNullOrEmpty(liveVoteResultsDTOItem.vote_status_no_cnt))
                 {
-                    dr["反对"] = liveVoteResultsDTO.vote_status_no_cnt;
+                    dr["反对"] = liveVoteResultsDTOItem.vote_status_no_cnt;
                 }
                 else
                 {
-                    dr["反对"] = System.Convert.ToDecimal(liveVoteResultsDTO.vote_status_no_cnt).ToString("#,##0");
+                    dr["反对"] = System.Convert.ToDecimal(liveVoteResultsDTOItem.vote_status_no_cnt).ToString("#,##0");
                 }
 
-                dr["反对比例"] = liveVoteResultsDTO.vote_status_no_ratio;
+                dr["反对比例"] = liveVoteResultsDTOItem.vote_status_no_ratio;
 
-                if (liveVoteResultsDTO.vote_status_waive_cnt == "--"
-                    || string.IsNullOrEmpty(liveVoteResultsDTO.vote_status_waive_cnt))
+                if (liveVoteResultsDTOItem.vote_status_waive_cnt == "--"
+                    || string.IsNullOrEmpty(liveVoteResultsDTOItem.vote_status_waive_cnt))
                 {
-                    dr["弃权"] = liveVoteResultsDTO.vote_status_waive_cnt;
+                    dr["弃权"] = liveVoteResultsDTOItem.vote_status_waive_cnt;
                 }
                 else
                 {
-                    dr["弃权"] = System.Convert.ToDecimal(liveVoteResultsDTO.vote_status_waive_cnt).ToString("#,##0");
+                    dr["弃权"] = System.Convert.ToDecimal(liveVoteResultsDTOItem.vote_status_waive_cnt).ToString("#,##0");
                 }
 
-                dr["弃权比例"] = liveVoteResultsDTO.vote_status_waive_ratio;
-                dr["备注"] = liveVoteResultsDTO.vote_remark;
+                dr["弃权比例"] = liveVoteResultsDTOItem.vote_status_waive_ratio;
+                dr["备注"] = liveVoteResultsDTOItem.vote_remark;
 
                 dataTable.Rows.Add(dr);
             }
@@ -651,60 +651,60 @@ namespace SolnoLor.Business.Services.MTGProgress
             dataTable.Columns.Add("弃权比例");
             dataTable.Columns.Add("备注");
 
-            foreach (MTGProgressMeetingResultDTO netVoteResultsDTO in listNetVoteResults)
+            foreach (MTGProgressMeetingResultDTO netVoteResultsDTOItem in listNetVoteResults)
             {
                 dr = dataTable.NewRow();
-                dr["议案编号"] = netVoteResultsDTO.motion_no;
-                dr["议案名称"] = netVoteResultsDTO.motion_name;
+                dr["议案编号"] = netVoteResultsDTOItem.motion_no;
+                dr["议案名称"] = netVoteResultsDTOItem.motion_name;
 
                 // "--" and empty strings are copied as they are. Other values must parse as
                 // decimals and are shown with thousands separators.
-                if (netVoteResultsDTO.effective_vote_cnt == "--"
-                    || string.IsNullOrEmpty(netVoteResultsDTO.effective_vote_cnt))
+                if (netVoteResultsDTOItem.effective_vote_cnt == "--"
+                    || string.IsNullOrEmpty(netVoteResultsDTOItem.effective_vote_cnt))
                 {
-                    dr["可表决股数"] = netVoteResultsDTO.effective_vote_cnt;
+                    dr["可表决股数"] = netVoteResultsDTOItem.effective_vote_cnt;
                 }
                 else
                 {
-                    dr["可表决股数"] = System.Convert.ToDecimal(netVoteResultsDTO.effective_vote_cnt).ToString("#,##0");
+                    dr["可表决股数"] = System.Convert.ToDecimal(netVoteResultsDTOItem.effective_vote_cnt).ToString("#,##0");
                 }
 
-                if (netVoteResultsDTO.vote_status_yes_cnt == "--"
-                    || string.IsNullOrEmpty(netVoteResultsDTO.vote_status_yes_cnt))
+                if (netVoteResultsDTOItem.vote_status_yes_cnt == "--"
+                    || string.IsNullOrEmpty(netVoteResultsDTOItem.vote_status_yes_cnt))
                 {
-                    dr["同意"] = netVoteResultsDTO.vote_status_yes_cnt;
+                    dr["同意"] = netVoteResultsDTOItem.vote_status_yes_cnt;
                 }
                 else
                 {
-                    dr["同意"] = System.Convert.ToDecimal(netVoteResultsDTO.vote_status_yes_cnt).ToString("#,##0");
+                    dr["同意"] = System.Convert.ToDecimal(netVoteResultsDTOItem.vote_status_yes_cnt).ToString("#,##0");
                 }
 
-                dr["同意比例"] = netVoteResultsDTO.vote_status_yes_ratio;
+                dr["同意比例"] = netVoteResultsDTOItem.vote_status_yes_ratio;
 
-                if (netVoteResultsDTO.vote_status_no_cnt == "--"
-                    || string.IsNullOrEmpty(netVoteResultsDTO.vote_status_no_cnt))
+                if (netVoteResultsDTOItem.vote_status_no_cnt == "--"
+                    || string.IsNullOrEmpty(netVoteResultsDTOItem.vote_status_no_cnt))
                 {
-                    dr["反对"] = netVoteResultsDTO.vote_status_no_cnt;
+                    dr["反对"] = netVoteResultsDTOItem.vote_status_no_cnt;
                 }
                 else
                 {
-                    dr["反对"] = System.Convert.ToDecimal(netVoteResultsDTO.vote_status_no_cnt).ToString("#,##0");
+                    dr["反对"] = System.Convert.ToDecimal(netVoteResultsDTOItem.vote_status_no_cnt).ToString("#,##0");
                 }
 
-                dr["反对比例"] = netVoteResultsDTO.vote_status_no_ratio;
+                dr["反对比例"] = netVoteResultsDTOItem.vote_status_no_ratio;
 
-                if (netVoteResultsDTO.vote_status_waive_cnt == "--"
-                    || string.IsNullOrEmpty(netVoteResultsDTO.vote_status_waive_cnt))
+                if (netVoteResultsDTOItem.vote_status_waive_cnt == "--"
+                    || string.IsNullOrEmpty(netVoteResultsDTOItem.vote_status_waive_cnt))
                 {
-                    dr["弃权"] = netVoteResultsDTO.vote_status_waive_cnt;
+                    dr["弃权"] = netVoteResultsDTOItem.vote_status_waive_cnt;
                 }
                 else
                 {
-                    dr["弃权"] = System.Convert.ToDecimal(netVoteResultsDTO.vote_status_waive_cnt).ToString("#,##0");
+                    dr["弃权"] = System.Convert.ToDecimal(netVoteResultsDTOItem.vote_status_waive_cnt).ToString("#,##0");
                 }
 
-                dr["弃权比例"] = netVoteResultsDTO.vote_status_waive_ratio;
-                dr["备注"] = netVoteResultsDTO.vote_remark;
+                dr["弃权比例"] = netVoteResultsDTOItem.vote_status_waive_ratio;
+                dr["备注"] = netVoteResultsDTOItem.vote_remark;
 
                 dataTable.Rows.Add(dr);
             }

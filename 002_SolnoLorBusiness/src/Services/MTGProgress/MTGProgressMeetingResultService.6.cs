@@ -1,6 +1,6 @@
 using log4net;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using Newtonsoft.Json.Linq;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
@@ -17,13 +17,8 @@ using SolnoLor.Business.Common;
 using SolnoLor.Business.DAO.MTGProgress;
 using SolnoLor.Business.DataAccess;
 using SolnoLor.Business.DTO.MTGProgress;
-using SolnoLor.Business.DTO.RegistReport;
 using SolnoLor.Business.Entity.SingleTable;
-using SolnoLor.Business.Entity.Validate;
 using SolnoLor.Business.ViewModels.MTGProgress;
-using VOUI.Progress;
-using SolnoLor.Business.Entity.Multi;
-using SolnoLor.Business.Common.Util;
 using NPOI.SS.UserModel.Charts;
 using System.IO.Compression;
 

@@ -7,21 +7,11 @@ using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using System.Text;
 using System.Data;
-using SolnoLor.Resources;
 using System.Windows.Controls;
-using SolnoLor.Business.DAO.ElectronicVote;
-using SolnoLor.Business.DAO.FrontGatheringInformationConfirmation;
 using SolnoLor.Business.DAO.MTGProgress;
-using SolnoLor.Business.DAO.OnSiteRegistConfirm;
-using SolnoLor.Business.DAO.SystemConfig;
-using SolnoLor.Business.DAO.VoteTotalPreview;
-using SolnoLor.Business.DataSetForCrystalReport;
 using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Entity.SingleTable;
-using SolnoLor.Business.ViewModels.OnSiteRegistration;
-using SolnoLor.Business.ViewModels.OnSiteRegistration.MeetingRoomPersonalRegistrationGatheringView;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.HelperClass.LimitInputString;
 
 namespace SolnoLor.Business.Services.MTGProgress
 {
@@ -45,82 +35,82 @@ namespace SolnoLor.Business.Services.MTGProgress
 
             XSSFFont font2 = (XSSFFont)workbook.CreateFont();
             font2.FontHeightInPoints = 11;
-            font2.Boldweight = (short)NPOI.SS.UserModel.FontBoldWeight.BOLD;
+            font2.Boldweight = (short)NPOI.SS.UserModel.FontBoldWeight.Bold;
             font2.FontName = "微软雅黑";
 
             XSSFFont font3 = (XSSFFont)workbook.CreateFont();
             font3.FontHeightInPoints = 16;
-            font3.Boldweight = (short)NPOI.SS.UserModel.FontBoldWeight.BOLD;
+            font3.Boldweight = (short)NPOI.SS.UserModel.FontBoldWeight.Bold;
             font3.FontName = "微软雅黑";
 
             XSSFFont font4 = (XSSFFont)workbook.CreateFont();
             font4.FontHeightInPoints = 11;
-            font4.Boldweight = (short)NPOI.SS.UserModel.FontBoldWeight.BOLD;
+            font4.Boldweight = (short)NPOI.SS.UserModel.FontBoldWeight.Bold;
             font4.FontName = "微软雅黑";
 
             //  单元格样式
             XSSFCellStyle cellStyle1 = (XSSFCellStyle)workbook.CreateCellStyle();
-            cellStyle1.Alignment = NPOI.SS.UserModel.HorizontalAlignment.CENTER;
-            cellStyle1.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle1.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            cellStyle1.VerticalAlignment = VerticalAlignment.Center;
             cellStyle1.SetFont(font2);
-            cellStyle1.BorderTop = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1.BorderBottom = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1.BorderLeft = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1.BorderRight = NPOI.SS.UserModel.BorderStyle.THIN;
+            cellStyle1.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1.BorderBottom = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
             cellStyle1.SetFillForegroundColor(new XSSFColor(System.Drawing.Color.FromArgb(255, 237, 237, 237)));
             cellStyle1.FillPattern = NPOI.SS.UserModel.FillPattern.SolidForeground;
 
             XSSFCellStyle cellStyle1_1 = (XSSFCellStyle)workbook.CreateCellStyle();
-            cellStyle1_1.Alignment = NPOI.SS.UserModel.HorizontalAlignment.CENTER;
-            cellStyle1_1.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle1_1.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            cellStyle1_1.VerticalAlignment = VerticalAlignment.Center;
             cellStyle1_1.SetFont(font1);
-            cellStyle1_1.BorderTop = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_1.BorderBottom = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_1.BorderLeft = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_1.BorderRight = NPOI.SS.UserModel.BorderStyle.THIN;
+            cellStyle1_1.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_1.BorderBottom = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_1.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_1.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
             cellStyle1_1.SetFillForegroundColor(new XSSFColor(System.Drawing.Color.FromArgb(255, 226, 239, 218)));
             cellStyle1_1.FillPattern = NPOI.SS.UserModel.FillPattern.SolidForeground;
 
             XSSFCellStyle cellStyle1_2 = (XSSFCellStyle)workbook.CreateCellStyle();
-            cellStyle1_2.Alignment = NPOI.SS.UserModel.HorizontalAlignment.LEFT;
-            cellStyle1_2.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle1_2.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;
+            cellStyle1_2.VerticalAlignment = VerticalAlignment.Center;
             cellStyle1_2.SetFont(font1);
-            cellStyle1_2.BorderTop = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_2.BorderBottom = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_2.BorderLeft = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_2.BorderRight = NPOI.SS.UserModel.BorderStyle.THIN;
+            cellStyle1_2.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_2.BorderBottom = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_2.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_2.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
             cellStyle1_2.SetFillForegroundColor(new XSSFColor(System.Drawing.Color.FromArgb(255, 226, 239, 218)));
             cellStyle1_2.FillPattern = NPOI.SS.UserModel.FillPattern.SolidForeground;
             cellStyle1_2.WrapText = true;
 
             XSSFCellStyle cellStyle1_3 = (XSSFCellStyle)workbook.CreateCellStyle();
-            cellStyle1_3.Alignment = NPOI.SS.UserModel.HorizontalAlignment.CENTER;
-            cellStyle1_3.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle1_3.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            cellStyle1_3.VerticalAlignment = VerticalAlignment.Center;
             cellStyle1_3.SetFont(font1);
-            cellStyle1_3.BorderTop = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_3.BorderBottom = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_3.BorderLeft = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_3.BorderRight = NPOI.SS.UserModel.BorderStyle.THIN;
+            cellStyle1_3.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_3.BorderBottom = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_3.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_3.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
 
             XSSFCellStyle cellStyle1_4 = (XSSFCellStyle)workbook.CreateCellStyle();
-            cellStyle1_4.Alignment = NPOI.SS.UserModel.HorizontalAlignment.CENTER;
-            cellStyle1_4.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle1_4.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            cellStyle1_4.VerticalAlignment = VerticalAlignment.Center;
             cellStyle1_4.SetFont(font1);
-            cellStyle1_4.BorderTop = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_4.BorderBottom = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_4.BorderLeft = NPOI.SS.UserModel.BorderStyle.THIN;
-            cellStyle1_4.BorderRight = NPOI.SS.UserModel.BorderStyle.THIN;
+            cellStyle1_4.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_4.BorderBottom = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_4.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+            cellStyle1_4.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
             cellStyle1_4.SetFillForegroundColor(new XSSFColor(System.Drawing.Color.FromArgb(255, 249, 203, 173)));
             cellStyle1_4.FillPattern = NPOI.SS.UserModel.FillPattern.SolidForeground;
 
 
             XSSFCellStyle cellStyle2 = (XSSFCellStyle)workbook.CreateCellStyle();
-            cellStyle2.Alignment = NPOI.SS.UserModel.HorizontalAlignment.CENTER;
-            cellStyle2.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle2.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            cellStyle2.VerticalAlignment = VerticalAlignment.Center;
             cellStyle2.SetFont(font3);
             XSSFCellStyle cellStyle3 = (XSSFCellStyle)workbook.CreateCellStyle();
-            cellStyle3.Alignment = NPOI.SS.UserModel.HorizontalAlignment.CENTER;
-            cellStyle3.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle3.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            cellStyle3.VerticalAlignment = VerticalAlignment.Center;
             cellStyle3.SetFont(font4);
             XSSFCellStyle cellStyle4 = (XSSFCellStyle)workbook.CreateCellStyle();
             XSSFDataFormat fmt = (XSSFDataFormat)workbook.CreateDataFormat();

@@ -8,7 +8,7 @@ using System.Data;
 using System.Windows;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.Common.ComWaitting;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.DAO.MTGProgress;
 using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Entity.SingleTable;
@@ -95,12 +95,12 @@ namespace SolnoLor.Business.Services.MTGProgress
                             // argument: true fills effective_vote_cnt and false fills
                             // effective_vote_cnt_compute_ratio. Both pass father_motion_id, so the
                             // result can depend on the parent motion as well as this one.
-                            dtoMtgProgressMeetingResult.vote_status_yes_cnt = daoMTGProgressMeetingResult.getVoteResultCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)vote_status.yes, (int)dtoMtgProgressMeetingResult.motion_type);
+                            dtoMtgProgressMeetingResult.vote_status_yes_cnt = daoMTGProgressMeetingResult.getVoteResultCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)Constant.VOTE_STATUS.VOTE_STATUS_YES, (int)dtoMtgProgressMeetingResult.motion_type);
                             dtoMtgProgressMeetingResult.vote_status_no_cnt = "";
                             dtoMtgProgressMeetingResult.vote_status_waive_cnt = "";
                             dtoMtgProgressMeetingResult.effective_vote_cnt = daoMTGProgressMeetingResult.getEffectiveVoteCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.father_motion_id, dtoMtgProgressMeetingResult.motion_id, (int)dtoMtgProgressMeetingResult.motion_type, true);
                             dtoMtgProgressMeetingResult.effective_vote_cnt_compute_ratio = daoMTGProgressMeetingResult.getEffectiveVoteCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.father_motion_id, dtoMtgProgressMeetingResult.motion_id, (int)dtoMtgProgressMeetingResult.motion_type, false);
-                            dtoMtgProgressMeetingResult.min_holder_vote_status_yes_cnt = daoMTGProgressMeetingResult.getVoteResultCntBySmallAndMediumShare(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)vote_status.yes, (int)dtoMtgProgressMeetingResult.motion_type);
+                            dtoMtgProgressMeetingResult.min_holder_vote_status_yes_cnt = daoMTGProgressMeetingResult.getVoteResultCntBySmallAndMediumShare(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)Constant.VOTE_STATUS.VOTE_STATUS_YES, (int)dtoMtgProgressMeetingResult.motion_type);
                             dtoMtgProgressMeetingResult.min_holder_vote_status_no_cnt = "";
                             dtoMtgProgressMeetingResult.min_holder_vote_status_waive_cnt = "";
                             dtoMtgProgressMeetingResult.min_holder_effective_vote_cnt = daoMTGProgressMeetingResult.getEffectiveVoteCntBySmallAndMediumShare(Context.currentMeetingID, dtoMtgProgressMeetingResult.father_motion_id, dtoMtgProgressMeetingResult.motion_id, (int)dtoMtgProgressMeetingResult.motion_type, true);
@@ -114,17 +114,17 @@ namespace SolnoLor.Business.Services.MTGProgress
                         // the effective count with the flag set to true.
                         // effective_vote_cnt_compute_ratio is only ever filled for type-2 motions
                         // with a father, so here it stays blank.
-                        dtoMtgProgressMeetingResult.vote_status_yes_cnt = daoMTGProgressMeetingResult.getVoteResultCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)vote_status.yes, (int)dtoMtgProgressMeetingResult.motion_type);
-                        dtoMtgProgressMeetingResult.vote_status_no_cnt = daoMTGProgressMeetingResult.getVoteResultCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)vote_status.no, (int)dtoMtgProgressMeetingResult.motion_type);
-                        dtoMtgProgressMeetingResult.vote_status_waive_cnt = daoMTGProgressMeetingResult.getVoteResultCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)vote_status.waive, (int)dtoMtgProgressMeetingResult.motion_type);
+                        dtoMtgProgressMeetingResult.vote_status_yes_cnt = daoMTGProgressMeetingResult.getVoteResultCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)Constant.VOTE_STATUS.VOTE_STATUS_YES, (int)dtoMtgProgressMeetingResult.motion_type);
+                        dtoMtgProgressMeetingResult.vote_status_no_cnt = daoMTGProgressMeetingResult.getVoteResultCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)Constant.VOTE_STATUS.VOTE_STATUS_NO, (int)dtoMtgProgressMeetingResult.motion_type);
+                        dtoMtgProgressMeetingResult.vote_status_waive_cnt = daoMTGProgressMeetingResult.getVoteResultCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)Constant.VOTE_STATUS.VOTE_STATUS_WAIVE, (int)dtoMtgProgressMeetingResult.motion_type);
                         dtoMtgProgressMeetingResult.effective_vote_cnt = daoMTGProgressMeetingResult.getEffectiveVoteCnt(Context.currentMeetingID, dtoMtgProgressMeetingResult.father_motion_id, dtoMtgProgressMeetingResult.motion_id, (int)dtoMtgProgressMeetingResult.motion_type, true);
                         dtoMtgProgressMeetingResult.effective_vote_cnt_compute_ratio = "";
                         // The small and medium holder columns mirror the full-holder columns
                         // above, field for field, so the two halves of a row always have the same
                         // blank pattern.
-                        dtoMtgProgressMeetingResult.min_holder_vote_status_yes_cnt = daoMTGProgressMeetingResult.getVoteResultCntBySmallAndMediumShare(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)vote_status.yes, (int)dtoMtgProgressMeetingResult.motion_type);
-                        dtoMtgProgressMeetingResult.min_holder_vote_status_no_cnt = daoMTGProgressMeetingResult.getVoteResultCntBySmallAndMediumShare(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)vote_status.no, (int)dtoMtgProgressMeetingResult.motion_type);
-                        dtoMtgProgressMeetingResult.min_holder_vote_status_waive_cnt = daoMTGProgressMeetingResult.getVoteResultCntBySmallAndMediumShare(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)vote_status.waive, (int)dtoMtgProgressMeetingResult.motion_type);
+                        dtoMtgProgressMeetingResult.min_holder_vote_status_yes_cnt = daoMTGProgressMeetingResult.getVoteResultCntBySmallAndMediumShare(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)Constant.VOTE_STATUS.VOTE_STATUS_YES, (int)dtoMtgProgressMeetingResult.motion_type);
+                        dtoMtgProgressMeetingResult.min_holder_vote_status_no_cnt = daoMTGProgressMeetingResult.getVoteResultCntBySmallAndMediumShare(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)Constant.VOTE_STATUS.VOTE_STATUS_NO, (int)dtoMtgProgressMeetingResult.motion_type);
+                        dtoMtgProgressMeetingResult.min_holder_vote_status_waive_cnt = daoMTGProgressMeetingResult.getVoteResultCntBySmallAndMediumShare(Context.currentMeetingID, dtoMtgProgressMeetingResult.motion_id, (int)Constant.VOTE_STATUS.VOTE_STATUS_WAIVE, (int)dtoMtgProgressMeetingResult.motion_type);
                         dtoMtgProgressMeetingResult.min_holder_effective_vote_cnt = daoMTGProgressMeetingResult.getEffectiveVoteCntBySmallAndMediumShare(Context.currentMeetingID, dtoMtgProgressMeetingResult.father_motion_id, dtoMtgProgressMeetingResult.motion_id, (int)dtoMtgProgressMeetingResult.motion_type, true);
                         dtoMtgProgressMeetingResult.min_holder_effective_vote_cnt_compute_ratio = "";
                     }

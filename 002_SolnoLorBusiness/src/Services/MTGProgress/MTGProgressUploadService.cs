@@ -7,8 +7,6 @@ using Newtonsoft.Json.Linq;
 using VOCore.Services;
 using SolnoLor.Business.Entity.MTGProgress;
 using SolnoLor.Business.DAO.MTGProgress;
-using SolnoLor.Business.DAO.InformToHolder;
-using SolnoLor.Business.Common.DateBase;
 using System.Windows;
 using SolnoLor.Business.Common.ComWaitting;
 using System.Windows.Threading;

@@ -2,7 +2,7 @@ using log4net;
 using System;
 using System.Collections.ObjectModel;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Services.MotionTreeNode;
+using SolnoLor.Business.Common.Services;
 using SolnoLor.Business.DAO.MTGProgress;
 using SolnoLor.Business.DAO.SingleTable;
 using SolnoLor.Business.DTO.MTGProgress;

@@ -1,10 +1,9 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Commands;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using VOCore.Commands;
 using VOUI.Controls;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO.Dialogs;

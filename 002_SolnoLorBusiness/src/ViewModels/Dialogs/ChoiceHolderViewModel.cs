@@ -6,7 +6,7 @@ using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.Services.Dialogs;
 using SolnoLor.Business.Common.Services;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using System.Windows;
 using System.Linq;
 using System.Collections.Generic;
@@ -327,7 +327,7 @@ namespace SolnoLor.Business.ViewModels.Dialogs
             param = _param;
             uiFromFlag = _uiFromFlag;
 
-            if (uiFromFlag == SELECT_HOLDER_FROM.Attend_avoid_vote)
+            if (uiFromFlag == SELECT_HOLDER_FROM.Avoid_voter)
             {
                 Title = "选择回避表决人";
                 holderAddFlg = "1.如某一关联股东同时持有A/B股，请分别添加为回避表决人；";
@@ -771,12 +771,12 @@ namespace SolnoLor.Business.ViewModels.Dialogs
                 return;
             }
 
-            if (uiFromFlag == SELECT_HOLDER_FROM.Attend_avoid_vote)
+            if (uiFromFlag == SELECT_HOLDER_FROM.Avoid_voter)
             {
                 m_Logger.Info("跳转回避表决人页面 开始");
                 VOUI.Controls.MessageBoxResult result = VOUI.Controls.MessageBoxResult.OK;
                 //判断是否已经开始了投票
-                if ((int)Context.currentMeetingProcess >= (int)MEETING_PROCESS.REPORT_EXPLAIN)
+                if ((int)Context.currentMeetingProcess >= (int)MEETING_PROCESS.VOTE_INPUT)
                 {
                     result = Utility.ShowMessage(MessageInfo.getMessageInfo("Q0001"), VOUI.Controls.MessageBoxButton.OKCancel);
                 }

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using Prism.Commands;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Helper;
-using SolnoLor.Business.Common.Repositories;
 using SolnoLor.Business.Common.Services;
 using SolnoLor.Business.Converters.Framework;
 using SolnoLor.Business.Services.Dialogs;

@@ -12,8 +12,6 @@ using SolnoLor.Business.Common.Services;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.Services.Dialogs;
 using SolnoLor.Business.Validations;
-using VOCore.Data;
-using VOCore.Validation;
 using SolnoLor.Business.Converters;
 using System.Data.SqlClient;
 using SolnoLor.Business.Converters.Framework;

@@ -4,7 +4,7 @@ using System.Drawing.Printing;
 using System.Text;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Commands;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO.Dialogs;

@@ -9,8 +9,8 @@ namespace SolnoLor.Business.ViewModels.Dialogs
     using Business.ViewModels;
     using log4net;
     using log4net.Config;
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Unity;
+    using CommonServiceLocator;
+    using Unity;
     using Prism.Commands;
     using Prism.Events;
     using Prism.Regions;

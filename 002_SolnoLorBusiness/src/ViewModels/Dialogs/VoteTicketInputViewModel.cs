@@ -1,8 +1,7 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Commands;
 using System;
 using System.Collections.ObjectModel;
-using VO.BusinessServer;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.DTO.MTGProgress;

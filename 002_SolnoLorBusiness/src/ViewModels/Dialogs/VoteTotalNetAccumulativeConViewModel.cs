@@ -1,10 +1,8 @@
 using System.Collections.ObjectModel;
 using Prism.Commands;
-using VO.BusinessServer;
 using System.Windows;
 using SolnoLor.Business.Services.Dialogs;
 using SolnoLor.Business.Views.Dialogs;
-using SolnoLor.Business.Services.DBServer;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.DTO.MTGProgress;

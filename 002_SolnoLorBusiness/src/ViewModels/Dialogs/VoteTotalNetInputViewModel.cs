@@ -9,7 +9,6 @@ using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Services.Dialogs;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.DTO;
-using SolnoLor.Business.Common.DataService;
 using SolnoLor.Business.Views.Dialogs;
 using System.Collections.ObjectModel;
 using VOUI.Controls;

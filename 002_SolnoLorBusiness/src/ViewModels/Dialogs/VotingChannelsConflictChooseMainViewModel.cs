@@ -1,5 +1,5 @@
 using Microsoft.Practices.ObjectBuilder2;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Commands;
 using System.Linq;
 using System.Windows.Controls;

@@ -13,7 +13,6 @@ using SolnoLor.Business.DTO.Home;
 using SolnoLor.Business.Entity.SingleTable;
 using SolnoLor.Business.Services.Home;
 using VOCore.Services;
-using SolnoLor.Business.Common.Services.Job;
 
 namespace SolnoLor.Business.ViewModels.Home
 {

@@ -7,7 +7,7 @@ using SolnoLor.Business.Common;
 using SolnoLor.Business.Views.Dialogs;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.Services;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.Common.Services;
 using SolnoLor.Business.ViewModels.Dialogs;
 

@@ -1,5 +1,5 @@
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.DTO.MTGInfo;
 using SolnoLor.Business.Services;
 using SolnoLor.Business.Services.MTGInfo;

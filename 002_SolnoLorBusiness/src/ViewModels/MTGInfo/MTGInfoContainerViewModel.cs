@@ -3,13 +3,11 @@ using Prism.Regions;
 using System;
 using SolnoLor.Business.Views.MTGInfo;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.Converters.Framework;
 using SolnoLor.Business.Services.MTGInfo;
 using SolnoLor.Business.DAO.MTGInfo;
 using System.Linq;
-using SolnoLor.Business.Entity.DoubleTable;
-using SolnoLor.Business.Common.Entity;
 using SolnoLor.Business.DTO.MTGInfo;
 using SolnoLor.Business.Entity.SingleTable;
 

@@ -15,7 +15,7 @@ using VOUI.Controls;
 using SolnoLor.Business.Services.Dialogs;
 using System;
 using System.Linq;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.ViewModels.Dialogs;
 
 namespace SolnoLor.Business.ViewModels.MTGInfo

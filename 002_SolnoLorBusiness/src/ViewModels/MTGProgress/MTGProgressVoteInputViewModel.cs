@@ -9,7 +9,7 @@ using MessageBoxButton = VOUI.Controls.MessageBoxButton;
 using MessageBoxResult = VOUI.Controls.MessageBoxResult;
 
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.Common.Services;
 using SolnoLor.Business.Entity.SingleTable;
 using SolnoLor.Business.DTO.MTGProgress;

@@ -22,7 +22,7 @@ using MessageBoxResult = VOUI.Controls.MessageBoxResult;
 using Window = System.Windows.Window;
 
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Common.Constant;
+using static SolnoLor.Business.Common.Constant;
 using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Entity.SingleTable;
 using SolnoLor.Business.Services;

@@ -8,10 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO.Dialogs;
-using SolnoLor.Business.Entity.VMTable;
-using SolnoLor.Business.Helpers;
 using SolnoLor.Business.ViewModels.Dialogs;
-using SolnoLor.Business.ViewModels.MTGPeriod;
 using SolnoLor.Business.Views.Dialogs;
 using SolnoLor.Business.Views.MTGInfo;
 

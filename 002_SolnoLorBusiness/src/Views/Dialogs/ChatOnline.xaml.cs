@@ -5,9 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Navigation;
 using System.Reflection;
-using SolnoLor.Business.DataService.Interface.SysManage;
-using Microsoft.Practices.Unity;
-using SolnoLor.Business.Views.Dialogs.CallAsk;
+using Unity;
 
 namespace SolnoLor.Business.Views.Dialogs
 {

@@ -1,22 +1,10 @@
 using System.Windows;
 using System.Windows.Input;
-using Microsoft.Practices.Unity;
-using SolnoLor.Business.DataService;
-using SolnoLor.Business.DataService.Interface.SysManage;
+using Unity;
 using SolnoLor.Business.ViewModels;
 using VOUI.Controls;
-using SolnoLor.Business.Helper;
-using SolnoLor.Business.ViewModels.HolderManage;
 using System.Windows.Controls;
-using SolnoLor.Business.DataService.Interface.SysManage.UserManage;
-using SolnoLor.Business.DataService.Interface.Meetinginformation;
-using VOUI.Converters;
-using VOUI.Helpers;
 using VOCore;
-using SolnoLor.Business.ViewModels.Meetinginformation.ScreenManage;
-using SolnoLor.Business.ViewModels.Meetinginformation.TabletManage;
-using SolnoLor.Business.ViewModels.SysManage.UserManage;
-using SolnoLor.Business.DataService.Interface.Meetinginformation.VoteManage;
 
 namespace SolnoLor.Business.Views.Dialogs
 {

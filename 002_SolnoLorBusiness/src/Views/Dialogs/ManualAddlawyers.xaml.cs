@@ -1,15 +1,7 @@
 using MahApps.Metro.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using log4net;
 using System.Windows;
-using SolnoLor.Business.DataService;
-using SolnoLor.Business.DataService.Interface.Meetinginformation.VoteManage;
-using SolnoLor.Business.DataService.Interface.SysManage;
-using SolnoLor.Business.Helper;
-using SolnoLor.Business.Models;
-using SolnoLor.Business.ViewModels.HolderManage;
-using SolnoLor.Business.ViewModels.Meetinginformation;
-using SolnoLor.Business.Views.Dialogs.Meetinginformation.ConveneManage;
 
 namespace SolnoLor.Business.Views.Dialogs
 {

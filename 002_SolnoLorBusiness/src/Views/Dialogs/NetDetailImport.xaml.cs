@@ -1,13 +1,7 @@
 using MahApps.Metro.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows;
 using System.Windows.Controls;
-using SolnoLor.Business.DataService;
-using SolnoLor.Business.DataService.Interface.Meetinginformation.VoteManage;
-using SolnoLor.Business.DataService.Interface.SysManage;
-using SolnoLor.Business.Helper;
-using SolnoLor.Business.Models;
-using SolnoLor.Business.ViewModels.Meetinginformation.ScreenManage;
 
 namespace SolnoLor.Business.Views.Dialogs
 {

@@ -1,6 +1,5 @@
 using log4net;
 using MahApps.Metro.Controls;
-using Prism.Logging;
 using System.IO.Ports;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,7 +8,6 @@ using SolnoLor.Business.Common;
 using SolnoLor.Business.DTO;
 using SolnoLor.Business.Services;
 using SolnoLor.Business.Services.MTGInfo;
-using SolnoLor.Business.Views.MainViews;
 
 namespace SolnoLor.Business.Views.Dialogs
 {

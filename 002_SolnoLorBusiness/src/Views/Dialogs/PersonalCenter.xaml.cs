@@ -1,6 +1,5 @@
 using log4net;
 using MahApps.Metro.Controls;
-using Prism.Logging;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using CrystalDecisions.CrystalReports.Engine;
 using log4net;
 using MahApps.Metro.Controls;
-using Prism.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,10 +14,8 @@ using SolnoLor.Business.DTO.Reports;
 using SolnoLor.Business.Services.MTGInfo;
 using SolnoLor.Business.Services.MTGProgress;
 using SolnoLor.Business.ReportsDataSet.MTGProgress;
-using SolnoLor.Business.DelegateCommands.Dialogs;
 using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Common.Services;
-using SolnoLor.Business.Services.Base;
 
 namespace SolnoLor.Business.Views.Dialogs
 {
@@ -54,7 +51,7 @@ namespace SolnoLor.Business.Views.Dialogs
         /// </summary>
         private void MetroWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            if (_type == Common.REPORT_PREVIEW_TYPE.BLANK_VOTE_TABLE)
+            if (_type == Common.REPORT_PREVIEW_TYPE.VOTE_TABLE_BLANK)
             { //空白表决票
                 this.Title = "预览空白表决票"; ;
 

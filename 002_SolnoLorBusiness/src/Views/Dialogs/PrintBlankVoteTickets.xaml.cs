@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using SolnoLor.Business.Services.MTGInfo;
 using VOUI.Controls;
 using SolnoLor.Business.Common;
-using Prism.Logging;
 using log4net;
 
 namespace SolnoLor.Business.Views.Dialogs

@@ -1,7 +1,7 @@
 using Prism.Mvvm;
 using Prism.Regions;
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.ViewModels.MTGProgress;
 

@@ -1,10 +1,9 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
 using Prism.Regions;
 using Prism.Unity;
 using System.Windows.Controls;
 using SolnoLor.Business.Common;
-using SolnoLor.Business.Repositories;
 using SolnoLor.Business.ViewModels.MTGProgress;
 
 namespace SolnoLor.Business.Views.MTGProgress

@@ -1,8 +1,6 @@
 using Prism.Regions;
 using System.Windows;
 using System.Windows.Controls;
-using SolnoLor.VOJson;
-using SolnoLor.Business.Models;
 using SolnoLor.Business.ViewModels.Test;
 
 namespace SolnoLor.Business.Views.Test

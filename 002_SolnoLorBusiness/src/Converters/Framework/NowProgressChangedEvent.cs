@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace SolnoLor.Business.Converters.Framework
+{
+    /// <summary>
+    /// The stage now on screen (MEETING_PROCESS value) has changed.
+    /// </summary>
+    public class NowProgressChangedEvent : PubSubEvent<decimal>
+    {
+    }
+}

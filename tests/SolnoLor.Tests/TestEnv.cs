@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using CommonServiceLocator;
+using Prism.Events;
+using Prism.Regions;
+using SolnoLor.Business.Common;
+using Unity;
+using VOCore.Services;
+
+namespace SolnoLor.Tests
+{
+    /// <summary>
+    /// What the start sets up, for tests: a temp working folder, a database made from the
+    /// schema script, the session values, and a container behind the ServiceLocator.
+    /// </summary>
+    public static class TestEnv
+    {
+        public static readonly string BinDir = AppDomain.CurrentDomain.BaseDirectory;
+
+        public static IUnityContainer Container { get; private set; }
+
+        /// <summary>
+        /// A fresh database from Database/SolnoLor.sql in a new temp folder (also the working folder).
+        /// </summary>
+        public static string NewDatabase()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "solno-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Directory.SetCurrentDirectory(dir);
+            string db = Path.Combine(dir, "SolnoLor.db");
+            DBService.connectionString = "Data Source = " + db;
+            DBService.ExecuteSql(File.ReadAllText(Path.Combine(BinDir, "SolnoLor.sql")));
+            Context.username = "tester";
+            Context.companycode = "000001";
+            Context.companyCodeTest = new string[0];
+            if (Container == null)
+            {
+                Container = new UnityContainer();
+                Container.RegisterInstance<IEventAggregator>(new EventAggregator());
+                Container.RegisterInstance<IRegionManager>(new RegionManager());
+                ServiceLocator.SetLocatorProvider(() => new Locator(Container));
+            }
+            return db;
+        }
+
+        private class Locator : ServiceLocatorImplBase
+        {
+            private readonly IUnityContainer container;
+
+            public Locator(IUnityContainer container)
+            {
+                this.container = container;
+            }
+
+            protected override object DoGetInstance(Type serviceType, string key)
+            {
+                return container.Resolve(serviceType, key);
+            }
+
+            protected override System.Collections.Generic.IEnumerable<object> DoGetAllInstances(Type serviceType)
+            {
+                return container.ResolveAll(serviceType);
+            }
+        }
+    }
+}

@@ -38,29 +38,9 @@ namespace SolnoLor.Tests
                 Container = new UnityContainer();
                 Container.RegisterInstance<IEventAggregator>(new EventAggregator());
                 Container.RegisterInstance<IRegionManager>(new RegionManager());
-                ServiceLocator.SetLocatorProvider(() => new Locator(Container));
+                ServiceLocator.SetLocatorProvider(() => new UnityServiceLocator(Container));
             }
             return db;
-        }
-
-        private class Locator : ServiceLocatorImplBase
-        {
-            private readonly IUnityContainer container;
-
-            public Locator(IUnityContainer container)
-            {
-                this.container = container;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return container.Resolve(serviceType, key);
-            }
-
-            protected override System.Collections.Generic.IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return container.ResolveAll(serviceType);
-            }
         }
     }
 }

@@ -49,6 +49,8 @@ namespace SolnoLor
             container.RegisterInstance(regionManager);
             container.RegisterInstance(container);
             container.RegisterType<NetworkService, HTTPRequestService>();
+            container.RegisterType<ImportService, DBFImportService>();
+            container.RegisterType<IDialogService, DialogService>();
             ServiceLocator.SetLocatorProvider(() => new UnityServiceLocator(container));
 
             Shell shell = new Shell(container.Resolve<IEventAggregator>());

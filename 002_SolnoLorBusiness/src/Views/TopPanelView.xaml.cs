@@ -1,4 +1,7 @@
+using System.Windows;
 using System.Windows.Input;
+using SolnoLor.Business.Common;
+using SolnoLor.Business.Views.Dialogs;
 
 namespace SolnoLor.Business.Views
 {
@@ -7,9 +10,29 @@ namespace SolnoLor.Business.Views
     /// </summary>
     public partial class TopPanelView : System.Windows.Controls.UserControl
     {
+        /// <summary>
+        /// The label shows the signed-in user: the real name when the start gave one, else the
+        /// account.
+        /// </summary>
         public TopPanelView()
         {
             InitializeComponent();
+            label.Content = string.IsNullOrEmpty(Context.userRealName) ? Context.username : Context.userRealName;
+        }
+
+        private void PersonalCenter_Click(object sender, RoutedEventArgs e)
+        {
+            new PersonalCenter { Owner = Window.GetWindow(this) }.ShowDialog();
+        }
+
+        private void ChatOnline_Click(object sender, RoutedEventArgs e)
+        {
+            new ChatOnline { Owner = Window.GetWindow(this) }.ShowDialog();
+        }
+
+        private void DisclaimerNotice_Click(object sender, RoutedEventArgs e)
+        {
+            new DisclaimerNotice { Owner = Window.GetWindow(this) }.ShowDialog();
         }
 
         /// <summary>

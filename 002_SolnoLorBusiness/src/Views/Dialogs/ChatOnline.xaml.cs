@@ -6,6 +6,7 @@ using System.Windows.Interop;
 using System.Windows.Navigation;
 using System.Reflection;
 using Unity;
+using SolnoLor.Business.ViewModels.Dialogs;
 
 namespace SolnoLor.Business.Views.Dialogs
 {
@@ -25,6 +26,15 @@ namespace SolnoLor.Business.Views.Dialogs
             // between loads.
             this.webBrowser.Navigating += new NavigatingCancelEventHandler(webBrowser_Navigating);
             this.webBrowser.MessageHook += new HwndSourceHook(webBrowser_MessageHook);
+            // WebBrowser.Source can't be bound, so the page is opened here, once the window is up.
+            this.Loaded += (sender, e) =>
+            {
+                string url = ((ChatOnlineViewModel)DataContext).contactUrl;
+                if (!string.IsNullOrEmpty(url))
+                {
+                    this.webBrowser.Navigate(url);
+                }
+            };
         }
         void webBrowser_Navigating(object sender, NavigatingCancelEventArgs e)
         {

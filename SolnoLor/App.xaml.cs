@@ -76,6 +76,10 @@ namespace SolnoLor
             string value;
             if (param.TryGetValue("companyCode", out value)) Context.companycode = value;
             if (param.TryGetValue("userName", out value)) Context.username = value;
+            if (param.TryGetValue("companyName", out value)) Context.companyfullname = value;
+            if (param.TryGetValue("companySimpleName", out value)) Context.companySimpleName = value;
+            if (param.TryGetValue("userRealName", out value)) Context.userRealName = value;
+            if (param.TryGetValue("contactUrl", out value)) Context.contactUrl = value;
             if (param.TryGetValue("accessToken", out value)) Context.accessToken = value;
             if (param.TryGetValue("enterpriseUrl", out value)) Context.enterpriseUrl = value.TrimEnd('/');
             if (param.TryGetValue("cloudUrl", out value)) Context.cloudUrl = value.TrimEnd('/') + "/";

@@ -72,12 +72,13 @@ namespace SolnoLor.Business.Common
         }
 
         /// <summary>
-        /// The value under key as a string; "" when the key is missing or null.
+        /// The value under key as a string; null when the key is missing or null (callers test for
+        /// null, a missing number reads as 0, a top-level motion keeps a null father_motion_id).
         /// </summary>
         public static string GetMapStringValue(JToken token, string key)
         {
             JToken value = token[key];
-            return value == null || value.Type == JTokenType.Null ? "" : value.ToString();
+            return value == null || value.Type == JTokenType.Null ? null : value.ToString();
         }
 
         /// <summary>

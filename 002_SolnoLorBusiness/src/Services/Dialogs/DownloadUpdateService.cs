@@ -119,9 +119,9 @@ namespace SolnoLor.Business.Services.Dialogs
                     return -2;
                 }
 
-                m_Logger.Info(string.Format("将压缩包从：{0},解压到：{1} 开始", localUrl, "C:\\YDMTG\\Update\\"));
+                m_Logger.Info(string.Format("将压缩包从：{0},解压到：{1} 开始", localUrl, Constant.UPDATE_PATH));
 
-                SharpZip.DecomparessFile(localUrl, "C:\\YDMTG\\Update\\", null);
+                SharpZip.DecomparessFile(localUrl, Constant.UPDATE_PATH, null);
 
                 m_Logger.Info(string.Format("将压缩包解压 结束"));
 

@@ -148,6 +148,7 @@ namespace CloudServer
                 {
                     return Failure("E02", "data is not JSON");
                 }
+                Console.WriteLine("  data=" + form["data"]);
                 lock (Received)
                 {
                     Received.Add(new KeyValuePair<string, NameValueCollection>(name, form));

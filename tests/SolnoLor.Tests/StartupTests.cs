@@ -84,34 +84,80 @@ namespace SolnoLor.Tests
             Assert.Equal(0, Count("motion_info_table"));
         }
 
+        /// <summary>
+        /// MeetingLoadingScreenViewModel.LoadEventAsync without its screen updates, for a meeting the
+        /// cloud has (new or already local). Its DAO is internal, so it is called by reflection.
+        /// </summary>
+        private static void OpenMeeting(string meetingId)
+        {
+            Context.currentMeetingID = meetingId;
+            Context.currentMeetingProcess = Constant.MEETING_PROCESS.NOTSTARTED;
+            Type daoType = typeof(SplashScreenDAO).Assembly.GetType("SolnoLor.Business.DAO.Home.MeetingLoadingScreenDAO");
+            object meetingDao = Activator.CreateInstance(daoType, true);
+            MeetingInfoNetDTO net = new MeetingInfoNetDTO();
+            object[] local = { null };
+            string error = null;
+            DBService.beginTrans();
+            int localStatus = (int)daoType.GetMethod("loadMeetingDataByMeetingid").Invoke(meetingDao, local);
+            Assert.Equal(0, new MeetingLoadingScreenService().loadMeetingDataByMeetingid(new HTTPRequestService(), ref net, ref error));
+            if (localStatus == 0)
+            {
+                new SplashScreenDAO().UpdateSingleDataBasedOnChangeFlag(net, (meetingInfoEntity)local[0]);
+            }
+            else
+            {
+                new SplashScreenDAO().AddNewMeetingSingleDataToDB(net);
+            }
+            DBService.commitTrans();
+            decimal progress = (decimal)daoType.GetMethod("LoadcurrentMeetingProgress").Invoke(meetingDao, null);
+            if (progress != 0)
+            {
+                Context.currentMeetingProcess = (Constant.MEETING_PROCESS)progress;
+            }
+            new ComProcessServices().updateMeetingProcess(meetingId, Constant.MEETING_PROCESS.BASIC_INFO, progress != 0);
+            Context.rootNodeMotion = new MotionTreeNode().createMotionTree(meetingId);
+        }
+
+        private static long MeetingProcess()
+        {
+            return Convert.ToInt64(DBService.GetSingle("SELECT meeting_process FROM meeting_process_info_table"));
+        }
+
         [Fact]
         public void OpenMeeting_StoresMeetingMotionsMutexDirectorsLawyers_AndBuildsMotionTree()
         {
             StartCloud();
-            Context.currentMeetingID = "M2024001";
-            Context.currentMeetingProcess = Constant.MEETING_PROCESS.NOTSTARTED;
-            // MeetingLoadingScreenViewModel.LoadEventAsync, new meeting branch (its DAO is internal).
-            object meetingDao = Activator.CreateInstance(typeof(SplashScreenDAO).Assembly.GetType("SolnoLor.Business.DAO.Home.MeetingLoadingScreenDAO"), true);
-            MeetingInfoNetDTO net = new MeetingInfoNetDTO();
-            string error = null;
-            DBService.beginTrans();
-            object[] local = { null };
-            Assert.Equal(-2, (int)meetingDao.GetType().GetMethod("loadMeetingDataByMeetingid").Invoke(meetingDao, local));
-            Assert.Equal(0, new MeetingLoadingScreenService().loadMeetingDataByMeetingid(new HTTPRequestService(), ref net, ref error));
-            new SplashScreenDAO().AddNewMeetingSingleDataToDB(net);
-            DBService.commitTrans();
-            Assert.Equal(0m, (decimal)meetingDao.GetType().GetMethod("LoadcurrentMeetingProgress").Invoke(meetingDao, null));
-            new ComProcessServices().updateMeetingProcess(Context.currentMeetingID, Constant.MEETING_PROCESS.BASIC_INFO, false);
-            Context.rootNodeMotion = new MotionTreeNode().createMotionTree(Context.currentMeetingID);
+
+            OpenMeeting("M2024001");
 
             Assert.Equal("2024年第一次临时股东大会", DBService.GetSingle("SELECT meeting_name FROM meeting_info_table WHERE meeting_id = 'M2024001'"));
             Assert.Equal(6, Count("motion_info_table"));
             Assert.Equal(2, Count("mutex_motion_table"));
             Assert.Equal(3, Count("directors_info_table"));
             Assert.Equal(2, Count("lawyer_table"));
-            Assert.Equal(110L, Convert.ToInt64(DBService.GetSingle("SELECT meeting_process FROM meeting_process_info_table")));
+            Assert.Equal(110, MeetingProcess());
             Assert.Equal(4, Context.rootNodeMotion.GetChildNodeCount());
             Assert.Equal("B04", Context.rootNodeMotion.findNodeById("B0402").getParentNode().motionID);
+        }
+
+        [Fact]
+        public void OpenMeetingAgain_AfterCloudVersionRise_ReloadsMotionsAndStepsProgressBack()
+        {
+            JObject data = StartCloud();
+            OpenMeeting("M2024001");
+            DBService.ExecuteSql("UPDATE meeting_process_info_table SET meeting_process = 210");
+            JObject meeting = (JObject)data["companies"][0]["meetings"][0];
+            meeting["version"] = 2;
+            meeting["motions"].First(m => (string)m["motionId"] == "B03").Remove();
+            meeting["exclusiveBills"].Last.Remove();
+            File.WriteAllText("cloud-data.json", data.ToString());
+
+            OpenMeeting("M2024001");
+
+            Assert.Equal(5, Count("motion_info_table"));
+            Assert.Equal(1, Count("mutex_motion_table"));
+            Assert.Equal(130, MeetingProcess());
+            Assert.Equal(2L, Convert.ToInt64(DBService.GetSingle("SELECT version FROM meeting_info_table")));
         }
 
         [Fact]

@@ -112,7 +112,9 @@ INSERT INTO motion_net_count_detail_table (meeting_id, motion_id, a_net_agree_cn
         public void ExportWord_FillsMotionNamesAndFiguresFromTemplate()
         {
             NewMeeting();
-            // As the start does: the template source compiled to the .dfw the export loads.
+            // As the start does: the template source compiled to the .dfw the export loads. Under
+            // Mono the path's closing '\' is no separator, so it is pointed at the copied folder.
+            string templatePath = Constant.TEMPLATE_PATH;
             Constant.TEMPLATE_PATH = Path.Combine(TestEnv.BinDir, "Template") + Path.DirectorySeparatorChar;
             string dfw = Constant.TEMPLATE_PATH + "exportWordMeetingResultTemplate.dfw";
             if (!File.Exists(dfw))
@@ -121,7 +123,10 @@ INSERT INTO motion_net_count_detail_table (meeting_id, motion_id, a_net_agree_cn
             }
             string path = Path.GetFullPath("result.docx");
 
-            Assert.True(new MTGProgressMeetingResultService().exportWordFile(path), string.Join("\n", messages));
+            bool exported = new MTGProgressMeetingResultService().exportWordFile(path);
+            Constant.TEMPLATE_PATH = templatePath;
+
+            Assert.True(exported, string.Join("\n", messages));
 
             using (WordprocessingDocument doc = WordprocessingDocument.Open(path, false))
             {

@@ -285,6 +285,12 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
         {
 
             WaittingDlgHelper.CloseWaitDialog(window);
+            // An upload that throws (no connection, a reply that is not JSON) ends here with
+            // e.Error set and sErrMsg unset: it failed.
+            if (e.Error != null)
+            {
+                sErrMsg = e.Error.GetBaseException().Message;
+            }
             // The window field is shared with the Excel export, so starting both at once can close
             // the wait dialog on a different window.
             if (string.IsNullOrEmpty(sErrMsg))//成功

@@ -50,6 +50,11 @@ namespace SolnoLor.Business.Views.MTGProgress
             rtbMeetingResult.Document.Blocks.Clear();
             //取得议案投票信息
             proposal_result_infos = _service.getMeetingMontionResultInfo();
+            // A meeting without motions gives null: nothing to show.
+            if (proposal_result_infos == null)
+            {
+                return;
+            }
             //设置显示区域
             section = new Section();
             //取得议案结果信息

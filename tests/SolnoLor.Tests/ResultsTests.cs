@@ -85,27 +85,30 @@ INSERT INTO motion_net_count_detail_table (meeting_id, motion_id, a_net_agree_cn
         public void ExportExcel_WritesSheetsWithFiguresAndPassRules()
         {
             NewMeeting();
-            string path = Path.GetFullPath("result.xlsx");
 
-            // exportExcelFile(path, window) names a WPF type Mono can't load; its steps for A shares are run as it runs them.
-            MTGProgressMeetingResultService service = new MTGProgressMeetingResultService();
-            foreach (string step in new[] { "makeSummaryAttendanceAndVotingData", "makeSummaryVoteResultsData", "makeSmallAndMediumShareholdersVoteResultsData", "makeLiveVoteResultsData", "makeNetVoteResultsData" })
-            {
-                typeof(MTGProgressMeetingResultService).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
-            }
-            typeof(MTGProgressMeetingResultService).GetMethod("exportDataToExcelFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { path });
+            XSSFWorkbook book = ExportExcel();
+            Assert.Equal(new[] { "出席及表决情况汇总", "表决结果汇总", "中小股东表决结果", "现场表决结果", "网络表决结果" }, SheetNames(book));
+            ISheet sheet = book.GetSheet("表决结果汇总");
+            // Ordinary motion passes over 1/2; the special one fails at 60% (under 2/3).
+            Assert.Equal(new[] { "1.00", "关于利润分配的议案", "--", "10,000", "7,000", "70.0000%", "2,500", "25.0000%", "500", "5.0000%", "通过" }, Cells(sheet.GetRow(2), 11));
+            Assert.Equal(new[] { "2.00", "60.0000%", "不通过" }, new[] { Cells(sheet.GetRow(3), 11)[0], Cells(sheet.GetRow(3), 11)[5], Cells(sheet.GetRow(3), 11)[10] });
+            Assert.Equal(new[] { "3.01", "9,000", "90.0000%" }, new[] { Cells(sheet.GetRow(5), 6)[0], Cells(sheet.GetRow(5), 6)[4], Cells(sheet.GetRow(5), 6)[5] });
+        }
 
-            using (FileStream stream = File.OpenRead(path))
-            {
-                XSSFWorkbook book = new XSSFWorkbook(stream);
-                Assert.Equal(new[] { "出席及表决情况汇总", "表决结果汇总", "中小股东表决结果", "现场表决结果", "网络表决结果" },
-                    Enumerable.Range(0, book.NumberOfSheets).Select(i => book.GetSheetName(i)));
-                ISheet sheet = book.GetSheet("表决结果汇总");
-                // Ordinary motion passes over 1/2; the special one fails at 60% (under 2/3).
-                Assert.Equal(new[] { "1.00", "关于利润分配的议案", "--", "10,000", "7,000", "70.0000%", "2,500", "25.0000%", "500", "5.0000%", "通过" }, Cells(sheet.GetRow(2), 11));
-                Assert.Equal(new[] { "2.00", "60.0000%", "不通过" }, new[] { Cells(sheet.GetRow(3), 11)[0], Cells(sheet.GetRow(3), 11)[5], Cells(sheet.GetRow(3), 11)[10] });
-                Assert.Equal(new[] { "3.01", "9,000", "90.0000%" }, new[] { Cells(sheet.GetRow(5), 6)[0], Cells(sheet.GetRow(5), 6)[4], Cells(sheet.GetRow(5), 6)[5] });
-            }
+        [Fact]
+        public void ExportExcel_AAndBShares_AddsSheetsPerClass()
+        {
+            NewMeeting();
+            Context.a_b_distinguish = "2";
+            DBService.ExecuteSql(@"UPDATE implication_holder_table SET a_b_distinguish = 1 WHERE holder_name = '李四';
+UPDATE holder_vote_detail_table SET a_b_distinguish = 1 WHERE holder_name = '李四';
+UPDATE holding_total_info_table SET b_total_cnt = 50000;");
+
+            XSSFWorkbook book = ExportExcel();
+            Assert.Equal(11, book.NumberOfSheets);
+            Assert.Equal(new[] { "A股表决结果汇总", "B股表决结果汇总", "A股现场表决结果", "B股现场表决结果", "A股网络表决结果", "B股网络表决结果" }, SheetNames(book).Skip(5));
+            // B shares: 李四's 2,000 live shares against motion 1.00, no B net votes.
+            Assert.Equal(new[] { "1.00", "关于利润分配的议案", "--", "2,000", "0", "0.0000%", "2,000", "100.0000%" }, Cells(book.GetSheet("B股表决结果汇总").GetRow(2), 8));
         }
 
         [Fact]
@@ -154,6 +157,39 @@ INSERT INTO motion_net_count_detail_table (meeting_id, motion_id, a_net_agree_cn
             string printed = Directory.GetFiles(".", "*.txt").Select(File.ReadAllText).Single();
             Assert.Contains("2024年第一次临时股东大会", printed);
             Assert.Contains("\t3\t9,000\t玖仟\t100,000\t壹拾万\t9.0000", printed);
+        }
+
+        /// <summary>
+        /// exportExcelFile(path, window) names a WPF type Mono can't load: its steps are run here
+        /// as it runs them, and the written file is read back.
+        /// </summary>
+        private XSSFWorkbook ExportExcel()
+        {
+            MTGProgressMeetingResultService service = new MTGProgressMeetingResultService();
+            List<object[]> steps = new[] { "makeSummaryAttendanceAndVotingData", "makeSummaryVoteResultsData", "makeSmallAndMediumShareholdersVoteResultsData", "makeLiveVoteResultsData", "makeNetVoteResultsData" }
+                .Select(name => new object[] { name, null }).ToList();
+            if (Context.a_b_distinguish == "2")
+            {
+                foreach (string name in new[] { "makeSummaryVoteResultsByAOrBData", "makeLiveVoteResultsByAOrBData", "makeNetVoteResultsByAOrBData" })
+                {
+                    steps.Add(new object[] { name, new object[] { 0 } });
+                    steps.Add(new object[] { name, new object[] { 1 } });
+                }
+            }
+            steps.Add(new object[] { "exportDataToExcelFile", new object[] { Path.GetFullPath("result.xlsx") } });
+            foreach (object[] step in steps)
+            {
+                typeof(MTGProgressMeetingResultService).GetMethod((string)step[0], BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(service, (object[])step[1]);
+            }
+            using (FileStream stream = File.OpenRead("result.xlsx"))
+            {
+                return new XSSFWorkbook(stream);
+            }
+        }
+
+        private static string[] SheetNames(XSSFWorkbook book)
+        {
+            return Enumerable.Range(0, book.NumberOfSheets).Select(i => book.GetSheetName(i)).ToArray();
         }
 
         private static string[] Cells(IRow row, int count)

@@ -66,13 +66,10 @@ namespace SolnoLor.Business.Common.ComWaitting
         };
         public static void CloseWaitDialog(Window win)
         {
-            if (win == null) return;
             win.Dispatcher.Invoke(action);
         }
         public static void SetWaitDialogTitle(Window win, string strTitle = "")
         {
-            // No active window (the callers pass the active one, or null): no dialog to retitle.
-            if (win == null) return;
             win.Dispatcher.Invoke(() =>
             {
                 // An empty title leaves the current text unchanged.

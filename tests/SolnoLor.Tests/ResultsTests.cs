@@ -1,11 +1,16 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using CloudServer;
+using Newtonsoft.Json.Linq;
 using System.Reflection;
 using DocumentFormat.OpenXml.Packaging;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using SolnoLor.Business.Common;
+using SolnoLor.Business.Common.Services;
 using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Services.Dialogs;
 using SolnoLor.Business.Services.MTGProgress;
@@ -195,6 +200,40 @@ UPDATE holding_total_info_table SET b_total_cnt = 50000;");
         private static string[] Cells(IRow row, int count)
         {
             return Enumerable.Range(0, count).Select(i => row.GetCell(i) == null ? "" : row.GetCell(i).StringCellValue).ToArray();
+        }
+
+        [Fact]
+        public void Archive_PostsMeetingBillsAndAttendanceToTheCloud()
+        {
+            NewMeeting();
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            Server cloud = new Server(port, Path.Combine(TestEnv.BinDir, "cloud-data.json"));
+            cloud.Start();
+            try
+            {
+                Context.enterpriseUrl = "http://127.0.0.1:" + port;
+                Context.accessToken = "TOKEN";
+                Context.rootNodeMotion = new MotionTreeNode().createMotionTree("M1");
+                // doUploadData's steps, without the titles it sets on the WPF wait dialog.
+                MTGProgressUploadService service = new MTGProgressUploadService();
+                MTGProgressUploadMeetingDTO meeting = new MTGProgressUploadMeetingDTO();
+                List<MTGProgressUploadBillDataDTO> bills = new List<MTGProgressUploadBillDataDTO>();
+                MTGProgressUploadAttendMeetingDTO attend = new MTGProgressUploadAttendMeetingDTO();
+                service.getUploadData(ref meeting, ref bills, ref attend);
+                string error = "";
+                Assert.Equal(new[] { 0, 0, 0 }, new[] { service.uploadMeetingInfo(meeting, ref error), service.uploadBillData(bills, ref error), service.uploadAttendMeetingInfo(attend, ref error) });
+
+                Assert.Equal(new[] { "saveHolderAttendMeetingInfo", "saveBillData", "saveAttendMeetingIfo" }, cloud.Received.Select(r => r.Key));
+                Assert.Equal("M1", (string)JArray.Parse(cloud.Received[0].Value["data"])[0]["meetingId"]);
+                Assert.Contains(JArray.Parse(cloud.Received[1].Value["data"]), b => (string)b["billId"] == "m1");
+            }
+            finally
+            {
+                cloud.Stop();
+            }
         }
     }
 }

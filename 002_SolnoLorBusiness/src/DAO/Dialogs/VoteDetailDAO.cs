@@ -50,6 +50,7 @@ namespace SolnoLor.Business.DAO.Dialogs
                                                   ,nvdt.collection_account_waiver_cnt AS waiver_cnt
                                                   ,vscd.project_name AS vote_result
                                                   ,IFNULL(lncmt.if_live_net, 99) AS live_net
+                                                  ,IFNULL(lncmt.if_live_net, 99) AS vote_status
                                                   ,nvdt.non_vote_cnt AS non_vote_cnt
                                                   ,nvdt.vote_time AS vote_time
                                                   ,IFNULL(nvdt.vote_mode,99) AS vote_mode
@@ -107,6 +108,7 @@ namespace SolnoLor.Business.DAO.Dialogs
                                              ,hvdt.holder_account_waiver_cnt AS waiver_cnt
                                              ,vscd.project_name AS vote_result
                                              ,IFNULL(lncmt.if_live_net, 99) AS live_net
+                                             ,IFNULL(lncmt.if_live_net, 99) AS vote_status
                                              ,0 AS non_vote_cnt
                                              ,hvdt.update_time AS vote_time
                                              ,0 AS vote_mode
@@ -201,6 +203,7 @@ namespace SolnoLor.Business.DAO.Dialogs
                                                   ,nvdt.collection_account_waiver_cnt AS waiver_cnt
                                                   ,vscd.project_name AS vote_result
                                                   ,IFNULL(lncmt.if_live_net, 99) AS live_net 
+                                                  ,IFNULL(lncmt.if_live_net, 99) AS vote_status
                                                   ,nvdt.non_vote_cnt AS non_vote_cnt
                                                   ,nvdt.vote_time AS vote_time
                                                   ,IFNULL(nvdt.vote_mode,99) AS vote_mode
@@ -272,6 +275,7 @@ namespace SolnoLor.Business.DAO.Dialogs
                                              ,hvdt.holder_account_waiver_cnt AS waiver_cnt
                                              ,vscd.project_name AS vote_result
                                              ,IFNULL(lncmt.if_live_net, 99) AS live_net 
+                                             ,IFNULL(lncmt.if_live_net, 99) AS vote_status
                                              ,0 AS non_vote_cnt
                                              ,hvdt.update_time AS vote_time
                                              ,0 AS vote_mode

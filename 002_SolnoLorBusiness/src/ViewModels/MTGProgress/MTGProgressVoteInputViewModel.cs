@@ -472,8 +472,8 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
         {
             m_Logger.Info("导出现场上传文件事件 开始");
             /* 完成情况统计 */
-            long _attendTotalAccount = long.Parse(TotalList.Last().attend_total_account);
-            long _tkpPersonNum = long.Parse(TotalList.Last().ticket_person_cnt);
+            long _attendTotalAccount = long.Parse(TotalList.Last().attend_total_account, System.Globalization.NumberStyles.AllowThousands);
+            long _tkpPersonNum = long.Parse(TotalList.Last().ticket_person_cnt, System.Globalization.NumberStyles.AllowThousands);
             string _sMsg = string.Empty;
             /* 表决票人数为0的情况下 */
             if (_tkpPersonNum == 0)

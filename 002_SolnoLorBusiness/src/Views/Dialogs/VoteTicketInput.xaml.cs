@@ -15,6 +15,8 @@ namespace SolnoLor.Business.Views.Dialogs
         {
             // Must stay first: controls declared in the XAML do not exist before this call.
             InitializeComponent();
+            // A vote count typed into a cumulative row recounts the votes left once the cell is left.
+            dataGrid.CurrentCellChanged += (sender, e) => ((VoteTicketInputViewModel)DataContext).changeVoteCntCmd.Execute(dataGrid);
         }
     }
 }

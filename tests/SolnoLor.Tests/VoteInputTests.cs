@@ -21,7 +21,7 @@ using Xunit;
 namespace SolnoLor.Tests
 {
     /// <summary>
-    /// On-site jobs J9-J20 (notes/live.md): printing, paper vote entry, live and overall totals.
+    /// On-site jobs J9-J19 (notes/live.md): printing, paper vote entry, live and overall totals.
     /// </summary>
     [Collection("db")]
     public class VoteInputTests
@@ -103,14 +103,8 @@ namespace SolnoLor.Tests
 
             Assert.Equal("临时股东大会", ComGetPrintInfoServices.getMeetingName());
             Assert.Equal(new[] { "1,000", "2,500", "800" }, new MTGInfoAttendRegisterFinishService().getSignHolderDatas().Select(row => row.holding_cnt_report).OrderBy(s => s));
-            ReportDirectorSignTableDTOAssert(new MTGProgressLiveSignService().getDirectorDatas().Single());
-        }
-
-        private static void ReportDirectorSignTableDTOAssert(Business.DTO.Reports.ReportDirectorSignTableDTO director)
-        {
-            Assert.Equal("张三", director.directors_name);
-            Assert.Equal("1,000", director.holding_cnt);
-            Assert.Equal("1.00%", director.holding_cnt_ratio);
+            var director = new MTGProgressLiveSignService().getDirectorDatas().Single();
+            Assert.Equal(new[] { "张三", "1,000", "1.00%" }, new[] { director.directors_name, director.holding_cnt, director.holding_cnt_ratio });
         }
 
         [Fact]

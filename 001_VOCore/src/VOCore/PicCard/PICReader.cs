@@ -177,7 +177,7 @@ namespace VOCore.PicCard
         /// <summary>
         /// 表示端口是否已经初始化
         /// </summary>
-        private int iIfOpen = 1;
+        private int iIfOpen = 0; // nothing calls SDT_OpenPort, so each call opens the port itself
 
         /// <summary>
         /// 存放设备序列号
@@ -337,8 +337,8 @@ namespace VOCore.PicCard
         /// </summary>
         public Int32 GetSAMIDToStr()
         {
-            // The SAM ID is written into strSAMID, whose capacity is 65. iIfOpen is always 1,
-            // telling the reader the port is already open.
+            // The SAM ID is written into strSAMID, whose capacity is 65. iIfOpen is always 0,
+            // telling the reader to open the port for the call.
             return SDT_GetSAMIDToStr(_iPortNo, this.strSAMID, this.iIfOpen);
         }
 

@@ -10,6 +10,7 @@ using MessageBoxResult = VOUI.Controls.MessageBoxResult;
 using SolnoLor.Business.Common;
 using SolnoLor.Business.Common.Services;
 using SolnoLor.Business.Converters.Framework;
+using SolnoLor.Business.DTO.Common;
 using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.DTO.MTGProgress;
 using SolnoLor.Business.Services.MTGProgress;
@@ -82,6 +83,7 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
         public DelegateCommand<DataGrid> DeleteLawyerCommand { get; private set; }
         public DelegateCommand<string> PreviewCommand { get; private set; }
         public DelegateCommand<DataGrid> PreviewVoteTicketCommand { get; private set; }
+        public DelegateCommand<string> BatchPrintTicketsCommand { get; private set; }
         public DelegateCommand ViewMeetingStartWordsCommand { get; private set; }
         public DelegateCommand NextCommand { get; private set; }
 
@@ -106,6 +108,7 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
             DeleteLawyerCommand = new DelegateCommand<DataGrid>(deleteLawyerEvent);
             PreviewCommand = new DelegateCommand<string>(type => openPreview((REPORT_PREVIEW_TYPE)Enum.Parse(typeof(REPORT_PREVIEW_TYPE), type), null));
             PreviewVoteTicketCommand = new DelegateCommand<DataGrid>(dg => { if (dg.SelectedItem != null) openPreview(REPORT_PREVIEW_TYPE.VOTE_TABLE, dg.SelectedItem); });
+            BatchPrintTicketsCommand = new DelegateCommand<string>(batchPrintTicketsEvent);
             ViewMeetingStartWordsCommand = new DelegateCommand(viewMeetingStartWordsEvent);
             NextCommand = new DelegateCommand(nextEvent);
 
@@ -387,6 +390,28 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
             m_Logger.Info("现场签到 预览 " + type);
             // PreviewTable comes into the build with the report DataSets; then these lines open it:
             // PreviewTable win = new PreviewTable(type, udata);
+            // showDialog(win);
+        }
+
+        /// <summary>
+        /// 批量打印表决票到默认打印机："1" 空白表决票，否则勾选的出席股东的表决票
+        /// </summary>
+        private void batchPrintTicketsEvent(string blank)
+        {
+            bool blDoFlg = blank == "1";
+            // 表决票的出席股数印的是holding_cnt，这里传出席股数
+            List<ComGetPrintInfoDTO> holders = SignHolderList.Where(x => x.SelectedRow && x.attend_type != (int)ATTEND_TYPE.ATTEND_NO)
+                .Select(x => new ComGetPrintInfoDTO { SelectedRow = true, holder_name = x.holder_name, certificate_id = x.certificate_id,
+                    a_b_distinguish = x.a_b_distinguish_hid, min_security_account = x.min_security_account, holding_cnt = x.attend_cnt }).ToList();
+            if (!blDoFlg && holders.Count == 0)
+            {
+                return;
+            }
+            m_Logger.Info("现场签到 批量打印表决票 " + holders.Count);
+            // PrintBlankVoteTickets comes into the build with the report DataSets; then these lines open it:
+            // PrintBlankVoteTickets win = new PrintBlankVoteTickets();
+            // ((PrintBlankVoteTicketsViewModel)win.DataContext).Initializing(new System.Drawing.Printing.PrinterSettings().PrinterName,
+            //     ComGetPrintInfoServices.getMutexMotionInfo(), ComGetPrintInfoServices.getVoteDataList(), blDoFlg, holders);
             // showDialog(win);
         }
 

@@ -16,9 +16,6 @@ namespace SolnoLor.Business.ViewModels.Dialogs
     /// </summary>
     public class ReadPersonInfoByIdCardViewModel : ViewModelBase
     {
-        // 身份证照片的输出路径
-        private static readonly string PHOTO_PATH = Path.Combine(Path.GetTempPath(), "idcard.bmp");
-
         private const string READ_PANEL = "gdRead", ERROR_PANEL = "gdError", RESULT_PANEL = "gdResult";
 
         private ReadPersonInfoByIdCardService _service;
@@ -74,7 +71,9 @@ namespace SolnoLor.Business.ViewModels.Dialogs
         {
             m_Logger.Info("身份证读卡 读取 开始");
             PidCardInfStruct card = new PidCardInfStruct();
-            READ_IDCARD_RESULT_KBN kbn = readCard(ref card);
+            // 每次读卡一个照片文件，画面不会显示缓存的上一张照片
+            string photo = Path.Combine(Path.GetTempPath(), "idcard" + DateTime.Now.Ticks + ".bmp");
+            READ_IDCARD_RESULT_KBN kbn = readCard(ref card, photo);
             if (kbn != READ_IDCARD_RESULT_KBN.RESULT_OK)
             {
                 showPanel(ERROR_PANEL);
@@ -97,7 +96,7 @@ namespace SolnoLor.Business.ViewModels.Dialogs
             CardText = "姓名：" + person.holder_name + "\n性别：" + person.holder_Sex + "\n民族：" + person.holder_Nation
                 + "\n住址：" + person.holder_Address + "\n证件号码：" + person.certificate_id
                 + "\n签发机关：" + person.holder_Department + "\n有效期限：" + person.expiry_date;
-            PhotoPath = PHOTO_PATH;
+            PhotoPath = photo;
 
             if (_flag == (int)READ_IDCARD_FLG.READ_IDCARD_FLG_ADDMANDATARY)
             {
@@ -134,12 +133,12 @@ namespace SolnoLor.Business.ViewModels.Dialogs
         /// <summary>
         /// 通过读卡器读取身份证，结果码转换为READ_IDCARD_RESULT_KBN
         /// </summary>
-        private READ_IDCARD_RESULT_KBN readCard(ref PidCardInfStruct card)
+        private READ_IDCARD_RESULT_KBN readCard(ref PidCardInfStruct card, string photo)
         {
             int ret;
             try
             {
-                ret = new ICardHardwareIO().GetDataFromUsbPICReader(ref card, PHOTO_PATH);
+                ret = new ICardHardwareIO().GetDataFromUsbPICReader(ref card, photo);
             }
             catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException || ex is BadImageFormatException)
             {

@@ -84,7 +84,7 @@ namespace SolnoLor.Business.Services.Dialogs
                 // For an A-share meeting the first selected path containing "-B" ends the loop,
                 // and later files in the selection are not added; the reverse applies for B
                 // shares.
-                if (Context.a_b_distinguish.Equals(Constant.A_B_SHARES_TYPE.A_SHARES))
+                if (Context.a_b_distinguish == ((int)Constant.A_B_SHARES_TYPE.A_SHARES).ToString())
                 {
                     if (url.Contains("-B"))
                     {
@@ -92,7 +92,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     }
                 }
                 else if (
-                    Context.a_b_distinguish.Equals(Constant.A_B_SHARES_TYPE.B_SHARES))
+                    Context.a_b_distinguish == ((int)Constant.A_B_SHARES_TYPE.B_SHARES).ToString())
                 {
                     if (url.Contains("-A"))
                     {
@@ -1163,7 +1163,11 @@ namespace SolnoLor.Business.Services.Dialogs
             // The argument must end with one separator character, which is cut off. The folder and
             // everything under it, including extracted zips, is deleted and then recreated empty.
             DirectoryInfo folder = new DirectoryInfo(fileUrlConstant.Substring(0, fileUrlConstant.Count() - 1));
-            folder.Delete(true);
+            // Nothing creates the folder beforehand (a run without zips has none).
+            if (folder.Exists)
+            {
+                folder.Delete(true);
+            }
             Directory.CreateDirectory(fileUrlConstant.Substring(0, fileUrlConstant.Count() - 1));
         }
 

@@ -235,7 +235,7 @@ namespace SolnoLor.Business.ViewModels.Dialogs
                 CloseStatus = true;
                 // On failure the temporary working folder is cleared so a retry starts without
                 // leftover files.
-                service.deleteFile("C:\\YDMTG\\TMP\\");
+                service.deleteFile(Constant.TMP_PATH);
                 return rs;
             }
             m_Logger.Info(string.Format("网络文件导入主程序入口 退出 无异常"));

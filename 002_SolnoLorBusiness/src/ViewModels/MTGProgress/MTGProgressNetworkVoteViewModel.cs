@@ -210,7 +210,7 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
             {
                 Utility.ShowMessage(MessageInfo.getMessageInfo("E0009"), VOUI.Controls.MessageBoxButton.Ok, "温馨提示", "确认", "取消", "是", "否");
                 selected_index = 0;
-                RaisePropertyChanged("Selected_index");
+                RaisePropertyChanged("Selected_Index");
             }else{
                 ComProcessServices com = new ComProcessServices();
                 // The meeting process is updated before navigating, so the vote menu opens with
@@ -236,16 +236,16 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
             {
                 Utility.ShowMessage(MessageInfo.getMessageInfo("E0009"), VOUI.Controls.MessageBoxButton.Ok, "温馨提示", "确认", "取消", "是", "否");
                 selected_index = 0;
-                RaisePropertyChanged("Selected_index");
+                RaisePropertyChanged("Selected_Index");
             }
             else if (MenuCntChangeCheck() == 0)
             {
                 selected_index = 1;
-                RaisePropertyChanged("Selected_index");
+                RaisePropertyChanged("Selected_Index");
             }
             else {
                 selected_index = 0;
-                RaisePropertyChanged("Selected_index");
+                RaisePropertyChanged("Selected_Index");
             }
         }
 
@@ -426,11 +426,11 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
                     if (MenuCntChangeCheck() == 0)
                     {
                         selected_index = 1;
-                        RaisePropertyChanged("Selected_index");
+                        RaisePropertyChanged("Selected_Index");
                     }
                     else {
                         selected_index = 0;
-                        RaisePropertyChanged("Selected_index");
+                        RaisePropertyChanged("Selected_Index");
                     }
                 }
             }
@@ -448,7 +448,7 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
             {
                 Utility.ShowMessage(MessageInfo.getMessageInfo("E0009"), VOUI.Controls.MessageBoxButton.Ok, "温馨提示", "确认", "取消", "是", "否");
                 selected_index = 0;
-                RaisePropertyChanged("Selected_index");
+                RaisePropertyChanged("Selected_Index");
                 return 1;
             }
             // The stored record must be read before updateNetworkVote below writes the edited

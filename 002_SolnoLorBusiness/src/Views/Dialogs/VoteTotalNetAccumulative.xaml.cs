@@ -14,6 +14,9 @@ namespace SolnoLor.Business.Views.Dialogs
         {
             // Builds the window from its XAML; keep any added code after this.
             InitializeComponent();
+            // Leaving a text box runs the view model's refresh command held in the box's Tag.
+            AddHandler(LostFocusEvent, new System.Windows.RoutedEventHandler((s, e) =>
+                ((e.OriginalSource as System.Windows.FrameworkElement)?.Tag as System.Windows.Input.ICommand)?.Execute(null)));
         }
     }
 }

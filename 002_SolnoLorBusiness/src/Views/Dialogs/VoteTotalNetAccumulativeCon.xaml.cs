@@ -14,6 +14,9 @@ namespace SolnoLor.Business.Views.Dialogs
         {
             // Loads the XAML first; named elements cannot be used before this returns.
             InitializeComponent();
+            // Leaving a text box runs the view model's refresh command held in the box's Tag.
+            AddHandler(LostFocusEvent, new System.Windows.RoutedEventHandler((s, e) =>
+                ((e.OriginalSource as System.Windows.FrameworkElement)?.Tag as System.Windows.Input.ICommand)?.Execute(null)));
         }
     }
 }

@@ -8,6 +8,9 @@ namespace SolnoLor.Business.Views.Dialogs
         public VoteTotalNetInput()
         {
             InitializeComponent();
+            // Leaving a text box runs the view model's refresh command held in the box's Tag.
+            AddHandler(LostFocusEvent, new System.Windows.RoutedEventHandler((s, e) =>
+                ((e.OriginalSource as System.Windows.FrameworkElement)?.Tag as System.Windows.Input.ICommand)?.Execute(null)));
         }
     }
 }

@@ -1,3 +1,5 @@
+using SolnoLor.Business.ViewModels.Dialogs;
+
 namespace SolnoLor.Business.Views.Dialogs
 {
     /// <summary>
@@ -8,6 +10,8 @@ namespace SolnoLor.Business.Views.Dialogs
         public VotingChannelsConflictChoose()
         {
             InitializeComponent();
+            // However the window closes, the screen behind it reloads.
+            Closed += (s, e) => ((VotingChannelsConflictChooseViewModel)DataContext).Closed();
         }
     }
 }

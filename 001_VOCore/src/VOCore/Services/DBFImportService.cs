@@ -30,7 +30,7 @@ namespace VOCore.Services
                 while ((field = reader.ReadBytes(32)).Length == 32 && field[0] != 0x0D)
                 {
                     int end = Array.IndexOf(field, (byte)0, 0, 11);
-                    dt.Columns.Add(Encoding.ASCII.GetString(field, 0, end < 0 ? 11 : end).Trim(), typeof(string));
+                    dt.Columns.Add(gbk.GetString(field, 0, end < 0 ? 11 : end).Trim(), typeof(string));
                     lengths.Add(field[16]);
                 }
 

@@ -31,11 +31,6 @@ namespace SolnoLor.Business.Services.Dialogs
     class NetDetailImportService : ViewModelBase
     {
         /// <summary>
-        /// 导入At_Vote窗体
-        /// </summary>
-        private Window window;
-
-        /// <summary>
         /// 网络投票导入创建数据库访问对象
         /// </summary>
         private NetDetailImportDAO dao = new NetDetailImportDAO();
@@ -1173,9 +1168,17 @@ namespace SolnoLor.Business.Services.Dialogs
 
         public void toVotingChannelsConflictChoose()
         {
-            window = new VotingChannelsConflictChoose();
+            // 导入At_Vote窗体 (a local: a WPF-typed field keeps the import logic from loading without WPF)
+            Window window = new VotingChannelsConflictChoose();
             ((VotingChannelsConflictChooseViewModel)window.DataContext).Initializing("import");
-            window.Owner = Application.Current.Windows.OfType<Window>().SingleOrDefault(x => x.IsActive);
+            // A loop rather than a lambda: the class's shared lambda cache would hold a WPF-typed field.
+            foreach (Window active in Application.Current.Windows)
+            {
+                if (active.IsActive)
+                {
+                    window.Owner = active;
+                }
+            }
             window.ShowDialog();
         }
 

@@ -191,6 +191,29 @@ INSERT INTO holder_vote_detail_table (meeting_id, holder_name, certificate_id, a
             Assert.Empty(Rows("SELECT * FROM net_vote_detail_table"));
         }
 
+        /// <summary>
+        /// The file dialog answering with the given paths.
+        /// </summary>
+        private class PickFiles : IDialogService
+        {
+            private readonly List<string> files;
+            public PickFiles(params string[] files) { this.files = files.ToList(); }
+            public List<string> ExecuteMultiFileDialog(object owner, string extFilter) { return files; }
+            public string ExecuteSingleFileDialog(object owner, string extFilter) { return null; }
+            public string SaveSingleFileDialog(object owner, string extFilter, string meetingName) { return null; }
+            public string SaveWordFileDialog(object owner, string extFilter, string meetingName) { return null; }
+        }
+
+        [Fact]
+        public void SetFileUrlList_AShareMeeting_StopsAtBShareFiles()
+        {
+            NewMeeting();
+            List<string> urls = new List<string>();
+            ObservableCollection<MTGProgressNetDetailFileInfoDTO> grid = new ObservableCollection<MTGProgressNetDetailFileInfoDTO>();
+            Assert.Equal(0, new NetDetailImportService().setFileUrlList(new PickFiles(Ordinary, "示例科技(000001)-B-普通议题.xls"), ref urls, ref grid));
+            Assert.Equal(new[] { Ordinary }, urls);
+        }
+
         [Fact]
         public void ConflictChoice_UnsetThenNet_CommitsNetworkAndMotionTotals()
         {

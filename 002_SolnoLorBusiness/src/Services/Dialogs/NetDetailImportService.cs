@@ -31,11 +31,6 @@ namespace SolnoLor.Business.Services.Dialogs
     class NetDetailImportService : ViewModelBase
     {
         /// <summary>
-        /// 导入At_Vote窗体
-        /// </summary>
-        private Window window;
-
-        /// <summary>
         /// 网络投票导入创建数据库访问对象
         /// </summary>
         private NetDetailImportDAO dao = new NetDetailImportDAO();
@@ -84,7 +79,7 @@ namespace SolnoLor.Business.Services.Dialogs
                 // For an A-share meeting the first selected path containing "-B" ends the loop,
                 // and later files in the selection are not added; the reverse applies for B
                 // shares.
-                if (Context.a_b_distinguish.Equals(Constant.A_B_SHARES_TYPE.A_SHARES))
+                if (Context.a_b_distinguish == ((int)Constant.A_B_SHARES_TYPE.A_SHARES).ToString())
                 {
                     if (url.Contains("-B"))
                     {
@@ -92,7 +87,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     }
                 }
                 else if (
-                    Context.a_b_distinguish.Equals(Constant.A_B_SHARES_TYPE.B_SHARES))
+                    Context.a_b_distinguish == ((int)Constant.A_B_SHARES_TYPE.B_SHARES).ToString())
                 {
                     if (url.Contains("-A"))
                     {
@@ -1163,15 +1158,27 @@ namespace SolnoLor.Business.Services.Dialogs
             // The argument must end with one separator character, which is cut off. The folder and
             // everything under it, including extracted zips, is deleted and then recreated empty.
             DirectoryInfo folder = new DirectoryInfo(fileUrlConstant.Substring(0, fileUrlConstant.Count() - 1));
-            folder.Delete(true);
+            // Nothing creates the folder beforehand (a run without zips has none).
+            if (folder.Exists)
+            {
+                folder.Delete(true);
+            }
             Directory.CreateDirectory(fileUrlConstant.Substring(0, fileUrlConstant.Count() - 1));
         }
 
         public void toVotingChannelsConflictChoose()
         {
-            window = new VotingChannelsConflictChoose();
+            // 导入At_Vote窗体 (a local: a WPF-typed field keeps the import logic from loading without WPF)
+            Window window = new VotingChannelsConflictChoose();
             ((VotingChannelsConflictChooseViewModel)window.DataContext).Initializing("import");
-            window.Owner = Application.Current.Windows.OfType<Window>().SingleOrDefault(x => x.IsActive);
+            // A loop rather than a lambda: the class's shared lambda cache would hold a WPF-typed field.
+            foreach (Window active in Application.Current.Windows)
+            {
+                if (active.IsActive)
+                {
+                    window.Owner = active;
+                }
+            }
             window.ShowDialog();
         }
 

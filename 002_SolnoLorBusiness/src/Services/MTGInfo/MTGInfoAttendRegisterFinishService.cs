@@ -55,12 +55,12 @@ namespace SolnoLor.Business.Services.MTGInfo
 
             #region 预出席登记 更新会议进程
 
-            // 会议进程已超过出席登记时，需要修改会议进程
-            if (Context.currentMeetingProcess > MEETING_PROCESS.ATTEND_REGISTER)
+            // 会议进程已超过网络投票时，需要修改会议进程
+            if (Context.currentMeetingProcess > MEETING_PROCESS.NETWORK_VOTE)
             {
-                // Removing an attendee invalidates work done after registration, so a meeting
-                // already past ATTEND_REGISTER is rolled back here. Nothing is rolled back if it
-                // has not yet passed that stage.
+                // Removing an attendee invalidates the network vote work, so a meeting already
+                // past NETWORK_VOTE is rolled back to it here, as the sibling services do. An
+                // earlier stage is left as it is (never moved forward).
                 ComProcessServices svComProcess = new ComProcessServices();
                 // The stored process is set to NETWORK_VOTE with the flag false, while the UI
                 // process on the next line is set to ATTEND_REGISTER. The two targets differ, so

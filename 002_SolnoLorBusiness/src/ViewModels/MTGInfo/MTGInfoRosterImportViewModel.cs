@@ -349,9 +349,8 @@ namespace SolnoLor.Business.ViewModels.MTGInfo
         {
             m_Logger.Info("点击导入后执行导入处理 开始");
 
-            // DataProcessingEvent true is published before the confirm prompt, and false is
-            // published only after the wait dialog, so declining at Q0010 returns without
-            // publishing false.
+            // DataProcessingEvent true is published before the confirm prompt; declining at
+            // Q0010 publishes false again, as after the wait dialog.
             EventAggregator.GetEvent<DataProcessingEvent>().Publish(true);
 
             this.isBusyText = "名册文件正在导入中,请稍后..";
@@ -372,6 +371,7 @@ namespace SolnoLor.Business.ViewModels.MTGInfo
                 this.isNotBusy = true;
                 this.RaisePropertyChanged("isBusy");
                 this.RaisePropertyChanged("isNotBusy");
+                EventAggregator.GetEvent<DataProcessingEvent>().Publish(false);
                 return;
             }
 

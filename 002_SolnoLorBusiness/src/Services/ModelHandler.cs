@@ -7,8 +7,9 @@ namespace SolnoLor.Business.Services
 {
     /// <summary>
     /// Fills entity or DTO objects from query results: each column goes to the writable property of
-    /// the same name (case ignored), converted to the property's type. NULL columns and columns
-    /// with no property are skipped.
+    /// the same name (the exact name first, else case ignored: some entities have both
+    /// A_B_distinguish and a_b_distinguish), converted to the property's type. NULL columns and
+    /// columns with no property are skipped.
     /// </summary>
     public static class ModelHandler<T> where T : new()
     {
@@ -38,7 +39,8 @@ namespace SolnoLor.Business.Services
             T model = new T();
             foreach (DataColumn column in dr.Table.Columns)
             {
-                PropertyInfo property = typeof(T).GetProperty(column.ColumnName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                PropertyInfo property = typeof(T).GetProperty(column.ColumnName, BindingFlags.Public | BindingFlags.Instance)
+                    ?? typeof(T).GetProperty(column.ColumnName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                 object value = dr[column];
                 if (property == null || !property.CanWrite || value == DBNull.Value)
                 {

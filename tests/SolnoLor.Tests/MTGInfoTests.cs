@@ -311,7 +311,7 @@ namespace SolnoLor.Tests
         {
             Imported();
             Type vmType = typeof(MTGInfoAfterImportViewModel).Assembly.GetType("SolnoLor.Business.ViewModels.Dialogs.LookCreditRosterViewModel");
-            object vm = Activator.CreateInstance(vmType);
+            object vm = Unity.UnityContainerExtensions.Resolve(TestEnv.Container, vmType);
             Func<string, object> get = name => vmType.GetProperty(name).GetValue(vm);
 
             vmType.GetMethod("Initializing").Invoke(vm, null);
@@ -376,6 +376,28 @@ namespace SolnoLor.Tests
             Assert.Equal("甲公司", list.Single().holder_name);
             Assert.Equal(0, service.loadSharesTotalInfo(ref totals));
             Assert.Equal("100,000|2|100,000|100.0000%", totals[0].totalCnt + "|" + totals[0].preAttend_personCnt + "|" + totals[0].preAttend_totalCnt + "|" + totals[0].preAttend_totalRatio);
+        }
+
+        [Fact]
+        public void FinishPageDelete_RemovesTheHolderAndRollsProgressBackOnlyFromPastNetworkVote()
+        {
+            Imported();
+            Choose(SELECT_HOLDER_FROM.Attend_holder_no, null, "甲公司", "张三");
+            MTGInfoAttendRegisterFinishService service = new MTGInfoAttendRegisterFinishService();
+            ObservableCollection<MTGInfoAttendRegisterFinishDTO> list = null;
+            service.loadPreAttendList(ref list);
+            Exec("UPDATE meeting_process_info_table SET meeting_process = 210");
+            Context.currentMeetingProcess = Constant.MEETING_PROCESS.LIVE_SIGN;
+
+            service.deleteAttendHolderInfo(new System.Windows.Controls.DataGrid { SelectedItem = list.First(h => h.holder_name == "张三") }, ref list);
+
+            Assert.Equal("甲公司", list.Single().holder_name);
+            Assert.Equal("甲公司", Rows("SELECT holder_name FROM implication_holder_table").Rows.Cast<DataRow>().Single()[0]);
+            Assert.Equal(210L, Convert.ToInt64(DBService.GetSingle("SELECT meeting_process FROM meeting_process_info_table", null)));
+
+            Context.currentMeetingProcess = Constant.MEETING_PROCESS.VOTE_TOTAL;
+            service.deleteAttendHolderInfo(new System.Windows.Controls.DataGrid { SelectedItem = list.Single() }, ref list);
+            Assert.Equal(225L, Convert.ToInt64(DBService.GetSingle("SELECT meeting_process FROM meeting_process_info_table", null)));
         }
 
         [Fact]

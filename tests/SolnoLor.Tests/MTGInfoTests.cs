@@ -359,7 +359,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void PreRegistration_GivesVoteIdsInTurnAndTheFinishPageListsSearchesAndTotals()
+        public void PreRegistration_GivesVoteIdsInTurnAndTheFinishPageListsSearchesTotalsAndSkipsToLiveSign()
         {
             Imported();
 
@@ -368,14 +368,17 @@ namespace SolnoLor.Tests
 
             Assert.Equal(new[] { "A0001|甲公司|1", "A0002|张三|1" }, Rows("SELECT vote_id, holder_name, pre_registration FROM implication_holder_table ORDER BY vote_id")
                 .Rows.Cast<DataRow>().Select(r => r[0] + "|" + r[1] + "|" + Convert.ToInt32(r[2])));
-            MTGInfoAttendRegisterFinishService service = new MTGInfoAttendRegisterFinishService();
-            ObservableCollection<MTGInfoAttendRegisterFinishDTO> list = null, totals = null;
-            Assert.Equal(0, service.loadPreAttendList(ref list));
-            Assert.Equal(2, list.Count);
-            Assert.Equal(0, service.searchPreAttendHoldersList(ref list, "甲"));
-            Assert.Equal("甲公司", list.Single().holder_name);
-            Assert.Equal(0, service.loadSharesTotalInfo(ref totals));
-            Assert.Equal("100,000|2|100,000|100.0000%", totals[0].totalCnt + "|" + totals[0].preAttend_personCnt + "|" + totals[0].preAttend_totalCnt + "|" + totals[0].preAttend_totalRatio);
+            MTGInfoAttendRegisterFinishViewModel vm = new MTGInfoAttendRegisterFinishViewModel(new MTGInfoAttendRegisterFinishService());
+            Assert.Equal(2, vm.PreAttendList.Count);
+            MTGInfoAttendRegisterFinishDTO total = vm.SharesTotalList.Single();
+            Assert.Equal("100,000|2|100,000|100.0000%", total.totalCnt + "|" + total.preAttend_personCnt + "|" + total.preAttend_totalCnt + "|" + total.preAttend_totalRatio);
+            vm.TextBoxSearchButtonCmd.Execute("甲");
+            Assert.Equal("甲公司", vm.PreAttendList.Single().holder_name);
+            vm.TextBoxSearchButtonCmd.Execute(" ");
+            Assert.Equal(2, vm.PreAttendList.Count);
+
+            vm.PassCommand.Execute(null);
+            Assert.Equal(210L, Convert.ToInt64(DBService.GetSingle("SELECT meeting_process FROM meeting_process_info_table", null)));
         }
 
         [Fact]
@@ -383,20 +386,20 @@ namespace SolnoLor.Tests
         {
             Imported();
             Choose(SELECT_HOLDER_FROM.Attend_holder_no, null, "甲公司", "张三");
-            MTGInfoAttendRegisterFinishService service = new MTGInfoAttendRegisterFinishService();
-            ObservableCollection<MTGInfoAttendRegisterFinishDTO> list = null;
-            service.loadPreAttendList(ref list);
             Exec("UPDATE meeting_process_info_table SET meeting_process = 210");
             Context.currentMeetingProcess = Constant.MEETING_PROCESS.LIVE_SIGN;
+            MTGInfoAttendRegisterFinishViewModel vm = new MTGInfoAttendRegisterFinishViewModel(new MTGInfoAttendRegisterFinishService());
 
-            service.deleteAttendHolderInfo(new System.Windows.Controls.DataGrid { SelectedItem = list.First(h => h.holder_name == "张三") }, ref list);
+            vm.DeleteHolderCmd.Execute(new System.Windows.Controls.DataGrid { SelectedItem = vm.PreAttendList.First(h => h.holder_name == "张三") });
 
-            Assert.Equal("甲公司", list.Single().holder_name);
+            Assert.Equal("甲公司", vm.PreAttendList.Single().holder_name);
             Assert.Equal("甲公司", Rows("SELECT holder_name FROM implication_holder_table").Rows.Cast<DataRow>().Single()[0]);
+            Assert.Equal("60,000", vm.SharesTotalList.Single().preAttend_totalCnt);
             Assert.Equal(210L, Convert.ToInt64(DBService.GetSingle("SELECT meeting_process FROM meeting_process_info_table", null)));
 
             Context.currentMeetingProcess = Constant.MEETING_PROCESS.VOTE_TOTAL;
-            service.deleteAttendHolderInfo(new System.Windows.Controls.DataGrid { SelectedItem = list.Single() }, ref list);
+            vm.DeleteHolderCmd.Execute(new System.Windows.Controls.DataGrid { SelectedItem = vm.PreAttendList.Single() });
+            Assert.Empty(vm.PreAttendList);
             Assert.Equal(225L, Convert.ToInt64(DBService.GetSingle("SELECT meeting_process FROM meeting_process_info_table", null)));
         }
 

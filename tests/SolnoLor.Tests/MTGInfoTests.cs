@@ -87,10 +87,10 @@ namespace SolnoLor.Tests
         }
 
         /// <summary>
-        /// A fresh database with the company (Shenzhen unless said), the meeting and its progress;
-        /// prompts are recorded and answered with answer.
+        /// A fresh database with the company (Shenzhen unless said), the meeting (A record date
+        /// 2024-03-15) and its progress; prompts are recorded and answered OK.
         /// </summary>
-        private static List<string> NewMeeting(int shanghai = 0, VOUI.Controls.MessageBoxResult answer = VOUI.Controls.MessageBoxResult.OK)
+        private static List<string> NewMeeting(int shanghai = 0)
         {
             TestEnv.NewDatabase();
             Exec("INSERT INTO globle_info (a_code, a_abbreviation, s_h_distinguish) VALUES ('000001', '测试公司', @p0)", shanghai);
@@ -100,7 +100,7 @@ namespace SolnoLor.Tests
             Context.currentMeetingProcess = Constant.MEETING_PROCESS.BASIC_INFO;
             Context.a_b_distinguish = "0";
             List<string> messages = new List<string>();
-            Utility.MessageBoxHandler = (message, button, texts) => { messages.Add(message); return answer; };
+            Utility.MessageBoxHandler = (message, button, texts) => { messages.Add(message); return VOUI.Controls.MessageBoxResult.OK; };
             return messages;
         }
 
@@ -133,7 +133,7 @@ namespace SolnoLor.Tests
         }
 
         /// <summary>
-        /// The Shenzhen A roster imported; progress at MOTION_INFO.
+        /// A meeting whose Shenzhen A roster (张三 40000, 甲公司 60000) and credit roster are imported.
         /// </summary>
         private static List<string> Imported()
         {
@@ -197,6 +197,7 @@ namespace SolnoLor.Tests
             Assert.Equal(2, Rows("SELECT * FROM roster_big_holder_table WHERE meeting_id = 'M1'").Rows.Count);
             Assert.Equal(a, Rows("SELECT a_import_roster_url FROM roster_path_table WHERE meeting_id = 'M1'").Rows[0][0]);
         }
+
         [Fact]
         public void ReadDbf_KeepsFileOrderSkipsDeletedRecordsAndTrimsGbkTextWhateverTheExtension()
         {
@@ -264,10 +265,8 @@ namespace SolnoLor.Tests
                 new[] { "", "", "", "", "", "", "20240316" },
                 new[] { "赵六", "0600000009", "440101198001011234", "700", "0", "某证券", "" });
 
-            int errorFlg = 0;
-            new MTGInfoRosterImportService().ImportFile("", "", c, new DBFImportService(), ref errorFlg, null);
+            Assert.Equal(0, Import("", c));
 
-            Assert.Equal(0, errorFlg);
             Assert.Equal("赵六|20240316", Rows("SELECT credit_account_name || '|' || record_date FROM credit_detail_table WHERE meeting_id = 'M1'").Rows.Cast<DataRow>().Single()[0]);
             Assert.Equal(2, Rows("SELECT * FROM merge_holding_info_table WHERE meeting_id = 'M1'").Rows.Count);
             Assert.Equal(100000m, Convert.ToDecimal(DBService.GetSingle("SELECT a_total_cnt FROM holding_total_info_table WHERE meeting_id = 'M1'", null)));

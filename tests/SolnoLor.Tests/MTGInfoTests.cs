@@ -309,6 +309,7 @@ namespace SolnoLor.Tests
         public void LookCreditRoster_ListsMergedCreditHoldersWithRecordDateAndSearches()
         {
             Imported();
+            // The view model is internal: reached by reflection, built by the container as the view's auto-wiring does.
             Type vmType = typeof(MTGInfoAfterImportViewModel).Assembly.GetType("SolnoLor.Business.ViewModels.Dialogs.LookCreditRosterViewModel");
             object vm = Unity.UnityContainerExtensions.Resolve(TestEnv.Container, vmType);
             Func<string, object> get = name => vmType.GetProperty(name).GetValue(vm);
@@ -318,8 +319,10 @@ namespace SolnoLor.Tests
             Assert.Equal("李四|800", row.credit_account_name + "|" + row.credit_holding_cnt);
             Assert.Equal("信用股东名册时间：20240315", get("RecordDate"));
 
+            ((Prism.Commands.DelegateCommand<string>)get("TextBoxSearchButtonCmd")).Execute("李");
+            Assert.Single((ObservableCollection<LookCreditRosterDTO>)get("CreditContacts"));
             ((Prism.Commands.DelegateCommand<string>)get("TextBoxSearchButtonCmd")).Execute("王");
-            Assert.Empty((ObservableCollection<LookCreditRosterDTO>)get("CreditContacts") ?? new ObservableCollection<LookCreditRosterDTO>());
+            Assert.Empty((ObservableCollection<LookCreditRosterDTO>)get("CreditContacts"));
         }
 
         [Fact]
@@ -420,7 +423,7 @@ namespace SolnoLor.Tests
             Assert.Equal("d1|1|110101199001011234", Rows("SELECT directors_id, if_matching, certificate_id FROM directors_info_table WHERE if_matching = 1").Rows.Cast<DataRow>()
                 .Select(r => r[0] + "|" + Convert.ToInt32(r[1]) + "|" + r[2]).Single());
             Assert.Equal(0, Rows("SELECT * FROM non_min_holder_table").Rows.Count);
-            Assert.Empty(new ChoiceHolderService().getNotBindingDirectorsInfoList(Meeting).Where(d => d.directors_name == "张三"));
+            Assert.DoesNotContain(new ChoiceHolderService().getNotBindingDirectorsInfoList(Meeting), d => d.directors_name == "张三");
         }
 
         [Fact]

@@ -96,7 +96,10 @@ namespace SolnoLor
         /// </summary>
         private static void PrepareDatabase(string baseDir)
         {
-            Directory.CreateDirectory("C:\\MIVALIN\\DB");
+            foreach (string dir in new[] { Constant.DB_PATH, Constant.DOC_PATH, Constant.LOG_PATH, Constant.UPDATE_PATH, Constant.TMP_PATH, Constant.LIVE_EXP_DIR })
+            {
+                Directory.CreateDirectory(dir);
+            }
             string template = baseDir + "SolnoLor.db";
             if (!File.Exists(template))
             {

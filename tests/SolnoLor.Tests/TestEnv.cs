@@ -27,6 +27,8 @@ namespace SolnoLor.Tests
             string dir = Path.Combine(Path.GetTempPath(), "solno-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Directory.SetCurrentDirectory(dir);
+            // The start creates the program's folders; the temp folder is emptied by cutting its last '\'.
+            Directory.CreateDirectory(Constant.TMP_PATH.TrimEnd('\\'));
             string db = Path.Combine(dir, "SolnoLor.db");
             DBService.connectionString = "Data Source = " + db;
             DBService.ExecuteSql(File.ReadAllText(Path.Combine(BinDir, "SolnoLor.sql")));

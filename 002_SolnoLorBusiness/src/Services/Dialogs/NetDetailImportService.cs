@@ -31,6 +31,11 @@ namespace SolnoLor.Business.Services.Dialogs
     class NetDetailImportService : ViewModelBase
     {
         /// <summary>
+        /// 导入At_Vote窗体
+        /// </summary>
+        private Window window;
+
+        /// <summary>
         /// 网络投票导入创建数据库访问对象
         /// </summary>
         private NetDetailImportDAO dao = new NetDetailImportDAO();
@@ -1158,27 +1163,15 @@ namespace SolnoLor.Business.Services.Dialogs
             // The argument must end with one separator character, which is cut off. The folder and
             // everything under it, including extracted zips, is deleted and then recreated empty.
             DirectoryInfo folder = new DirectoryInfo(fileUrlConstant.Substring(0, fileUrlConstant.Count() - 1));
-            // Nothing creates the folder beforehand (a run without zips has none).
-            if (folder.Exists)
-            {
-                folder.Delete(true);
-            }
+            folder.Delete(true);
             Directory.CreateDirectory(fileUrlConstant.Substring(0, fileUrlConstant.Count() - 1));
         }
 
         public void toVotingChannelsConflictChoose()
         {
-            // 导入At_Vote窗体 (a local: a WPF-typed field keeps the import logic from loading without WPF)
-            Window window = new VotingChannelsConflictChoose();
+            window = new VotingChannelsConflictChoose();
             ((VotingChannelsConflictChooseViewModel)window.DataContext).Initializing("import");
-            // A loop rather than a lambda: the class's shared lambda cache would hold a WPF-typed field.
-            foreach (Window active in Application.Current.Windows)
-            {
-                if (active.IsActive)
-                {
-                    window.Owner = active;
-                }
-            }
+            window.Owner = Application.Current.Windows.OfType<Window>().SingleOrDefault(x => x.IsActive);
             window.ShowDialog();
         }
 

@@ -41,52 +41,6 @@ namespace SolnoLor.Tests
         }
 
         /// <summary>
-        /// Writes a dBASE III file: character fields "NAME:len", GBK text, rows whose first value
-        /// starts with '*' are written as deleted records (the '*' is dropped).
-        /// </summary>
-        private static string WriteDbf(string name, string[] fields, params string[][] rows)
-        {
-            Encoding gbk = Encoding.GetEncoding(936);
-            int[] lengths = fields.Select(f => int.Parse(f.Split(':')[1])).ToArray();
-            int recordLength = 1 + lengths.Sum();
-            string path = Path.Combine(Directory.GetCurrentDirectory(), name);
-            using (BinaryWriter w = new BinaryWriter(File.Create(path)))
-            {
-                w.Write((byte)0x03);
-                w.Write(new byte[] { 124, 3, 15 });
-                w.Write(rows.Length);
-                w.Write((short)(32 + 32 * fields.Length + 1));
-                w.Write((short)recordLength);
-                w.Write(new byte[20]);
-                foreach (string f in fields)
-                {
-                    byte[] fieldName = new byte[11];
-                    Encoding.ASCII.GetBytes(f.Split(':')[0]).CopyTo(fieldName, 0);
-                    w.Write(fieldName);
-                    w.Write((byte)'C');
-                    w.Write(new byte[4]);
-                    w.Write((byte)int.Parse(f.Split(':')[1]));
-                    w.Write(new byte[15]);
-                }
-                w.Write((byte)0x0D);
-                foreach (string[] row in rows)
-                {
-                    bool deleted = row[0].StartsWith("*");
-                    w.Write((byte)(deleted ? '*' : ' '));
-                    for (int c = 0; c < fields.Length; c++)
-                    {
-                        byte[] value = gbk.GetBytes(c == 0 && deleted ? row[0].Substring(1) : row[c]);
-                        byte[] cell = Enumerable.Repeat((byte)' ', lengths[c]).ToArray();
-                        Array.Copy(value, cell, Math.Min(value.Length, lengths[c]));
-                        w.Write(cell);
-                    }
-                }
-                w.Write((byte)0x1A);
-            }
-            return path;
-        }
-
-        /// <summary>
         /// A fresh database with the company (Shenzhen unless said), the meeting (A record date
         /// 2024-03-15) and its progress; prompts are recorded and answered OK.
         /// </summary>
@@ -126,7 +80,7 @@ namespace SolnoLor.Tests
 
         private static string SzCredit()
         {
-            return WriteDbf("credit.dbf", SzCreditFields,
+            return TestFiles.WriteDbf("credit.dbf", SzCreditFields,
                 new[] { "", "", "", "", "", "", "20240315" },
                 new[] { "李四", "0600000001", "310101198001011234", "500", "0", "某证券公司信用交易担保证券账户", "" },
                 new[] { "李四", "0600000002", "310101198001011234", "300", "0", "某证券公司信用交易担保证券账户", "" });
@@ -138,7 +92,7 @@ namespace SolnoLor.Tests
         private static List<string> Imported()
         {
             List<string> messages = NewMeeting();
-            Assert.Equal(0, Import(WriteDbf("roster.dbf", SzFields, SzRows("测试公司")), SzCredit()));
+            Assert.Equal(0, Import(TestFiles.WriteDbf("roster.dbf", SzFields, SzRows("测试公司")), SzCredit()));
             return messages;
         }
 
@@ -177,7 +131,7 @@ namespace SolnoLor.Tests
         public void ImportShenzhenARoster_MergesHoldersAndStoresTotalsBigHoldersAndPath()
         {
             List<string> messages = NewMeeting();
-            string a = WriteDbf("roster.dbf", SzFields, SzRows("测试公司"));
+            string a = TestFiles.WriteDbf("roster.dbf", SzFields, SzRows("测试公司"));
 
             Assert.Equal(0, Import(a));
 
@@ -202,7 +156,7 @@ namespace SolnoLor.Tests
         public void ReadDbf_KeepsFileOrderSkipsDeletedRecordsAndTrimsGbkTextWhateverTheExtension()
         {
             NewMeeting();
-            string path = WriteDbf("gh600000.315", new[] { "SJLX:3", "CYRMC:20" },
+            string path = TestFiles.WriteDbf("gh600000.315", new[] { "SJLX:3", "CYRMC:20" },
                 new[] { "802", "" }, new[] { "*801", "已删除" }, new[] { "801", "王五" }, new[] { "801", "Ａ公司" });
 
             DataTable dt = new DBFImportService().ReadDBF(path);
@@ -216,11 +170,11 @@ namespace SolnoLor.Tests
         {
             List<string> messages = NewMeeting(shanghai: 1);
             string[] fields = { "SJLX:3", "XH:8", "ZQDM:6", "QYDJR:8", "CYRMC:60", "ZQZHHM:10", "ZJHM:20", "CYSL:16", "CYBL:10", "TXDZ:60", "LXDH:20", "YZBM:6", "ZQZSL:16", "QZGRCYHJ:16", "JGCYHJ:16", "ZHS:10", "QZGRHSHJ:10", "JGHSHJ:10" };
-            string a = WriteDbf("gh000001.315", fields,
+            string a = TestFiles.WriteDbf("gh000001.315", fields,
                 new[] { "802", "0", "000001", "20240315", "", "", "", "", "", "", "", "", "100000", "40000", "60000", "3", "2", "1" },
                 new[] { "801", "1", "000001", "20240315", "张三", "A000000001", "110101199001011234", "40000", "40.00", "北京", "138", "100000", "", "", "", "", "", "" },
                 new[] { "801", "2", "000001", "20240315", "甲公司", "B000000001", "91110000MA000000X", "60000", "60.00", "上海", "021", "200000", "", "", "", "", "", "" });
-            string c = WriteDbf("xy000001.315", new[] { "SJLX:3", "ZQZJDBZHMC:40", "TZZQDBZHMC:40", "TZZQDBZH:10", "ZQMX:16", "ZJHM:20", "DJ:4", "QYDJR:8" },
+            string c = TestFiles.WriteDbf("xy000001.315", new[] { "SJLX:3", "ZQZJDBZHMC:40", "TZZQDBZHMC:40", "TZZQDBZH:10", "ZQMX:16", "ZJHM:20", "DJ:4", "QYDJR:8" },
                 new[] { "802", "", "", "", "", "", "", "20240315" },
                 new[] { "801", "某证券", "李四", "E000000001", "800", "310101198001011234", "", "20240315" });
 
@@ -240,17 +194,17 @@ namespace SolnoLor.Tests
         {
             List<string> messages = Imported();
 
-            Assert.Equal(1, Import(WriteDbf("other.dbf", SzFields, SzRows("别的公司"))));
+            Assert.Equal(1, Import(TestFiles.WriteDbf("other.dbf", SzFields, SzRows("别的公司"))));
             Assert.Equal(MessageInfo.getMessageInfo("E0031"), messages.Last());
 
-            string roster = WriteDbf("roster2.dbf", SzFields, SzRows("测试公司"));
+            string roster = TestFiles.WriteDbf("roster2.dbf", SzFields, SzRows("测试公司"));
             using (new FileStream(roster, FileMode.Open, FileAccess.Read, FileShare.None))
             {
                 Assert.Equal(1, Import(roster));
             }
             Assert.Equal(MessageInfo.getMessageInfo("E0011", roster), messages.Last());
 
-            Assert.Equal(1, Import(WriteDbf("short.dbf", SzFields.Where(f => !f.StartsWith("CGBL")).ToArray(), SzRows("测试公司").Select(r => r.Where((v, i) => i != 5).ToArray()).ToArray())));
+            Assert.Equal(1, Import(TestFiles.WriteDbf("short.dbf", SzFields.Where(f => !f.StartsWith("CGBL")).ToArray(), SzRows("测试公司").Select(r => r.Where((v, i) => i != 5).ToArray()).ToArray())));
             Assert.Equal(MessageInfo.getMessageInfo("E0015"), messages.Last());
 
             Assert.Equal(3, messages.Count);
@@ -261,7 +215,7 @@ namespace SolnoLor.Tests
         public void ReimportCreditAlone_ReplacesCreditRowsAndKeepsTheRoster()
         {
             Imported();
-            string c = WriteDbf("credit2.dbf", SzCreditFields,
+            string c = TestFiles.WriteDbf("credit2.dbf", SzCreditFields,
                 new[] { "", "", "", "", "", "", "20240316" },
                 new[] { "赵六", "0600000009", "440101198001011234", "700", "0", "某证券", "" });
 

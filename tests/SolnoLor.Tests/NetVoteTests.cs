@@ -32,48 +32,6 @@ namespace SolnoLor.Tests
         private static readonly string[] CumulativeFields =
             { "股东代码:C:10", "股东姓名:C:40", "股东证件号:C:30", "出席股数:N:18", "表决股份:N:18", "议题号:N:6", "子议题号:N:6", "表决方式:C:20", "表决时间:C:19" };
 
-        /// <summary>
-        /// Writes a dBase III table ("name:type:length" fields, GBK text) as the exchange ships it.
-        /// </summary>
-        private static string WriteDbf(string fileName, string[] fields, params string[][] rows)
-        {
-            Encoding gbk = Encoding.GetEncoding(936);
-            int[] lengths = fields.Select(f => int.Parse(f.Split(':')[2])).ToArray();
-            using (BinaryWriter w = new BinaryWriter(File.Create(fileName)))
-            {
-                w.Write((byte)3);
-                w.Write(new byte[] { 124, 6, 27 });
-                w.Write(rows.Length);
-                w.Write((short)(32 + 32 * fields.Length + 1));
-                w.Write((short)(1 + lengths.Sum()));
-                w.Write(new byte[20]);
-                foreach (string f in fields)
-                {
-                    byte[] field = new byte[32];
-                    byte[] name = gbk.GetBytes(f.Split(':')[0]);
-                    Array.Copy(name, field, name.Length);
-                    field[11] = (byte)f.Split(':')[1][0];
-                    field[16] = (byte)int.Parse(f.Split(':')[2]);
-                    w.Write(field);
-                }
-                w.Write((byte)0x0D);
-                foreach (string[] row in rows)
-                {
-                    w.Write((byte)' ');
-                    for (int c = 0; c < fields.Length; c++)
-                    {
-                        byte[] value = gbk.GetBytes(row[c]);
-                        byte[] cell = Enumerable.Repeat((byte)' ', lengths[c]).ToArray();
-                        // Numbers are right-aligned, text left-aligned.
-                        Array.Copy(value, 0, cell, fields[c].Contains(":N:") ? lengths[c] - value.Length : 0, value.Length);
-                        w.Write(cell);
-                    }
-                }
-                w.Write((byte)0x1A);
-            }
-            return Path.GetFullPath(fileName);
-        }
-
         private static string Zip(string zipName, params string[] files)
         {
             using (ZipOutputStream zip = new ZipOutputStream(File.Create(zipName)))
@@ -134,12 +92,12 @@ INSERT INTO holder_vote_detail_table (meeting_id, holder_name, certificate_id, a
         private static int ImportSample()
         {
             NewMeeting();
-            string ordinary = WriteDbf(Ordinary, OrdinaryFields,
+            string ordinary = TestFiles.WriteDbf(Ordinary, OrdinaryFields,
                 Row("A011", "张三", "1000", "1000", "1000", "0", "同意", "互联网投票", "2024-06-27 10:15:30"),
                 Row("A011", "张三", "1000", "1000", "1000", "0", "反对", "交易系统投票", "2024-06-27 10:20:00"),
                 Row("A022", "李四", "500", "500", "1000", "0", "同意300股反对200股", "交易系统投票", "2024-06-27 11:00:00"),
                 Row("A033", "王五", "2000", "2000", "1000", "0", "反对", "互联网投票", "2024-06-27 12:00:00"));
-            string cumulative = WriteDbf(Cumulative, CumulativeFields,
+            string cumulative = TestFiles.WriteDbf(Cumulative, CumulativeFields,
                 Row("A011", "张三", "1000", "1500", "2000", "2010", null, "互联网投票", "2024-06-27 10:16:00"),
                 Row("A011", "张三", "1000", "500", "2000", "2020", null, "互联网投票", "2024-06-27 10:16:00"),
                 Row("A022", "李四", "500", "600", "2000", "2010", null, "交易系统投票", "2024-06-27 11:01:00"),
@@ -183,11 +141,11 @@ INSERT INTO holder_vote_detail_table (meeting_id, holder_name, certificate_id, a
             NewMeeting();
             string[] row = Row("A011", "张三", "1000", "1000", "1000", "0", "同意", "互联网投票", "2024-06-27 10:15:30");
 
-            Assert.Equal(3, Import(WriteDbf("示例科技(000002)-A-普通议题.xls", OrdinaryFields, row)));
-            Assert.Equal(4, Import(WriteDbf(Ordinary, OrdinaryFields.Where(f => !f.StartsWith("表决结果")).ToArray(),
+            Assert.Equal(3, Import(TestFiles.WriteDbf("示例科技(000002)-A-普通议题.xls", OrdinaryFields, row)));
+            Assert.Equal(4, Import(TestFiles.WriteDbf(Ordinary, OrdinaryFields.Where(f => !f.StartsWith("表决结果")).ToArray(),
                 row.Where(v => v != "同意").ToArray())));
             row[8] = "现场投票";
-            Assert.Equal(5, Import(WriteDbf(Ordinary, OrdinaryFields, row)));
+            Assert.Equal(5, Import(TestFiles.WriteDbf(Ordinary, OrdinaryFields, row)));
             Assert.Empty(Rows("SELECT * FROM net_vote_detail_table"));
         }
 

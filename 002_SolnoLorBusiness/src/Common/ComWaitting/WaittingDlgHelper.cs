@@ -56,6 +56,9 @@ namespace SolnoLor.Business.Common.ComWaitting
         {
             if (_WatitDlg != null)
             {
+                // ShowDialog re-enables only the windows it disabled itself, not the owner that
+                // ShowWaitDialog disabled by its handle.
+                EnableWindow(new WindowInteropHelper(_WatitDlg.Owner).Handle, true);
                 _WatitDlg.Close();
                 _WatitDlg = null;
             }

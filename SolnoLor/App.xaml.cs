@@ -82,6 +82,9 @@ namespace SolnoLor
             if (param.TryGetValue("contactUrl", out value)) Context.contactUrl = value;
             if (param.TryGetValue("accessToken", out value)) Context.accessToken = value;
             if (param.TryGetValue("enterpriseUrl", out value)) Context.enterpriseUrl = value.TrimEnd('/');
+            // Constant's static fields may be set up (JIT of OnStartup reads Constant.TEMPLATE_PATH)
+            // before this, leaving the login link without its host.
+            Constant.YD_HOME_PAGE = Context.enterpriseUrl + "/login";
             if (param.TryGetValue("cloudUrl", out value)) Context.cloudUrl = value.TrimEnd('/') + "/";
             if (param.TryGetValue("version", out value)) Context.curVerNo = value;
             // Used with Contains, so never null.

@@ -120,7 +120,7 @@ namespace SolnoLor.Business.DTO.Dialogs
         private decimal? vote_status;
         /// <summary>
         /// A value of -1 is ignored, so the earlier status is kept. The change notification is
-        /// still raised, and under the field's lower-case name, not the property name.
+        /// still raised.
         /// </summary>
         public decimal? Vote_status
         {
@@ -135,7 +135,7 @@ namespace SolnoLor.Business.DTO.Dialogs
                 {
                     vote_status = value;
                 }
-                this.RaisePropertyChanged("vote_status");
+                this.RaisePropertyChanged("Vote_status");
             }
         }
 

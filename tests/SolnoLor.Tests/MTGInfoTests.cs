@@ -11,6 +11,7 @@ using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.DTO.MTGInfo;
 using SolnoLor.Business.Services.Dialogs;
 using SolnoLor.Business.Services.MTGInfo;
+using SolnoLor.Business.ViewModels.Dialogs;
 using SolnoLor.Business.ViewModels.MTGInfo;
 using VOCore.Services;
 using Xunit;
@@ -263,20 +264,18 @@ namespace SolnoLor.Tests
         public void LookCreditRoster_ListsMergedCreditHoldersWithRecordDateAndSearches()
         {
             Imported();
-            // The view model is internal: reached by reflection, built by the container as the view's auto-wiring does.
-            Type vmType = typeof(MTGInfoAfterImportViewModel).Assembly.GetType("SolnoLor.Business.ViewModels.Dialogs.LookCreditRosterViewModel");
-            object vm = Unity.UnityContainerExtensions.Resolve(TestEnv.Container, vmType);
-            Func<string, object> get = name => vmType.GetProperty(name).GetValue(vm);
+            // Built by the container, as the view's auto-wiring does.
+            LookCreditRosterViewModel vm = Unity.UnityContainerExtensions.Resolve<LookCreditRosterViewModel>(TestEnv.Container);
 
-            vmType.GetMethod("Initializing").Invoke(vm, null);
-            LookCreditRosterDTO row = ((ObservableCollection<LookCreditRosterDTO>)get("CreditContacts")).Single();
+            vm.Initializing();
+            LookCreditRosterDTO row = vm.CreditContacts.Single();
             Assert.Equal("李四|800", row.credit_account_name + "|" + row.credit_holding_cnt);
-            Assert.Equal("信用股东名册时间：20240315", get("RecordDate"));
+            Assert.Equal("信用股东名册时间：20240315", vm.RecordDate);
 
-            ((Prism.Commands.DelegateCommand<string>)get("TextBoxSearchButtonCmd")).Execute("李");
-            Assert.Single((ObservableCollection<LookCreditRosterDTO>)get("CreditContacts"));
-            ((Prism.Commands.DelegateCommand<string>)get("TextBoxSearchButtonCmd")).Execute("王");
-            Assert.Empty((ObservableCollection<LookCreditRosterDTO>)get("CreditContacts"));
+            vm.TextBoxSearchButtonCmd.Execute("李");
+            Assert.Single(vm.CreditContacts);
+            vm.TextBoxSearchButtonCmd.Execute("王");
+            Assert.Empty(vm.CreditContacts);
         }
 
         [Fact]

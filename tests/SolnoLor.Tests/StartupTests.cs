@@ -86,30 +86,29 @@ namespace SolnoLor.Tests
 
         /// <summary>
         /// MeetingLoadingScreenViewModel.LoadEventAsync without its screen updates, for a meeting the
-        /// cloud has (new or already local). Its DAO is internal, so it is called by reflection.
+        /// cloud has (new or already local).
         /// </summary>
         private static void OpenMeeting(string meetingId)
         {
             Context.currentMeetingID = meetingId;
             Context.currentMeetingProcess = Constant.MEETING_PROCESS.NOTSTARTED;
-            Type daoType = typeof(SplashScreenDAO).Assembly.GetType("SolnoLor.Business.DAO.Home.MeetingLoadingScreenDAO");
-            object meetingDao = Activator.CreateInstance(daoType, true);
+            MeetingLoadingScreenDAO meetingDao = new MeetingLoadingScreenDAO();
             MeetingInfoNetDTO net = new MeetingInfoNetDTO();
-            object[] local = { null };
+            meetingInfoEntity local = null;
             string error = null;
             DBService.beginTrans();
-            int localStatus = (int)daoType.GetMethod("loadMeetingDataByMeetingid").Invoke(meetingDao, local);
+            int localStatus = meetingDao.loadMeetingDataByMeetingid(ref local);
             Assert.Equal(0, new MeetingLoadingScreenService().loadMeetingDataByMeetingid(new HTTPRequestService(), ref net, ref error));
             if (localStatus == 0)
             {
-                new SplashScreenDAO().UpdateSingleDataBasedOnChangeFlag(net, (meetingInfoEntity)local[0]);
+                new SplashScreenDAO().UpdateSingleDataBasedOnChangeFlag(net, local);
             }
             else
             {
                 new SplashScreenDAO().AddNewMeetingSingleDataToDB(net);
             }
             DBService.commitTrans();
-            decimal progress = (decimal)daoType.GetMethod("LoadcurrentMeetingProgress").Invoke(meetingDao, null);
+            decimal progress = meetingDao.LoadcurrentMeetingProgress();
             if (progress != 0)
             {
                 Context.currentMeetingProcess = (Constant.MEETING_PROCESS)progress;

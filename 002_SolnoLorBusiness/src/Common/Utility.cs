@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
 using System.Text;
 using System.Windows;
 using System.Windows.Media;
 using Newtonsoft.Json.Linq;
 using SolnoLor.Business.Services.Home;
+using VOCore.Services;
 using MessageBoxButton = VOUI.Controls.MessageBoxButton;
 using MessageBoxResult = VOUI.Controls.MessageBoxResult;
 
@@ -86,13 +86,7 @@ namespace SolnoLor.Business.Common
         /// </summary>
         public static string HttpCheckPost(string url, Dictionary<string, string> formData, Encoding encoding, int timeOut)
         {
-            using (HttpClient client = new HttpClient())
-            {
-                client.Timeout = TimeSpan.FromMilliseconds(timeOut);
-                HttpResponseMessage response = client.PostAsync(url, new FormUrlEncodedContent(formData ?? new Dictionary<string, string>())).Result;
-                byte[] body = response.Content.ReadAsByteArrayAsync().Result;
-                return (encoding ?? Encoding.UTF8).GetString(body);
-            }
+            return new HTTPRequestService().HttpPost(url, formData, encoding, timeOut);
         }
 
         /// <summary>

@@ -109,7 +109,7 @@ namespace SolnoLor
                 DBService.connectionString = "Data Source = " + template;
                 DBService.ExecuteSql(File.ReadAllText(baseDir + "SolnoLor.sql"));
             }
-            DBService.connectionString = "Data Source = C:\\MIVALIN\\DB\\SolnoLor.db";
+            DBService.connectionString = "Data Source = " + Constant.DB_PATH + "SolnoLor.db";
             new UpdateDatabaseService().UpdateDatabase();
         }
     }

@@ -188,7 +188,7 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
             {
                 return;
             }
-            string sAttendCnt = (dto.attend_cnt ?? "").Replace(",", "");
+            string sAttendCnt = Utility.FrameCntCharConversion(dto.attend_cnt ?? "");
             decimal attendCnt;
             if (!decimal.TryParse(sAttendCnt, out attendCnt) || attendCnt <= 0 || attendCnt != decimal.Truncate(attendCnt) || attendCnt > dto.holding_cnt)
             {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using CloudServer;
 using Newtonsoft.Json.Linq;
 using System.Reflection;
@@ -206,16 +204,9 @@ UPDATE holding_total_info_table SET b_total_cnt = 50000;");
         public void Archive_PostsMeetingBillsAndAttendanceToTheCloud()
         {
             NewMeeting();
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            Server cloud = new Server(port, Path.Combine(TestEnv.BinDir, "cloud-data.json"));
-            cloud.Start();
+            Server cloud = TestEnv.StartCloud(Path.Combine(TestEnv.BinDir, "cloud-data.json"));
             try
             {
-                Context.enterpriseUrl = "http://127.0.0.1:" + port;
-                Context.accessToken = "TOKEN";
                 Context.rootNodeMotion = new MotionTreeNode().createMotionTree("M1");
                 // doUploadData's steps, without the titles it sets on the WPF wait dialog.
                 MTGProgressUploadService service = new MTGProgressUploadService();

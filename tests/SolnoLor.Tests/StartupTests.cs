@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using CloudServer;
 using Newtonsoft.Json.Linq;
 using SolnoLor.Business.Common;
@@ -38,15 +36,7 @@ namespace SolnoLor.Tests
             JObject data = JObject.Parse(File.ReadAllText(Path.Combine(TestEnv.BinDir, "cloud-data.json")));
             edit?.Invoke(data);
             File.WriteAllText("cloud-data.json", data.ToString());
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            cloud = new Server(port, "cloud-data.json");
-            cloud.Start();
-            Context.enterpriseUrl = "http://127.0.0.1:" + port;
-            Context.cloudUrl = Context.enterpriseUrl + "/";
-            Context.accessToken = "TOKEN";
+            cloud = TestEnv.StartCloud("cloud-data.json");
             Context.curVerNo = "1.0.0.0";
             return data;
         }

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using CloudServer;
 using CommonServiceLocator;
 using Prism.Events;
 using Prism.Regions;
@@ -43,6 +46,24 @@ namespace SolnoLor.Tests
                 ServiceLocator.SetLocatorProvider(() => new UnityServiceLocator(Container));
             }
             return db;
+        }
+
+        /// <summary>
+        /// The cloud stand-in on a free loopback port, answering from the data file, with the
+        /// session values the start sets for it (base URLs, the sample token).
+        /// </summary>
+        public static Server StartCloud(string dataFile)
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            Server cloud = new Server(port, dataFile);
+            cloud.Start();
+            Context.enterpriseUrl = "http://127.0.0.1:" + port;
+            Context.cloudUrl = Context.enterpriseUrl + "/";
+            Context.accessToken = "TOKEN";
+            return cloud;
         }
     }
 }

@@ -11,6 +11,7 @@ using SolnoLor.Business.DTO.Dialogs;
 using SolnoLor.Business.DTO.MTGInfo;
 using SolnoLor.Business.Services.Dialogs;
 using SolnoLor.Business.Services.MTGInfo;
+using SolnoLor.Business.ViewModels;
 using SolnoLor.Business.ViewModels.Dialogs;
 using SolnoLor.Business.ViewModels.MTGInfo;
 using VOCore.Services;

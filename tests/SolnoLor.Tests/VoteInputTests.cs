@@ -177,7 +177,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J14_OneKeyAgree_RefusedWithSpecialMotions_ElseEveryHolderAgreesToEveryMotion()
+        public void J14_OneKeyAgree_RefusedWithSpecialMotions_ElseEveryAttendingHolderAgreesToEveryMotion()
         {
             MTGProgressVoteInputService service = new MTGProgressVoteInputService();
             ObservableCollection<MTGProgressVoteInputDTO> holders = null;
@@ -192,6 +192,7 @@ namespace SolnoLor.Tests
             var rows = DBService.Query("SELECT holder_name, vote_status FROM holder_vote_detail_table WHERE motion_id = 'a' ORDER BY holder_name").Tables[0].Rows;
             Assert.Contains(rows.Cast<System.Data.DataRow>(), r => r[0].Equals("张三") && r[1].ToString() == "1");
             Assert.Contains(rows.Cast<System.Data.DataRow>(), r => r[0].Equals("李四") && r[1].ToString() == "1");
+            Assert.DoesNotContain(rows.Cast<System.Data.DataRow>(), r => r[0].Equals("王五"));
         }
 
         [Fact]

@@ -340,8 +340,8 @@ namespace SolnoLor.Business.DAO
         public ObservableCollection<MTGProgressVoteInputEntity> getHolderMotionInfo(string meetingId)
         {
             m_Logger.Info("获取股东相关议案信息 开始");
-            // Joining on meeting_id alone pairs every motion with every holder of the meeting. For
-            // example, 3 motions and 10 holders give 30 rows, in bill_no_sort order.
+            // Pairs every motion with every attending holder (attend_type 1 or 2) of the meeting. For
+            // example, 3 motions and 10 such holders give 30 rows, in bill_no_sort order.
             string sql = @" 
                                          SELECT 
                                                mit.motion_id        
@@ -364,6 +364,7 @@ namespace SolnoLor.Business.DAO
                                            AND avt.a_b_distinguish = iht.a_b_distinguish  
                                            AND avt.meeting_id = mit.meeting_id   
                                          WHERE mit.meeting_id =@meeting_id
+                                           AND (iht.attend_type = 1 OR iht.attend_type = 2)
                                       ORDER BY mit.bill_no_sort ASC     
                                 ";
 

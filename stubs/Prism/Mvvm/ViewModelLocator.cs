@@ -1,6 +1,5 @@
 // Stand-in for Prism 6 (Prism.Wpf), not served by NuGet here.
 using System;
-using System.Linq;
 using System.Windows;
 using CommonServiceLocator;
 
@@ -9,7 +8,7 @@ namespace Prism.Mvvm
     /// <summary>
     /// prism:ViewModelLocator.AutoWireViewModel="True" on a view sets its DataContext to the view
     /// model resolved from the container: X.Views.Sub.Name -> X.ViewModels.Sub.NameViewModel
-    /// (NameView -> NameViewModel), else any type named so in the view's assembly.
+    /// (NameView -> NameViewModel).
     /// </summary>
     public static class ViewModelLocator
     {
@@ -44,13 +43,7 @@ namespace Prism.Mvvm
         private static Type FindViewModelType(Type viewType)
         {
             string suffix = viewType.Name.EndsWith("View") ? "Model" : "ViewModel";
-            Type found = viewType.Assembly.GetType(viewType.FullName.Replace(".Views.", ".ViewModels.") + suffix);
-            if (found != null)
-            {
-                return found;
-            }
-            string name = viewType.Name + suffix;
-            return viewType.Assembly.GetTypes().FirstOrDefault(t => t.Name == name);
+            return viewType.Assembly.GetType(viewType.FullName.Replace(".Views.", ".ViewModels.") + suffix);
         }
     }
 }

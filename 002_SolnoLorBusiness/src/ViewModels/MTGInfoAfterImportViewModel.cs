@@ -10,7 +10,7 @@ using SolnoLor.Business.ViewModels.Dialogs;
 using SolnoLor.Business.Views.Dialogs;
 using static SolnoLor.Business.Common.Constant;
 
-namespace SolnoLor.Business.ViewModels.MTGInfo
+namespace SolnoLor.Business.ViewModels
 {
     /// <summary>
     /// View model of the imported roster page: the 100 largest holders, a search, the holder

@@ -469,7 +469,7 @@ namespace VOCore.PicCard
                 // If the caller asked for a name other than the .bmp that GetBmp produces, the
                 // output is renamed to it, and any existing file of that name is removed first so
                 // File.Move does not fail.
-                if ((bmpInoutFilePrg != bmpInoutpath))
+                if ((bmpInoutFilePrg != bmpInoutpath) && File.Exists(bmpInoutpath))
                 {
                     if (fileNew.Exists)
                     {

@@ -481,13 +481,13 @@ namespace VOCore.Services
 
             while (true)
             {
-                string innerText = paragraph.InnerText;
+                string innerText = string.Concat(paragraph.Elements<Run>().Select(r => r.InnerText));
                 int n, index = 0;
                 n = key.Length;
                 // 如果不包含空标记，则不处理
                 if (innerText.Contains(key) == false) break;
 
-                // Each round rereads InnerText because the previous replacement changed it. The
+                // Each round rereads the run text because the previous replacement changed it. The
                 // loop ends once the key no longer occurs.
                 index = innerText.IndexOf(key, 0);
 
@@ -496,8 +496,8 @@ namespace VOCore.Services
                 string tmpS = null;
                 // Collects the runs from the one where the key starts through the one where it
                 // ends. For "[na" + "m" + "e]", with the key "[name]" starting at 0, tmp holds all
-                // three runs. Only direct child runs count, so text inside hyperlinks or fields
-                // shifts the indexes.
+                // three runs. Only direct child runs count, and the text searched above is built
+                // from those same runs.
                 foreach (Run items in paragraph.Elements<Run>())
                 {
                     tmpS += items.InnerText; ;
@@ -1203,7 +1203,7 @@ namespace VOCore.Services
                         Elementstart = oldlist.IndexOf(element);
                         // This extracts the name from the start tag, and the end tag is then
                         // searched with that name.
-                        tagname = Regex.Match(tag, @"([^([loop)])(.){0,}[^\]]").Value;
+                        tagname = Regex.Match(tag, @"^\[loop([^\]]+)\]").Groups[1].Value;
                     }
                     tag = Regex.Match(bankMarksText, @"\[endloop" + tagname + @"\]").Value;
                     if (tag.Length > 0 & bStart == true)
@@ -1267,10 +1267,12 @@ namespace VOCore.Services
                     break;
 
                 case "tiff":
+                case "tif":
                     parttype = ImagePartType.Tiff;
                     break;
 
                 case "icon":
+                case "ico":
                     parttype = ImagePartType.Icon;
                     break;
 
@@ -1279,6 +1281,7 @@ namespace VOCore.Services
                     break;
 
                 case "jpg":
+                case "jpeg":
                     parttype = ImagePartType.Jpeg;
                     break;
 
@@ -1301,7 +1304,7 @@ namespace VOCore.Services
 
             // The stream is disposed before the picture is measured, so only the image read below
             // holds the file.
-            using (FileStream stream = new FileStream(fileName, FileMode.Open))
+            using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 imagePart.FeedData(stream);
             }
@@ -1322,6 +1325,7 @@ namespace VOCore.Services
             // pixels overflow int.
             int weight = img.Width * 9525;
             int height = img.Height * 9525;
+            img.Dispose();
             //逻辑根目录Styles
 
             // Define the reference of the image.

@@ -87,8 +87,8 @@ namespace SolnoLor.Business.DAO.Common
             SQLiteParameter[] paramArr;
             string sql = "";
             // Each result row is one mutex group, with its motion numbers joined by commas, for
-            // example "1,3". The meeting filter sits in HAVING after grouping by group_id, so it
-            // tests mmt.meeting_id from the grouped rows.
+            // example "1,3". The meeting filter sits in WHERE before grouping by group_id, so it
+            // tests mmt.meeting_id on every joined row.
             sql = @"
                         SELECT						 
                               group_concat(mit.motion_no) as motionNos
@@ -97,9 +97,9 @@ namespace SolnoLor.Business.DAO.Common
                         INNER JOIN motion_info_table mit
                            ON mmt.meeting_id = mit.meeting_id  
                           AND mmt.motion_id = mit.motion_id
-                        GROUP BY mmt.group_id
-                        HAVING						
+                        WHERE						
                               mmt.meeting_id = @meeting_id 	
+                        GROUP BY mmt.group_id
                     ";
 
             paramArr = new SQLiteParameter[] 

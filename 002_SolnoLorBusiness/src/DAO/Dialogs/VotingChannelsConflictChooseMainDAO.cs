@@ -27,8 +27,8 @@ namespace SolnoLor.Business.DAO.Dialogs
                      new SQLiteParameter("@meeting_id", Context.currentMeetingID)
                   };
             // The LEFT JOINs keep a conflict row even when no matching holding or common-code row
-            // exists. a_b_distinguish then comes back null, and the per-row A/B lookup below would
-            // fail on it.
+            // exists. a_b_distinguish then comes back null, and the per-row A/B lookup below skips
+            // that row.
             DataSet DS = VOCore.Services.DBService.Query(@"
                                       SELECT lv.holder_name
                                              ,lv.certificate_id       
@@ -67,7 +67,7 @@ namespace SolnoLor.Business.DAO.Dialogs
             for (int i = 0; i < mainDto.Count(); i++)
             {
                 //A股获取张数
-                if (mainDto[i].a_b_distinguish.Contains("A"))
+                if (mainDto[i].a_b_distinguish != null && mainDto[i].a_b_distinguish.Contains("A"))
                 {
                     SQLiteParameter[] paramArr = new SQLiteParameter[]
                        {
@@ -76,9 +76,8 @@ namespace SolnoLor.Business.DAO.Dialogs
                          new SQLiteParameter("@certificate_id", mainDto[i].certificate_id),
                        };
                 
-                    // IFNULL turns a null count into the text '--', and decimal.Parse would throw
-                    // on that text. Only a missing row yields null from GetSingle and takes the
-                    // "--" branch.
+                    // IFNULL turns a null count into the text '--'. A missing row yields null from
+                    // GetSingle, and either that or the '--' text takes the "--" branch.
                     string sqlLive = @"SELECT IFNULL(attend_cnt,'--') AS attend_cnt
                                       FROM implication_holder_table 
                                       WHERE meeting_id = @meeting_id
@@ -88,7 +87,7 @@ namespace SolnoLor.Business.DAO.Dialogs
 
                     // GetSingle runs the same query twice, once for the null test and once for the
                     // value, so each holder costs two round trips per count.
-                    if ( VOCore.Services.DBService.GetSingle(sqlLive, paramArr) != null)
+                    if ( VOCore.Services.DBService.GetSingle(sqlLive, paramArr) != null && VOCore.Services.DBService.GetSingle(sqlLive, paramArr).ToString() != "--")
                     {
                         // N0 groups the digits and drops the decimals, so 1234567 is shown as
                         // "1,234,567" in the current culture.
@@ -110,7 +109,7 @@ namespace SolnoLor.Business.DAO.Dialogs
                                          AND voter_identification = 1
                                          limit 1";
 
-                    if (VOCore.Services.DBService.GetSingle(sqlNet, paramArr) != null)
+                    if (VOCore.Services.DBService.GetSingle(sqlNet, paramArr) != null && VOCore.Services.DBService.GetSingle(sqlNet, paramArr).ToString() != "--")
                     {
                         mainDto[i].a_net_attend_cnt = string.Format("{0:N0}", decimal.Parse((VOCore.Services.DBService.GetSingle(sqlNet, paramArr)).ToString()));
                     }
@@ -121,7 +120,7 @@ namespace SolnoLor.Business.DAO.Dialogs
 
                 }
                 //B股获取张数
-                if (mainDto[i].a_b_distinguish.Contains("B"))
+                if (mainDto[i].a_b_distinguish != null && mainDto[i].a_b_distinguish.Contains("B"))
                 {
                     // This is the same pair of lookups as the A block with a_b_distinguish = 1. A
                     // holder whose label contains both letters gets all four counts filled.
@@ -140,7 +139,7 @@ namespace SolnoLor.Business.DAO.Dialogs
                                       AND certificate_id = @certificate_id
                                       AND a_b_distinguish = 1";
 
-                    if (VOCore.Services.DBService.GetSingle(sqlLive, paramArr) != null)
+                    if (VOCore.Services.DBService.GetSingle(sqlLive, paramArr) != null && VOCore.Services.DBService.GetSingle(sqlLive, paramArr).ToString() != "--")
                     {
                         mainDto[i].b_live_attend_cnt = string.Format("{0:N0}", decimal.Parse((VOCore.Services.DBService.GetSingle(sqlLive, paramArr)).ToString()));
                     }
@@ -158,7 +157,7 @@ namespace SolnoLor.Business.DAO.Dialogs
                                          AND voter_identification = 1
                                          limit 1";
 
-                    if (VOCore.Services.DBService.GetSingle(sqlNet, paramArr) != null)
+                    if (VOCore.Services.DBService.GetSingle(sqlNet, paramArr) != null && VOCore.Services.DBService.GetSingle(sqlNet, paramArr).ToString() != "--")
                     {
                         mainDto[i].b_net_attend_cnt = string.Format("{0:N0}", decimal.Parse((VOCore.Services.DBService.GetSingle(sqlNet, paramArr)).ToString()));
                     }

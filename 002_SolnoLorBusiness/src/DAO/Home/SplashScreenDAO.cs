@@ -587,14 +587,14 @@ namespace SolnoLor.Business.DAO.Home
 
             #region 律师数据
             ObservableCollection<lawyerEntity> lawyerInfoListBefore = new ObservableCollection<lawyerEntity>();
-            // The load status is not checked here. When the flag is 0, the local lawyers are
-            // cleared and replaced by whatever list was loaded, even an empty one.
+            // When the flag is 0 and the load is usable (status 0, or -2 for no lawyers), the local
+            // lawyers are cleared and replaced by the loaded list.
             lawyerInfoListBefore = GetLawyerInfoListFromDB(thisMeeting_id);
             ObservableCollection<lawyerEntity> lawyerInfoList = new ObservableCollection<lawyerEntity>();
-            SplashSer.loadLawyerAttendMeetingInfo(thisMeeting_id, ref lawyerInfoList);
+            int lawyerStatus = SplashSer.loadLawyerAttendMeetingInfo(thisMeeting_id, ref lawyerInfoList);
             
             // 条件：新会议json中本次会议的律师配置标识应为：lawyerchangeflag == 0（代表线上配置律师和线下配置律师完全一致）。若新会议json中本次会议的律师配置标识 不为"0"，则线下保存的本次会议的律师信息将不会被覆盖，而是保存线下已编辑的律师信息
-            if (MeetingDataDB.lawyer_change_flag == 0)
+            if (MeetingDataDB.lawyer_change_flag == 0 && (lawyerStatus == 0 || lawyerStatus == -2))
             {
                 m_Logger.Info("会议信息-律师_同步网络律师信息");
                 ClearLawyerData(thisMeeting_id);
@@ -903,6 +903,8 @@ namespace SolnoLor.Business.DAO.Home
                                                                 meeting_status = @meeting_status,
                                                                 conven_date = @conven_date,
                                                                 conven_datetime = @conven_datetime,
+                                                                plan_time = @plan_time,
+                                                                notice_time = @notice_time,
                                                                 a_register_date = @a_register_date,
                                                                 b_register_date = @b_register_date,
                                                                 conven_place = @conven_place,

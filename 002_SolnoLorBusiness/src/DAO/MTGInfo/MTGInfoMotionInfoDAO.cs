@@ -375,6 +375,7 @@ namespace SolnoLor.Business.DAO.MTGInfo
                                               FROM motion_info_table_tree tree
                                         INNER JOIN motion_info_table mit
                                                 ON tree.motion_id = mit.father_motion_id
+                                               AND tree.meeting_id = mit.meeting_id
                                         )
                                     SELECT
                                            motion_tree.meeting_id

@@ -229,7 +229,7 @@ namespace SolnoLor.Business.DAO.MTGInfo
                                                          SET
                                                             min_security_account = @min_security_account
                                                             ,holding_cnt = @holding_cnt
-                                                            ,holding_cnt_radio = @holding_cnt_radio
+                                                            ,holding_cnt_ratio = @holding_cnt_radio
                                                             ,current_address = @current_address
                                                             ,telephone = @telephone
                                                             ,postal_code = @postal_code

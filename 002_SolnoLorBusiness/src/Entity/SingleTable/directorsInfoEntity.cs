@@ -47,9 +47,9 @@ namespace SolnoLor.Business.Entity.SingleTable
         public bool Equals(directorsInfoEntity x, directorsInfoEntity y)
         {
             if (ReferenceEquals(x, y)) return true;
-            // A null directors_id on x throws here, though GetHashCode maps a null id to 0 without
-            // throwing.
-            return x != null && y != null && x.directors_id.Equals(y.directors_id);
+            // A null directors_id compares equal only to another null id, in line with GetHashCode
+            // mapping a null id to 0.
+            return x != null && y != null && string.Equals(x.directors_id, y.directors_id);
         }
 
         public int GetHashCode(directorsInfoEntity obj)

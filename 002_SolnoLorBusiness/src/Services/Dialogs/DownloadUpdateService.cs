@@ -62,8 +62,8 @@ namespace SolnoLor.Business.Services.Dialogs
                     }
                     else
                     {
-                        string errorCode = jobj["errorCode"].ToString();
-                        string errorMsg = jobj["errorMsg"].ToString();
+                        string errorCode = jobj["errorCode"]?.ToString();
+                        string errorMsg = jobj["errorMsg"]?.ToString();
                         m_Logger.Info("版本更新信息_网络请求接收失败，错误信息为" + errorCode + ":" + errorMsg);
                     }
                     type = -2;
@@ -164,7 +164,11 @@ namespace SolnoLor.Business.Services.Dialogs
             }
             catch (System.Exception e)
             {
-                e.ToString();
+                m_Logger.Info("错误信息:" + e);
+                if (System.IO.File.Exists(FileName))
+                {
+                    System.IO.File.Delete(FileName);
+                }
             }
         }
 

@@ -136,6 +136,19 @@ INSERT INTO holder_vote_detail_table (meeting_id, holder_name, certificate_id, a
         }
 
         [Fact]
+        public void ImportMain_CandidateVotedTwiceInOneMode_MergedSharesCountTowardsTheCumulativeLimit()
+        {
+            NewMeeting();
+            // 赵六 may cast 2 x 1,000; his two same-mode records for 2.01 merge into 2,400.
+            Assert.Equal(0, Import(TestFiles.WriteDbf(Cumulative, CumulativeFields,
+                Row("A044", "赵六", "1000", "1200", "2000", "2010", null, "互联网投票", "2024-06-27 10:16:00"),
+                Row("A044", "赵六", "1000", "1200", "2000", "2010", null, "互联网投票", "2024-06-27 10:17:00"))));
+
+            Assert.Equal(new[] { "m21|赵六|2400|2" },
+                Rows("SELECT motion_id, holder_name, collection_account_agree_cnt, invalid_ticket_reason FROM net_vote_detail_table WHERE if_invalid_ticket = 1"));
+        }
+
+        [Fact]
         public void ImportMain_RefusesWrongCompanyCodeMissingColumnAndLiveVotes()
         {
             NewMeeting();

@@ -202,8 +202,12 @@ namespace SolnoLor.Business.Services.Dialogs
             {
                 return 9;
             }
-            // The save reports no failure, so 100% progress follows even after a rollback.
-            saveDBManage(ndisList, ndicList);
+            // A failed save is rolled back and ends the import with code 1 before 100% progress.
+            result = saveDBManage(ndisList, ndicList);
+            if (result != 0)
+            {
+                return result;
+            }
 
             EventAggregator.GetEvent<UpdateProgressChangedEvent>().Publish(100.0f);
             EventAggregator.GetEvent<StopMotionImportEvent>().Subscribe(this.CloseEvent);
@@ -868,7 +872,7 @@ namespace SolnoLor.Business.Services.Dialogs
                             ndisList[k].ndiList[i].mniList[0].holder_account_waiver_cnt = holderAccountWaiverCnt;
                             ndisList[k].ndiList[i].mniList[0].collection_account_flg = 1;
                             ndisList[k].ndiList[i].mniList[0].vote_result = null;
-                            ndisList[k].ndiList[i].mniList[0].vote_count = 0;
+                            ndisList[k].ndiList[i].mniList[0].vote_count = ndisList[k].ndiList[i].mniList[0].motion_type == 2 ? holderAccountAgreeCnt : 0;
                         }
                         // Shares not covered by the merged totals become non-votes. For example,
                         // attend 1000 with agree 300 and oppose 200 gives non_vote_cnt 500.
@@ -1135,13 +1139,13 @@ namespace SolnoLor.Business.Services.Dialogs
         /// </summary>
         /// <param name="ndisList"></param>
         /// <param name="ndicList"></param>
-        private void saveDBManage(List<MTGProgressNetDetailImportShareDTO> ndisList, List<NetDetailImportConflictDTO> ndicList)
+        private int saveDBManage(List<MTGProgressNetDetailImportShareDTO> ndisList, List<NetDetailImportConflictDTO> ndicList)
         {
             try
             {
                 // Existing network vote data is deleted and the new details, conflicts and voters
-                // are written in one transaction. On any failure everything is rolled back and the
-                // exception does not reach the caller, so ImportMain still returns its result.
+                // are written in one transaction. On any failure everything is rolled back and 1 is
+                // returned.
                 DBService.beginTrans();
                 dao.deleteNetworkVoteInfo();
                 dao.insertNetVoteDetail(ndisList);
@@ -1152,7 +1156,9 @@ namespace SolnoLor.Business.Services.Dialogs
             catch
             {
                 DBService.rollbackTrans();
+                return 1;
             }
+            return 0;
         }
 
         /// <summary>

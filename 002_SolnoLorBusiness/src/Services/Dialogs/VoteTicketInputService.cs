@@ -1475,9 +1475,9 @@ namespace SolnoLor.Business.Services.Dialogs
         /// <returns></returns>
         public int checkClose(ref ObservableCollection<VoteTicketInputDTO> motionList)
         {
-            // In this method, motion types 1 and 0 are compared by Vote_status, and type 2 by
-            // cumulative count. Rows of other types count as changed. The method returns 0 when
-            // nothing differs and -1 otherwise.
+            // In this method, motion types 1 and 0 are compared by Vote_status and the agree,
+            // oppose and abstain counts, and type 2 by cumulative count. Rows of other types count
+            // as changed. The method returns 0 when nothing differs and -1 otherwise.
             int Type_Y = 1, Type_Q = 2;
             m_Logger.Info("校验点击关闭是否有信息更改 开始");
             var endFlag = 0;
@@ -1487,7 +1487,10 @@ namespace SolnoLor.Business.Services.Dialogs
                 // getMotionList and saveAndNextMotion both build it in the same order.
                 if ((((motionList.ElementAt(i).motion_type == Type_Y)
                       || (motionList.ElementAt(i).motion_type == 0))
-                     && ((motionList.ElementAt(i).Vote_status == resultList.ElementAt(i).Vote_status)))
+                     && ((motionList.ElementAt(i).Vote_status == resultList.ElementAt(i).Vote_status))
+                     && (motionList.ElementAt(i).Holder_account_agree_cnt == resultList.ElementAt(i).Holder_account_agree_cnt)
+                     && (motionList.ElementAt(i).Holder_account_oppose_cnt == resultList.ElementAt(i).Holder_account_oppose_cnt)
+                     && (motionList.ElementAt(i).Holder_account_waiver_cnt == resultList.ElementAt(i).Holder_account_waiver_cnt))
                     || ((motionList.ElementAt(i).motion_type == Type_Q)
                         && ((motionList.ElementAt(i).Sum_motion_holder_vote_cnt ==
                              resultList.ElementAt(i).Sum_motion_holder_vote_cnt))))

@@ -120,9 +120,9 @@ namespace SolnoLor.Business.Services.Dialogs
                         voteStatus = voteStatus + voteStatusWaiver;
                     }
                     // Drop the trailing comma left by the last part appended. For example, agree
-                    // 1,000 and waiver 200 become "同意1,000股,弃权200股". The call expects at least one
-                    // of the three counts to be non-zero.
-                    voteStatus = voteStatus.Substring(0, voteStatus.Count() - 1);
+                    // 1,000 and waiver 200 become "同意1,000股,弃权200股". When all three counts are
+                    // zero the status stays empty.
+                    voteStatus = voteStatus.TrimEnd(',');
                     importSuccessfulInfoList[i].vote_status = voteStatus;
                 }
                 else
@@ -199,9 +199,9 @@ namespace SolnoLor.Business.Services.Dialogs
                     {
                         vote_status = vote_status + vote_status_waiver;
                     }
-                    // Same trailing-comma trim as on the valid list. It likewise expects at least
-                    // one non-zero count.
-                    vote_status = vote_status.Substring(0, vote_status.Count() - 1);
+                    // Same trailing-comma trim as on the valid list. It likewise leaves the status
+                    // empty when all counts are zero.
+                    vote_status = vote_status.TrimEnd(',');
                     importExpiredInfoList[i].vote_status = vote_status;
                 }
                 else

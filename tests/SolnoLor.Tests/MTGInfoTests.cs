@@ -214,6 +214,24 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
+        public void ImportWithAnotherRecordDate_StopsWhenChoosingTheFileAgainElseGoesOn()
+        {
+            List<string> messages = NewMeeting();
+            Exec("UPDATE meeting_info_table SET a_register_date = '2024-03-14'");
+            string a = TestFiles.WriteDbf("roster.dbf", SzFields, SzRows("测试公司"));
+            VOUI.Controls.MessageBoxResult answer = VOUI.Controls.MessageBoxResult.Yes;
+            Utility.MessageBoxHandler = (message, button, texts) => { messages.Add(message); return answer; };
+
+            Assert.NotEqual(0, Import(a));
+            Assert.Equal(0, Rows("SELECT * FROM merge_holding_info_table").Rows.Count);
+
+            answer = VOUI.Controls.MessageBoxResult.No;
+            Assert.Equal(0, Import(a));
+            Assert.Equal(Enumerable.Repeat(MessageInfo.getMessageInfo("Q0024"), 2), messages);
+            Assert.Equal(2, Rows("SELECT * FROM merge_holding_info_table").Rows.Count);
+        }
+
+        [Fact]
         public void ReimportCreditAlone_ReplacesCreditRowsAndKeepsTheRoster()
         {
             Imported();

@@ -233,10 +233,10 @@ namespace SolnoLor.Business.Services.MTGInfo
                         if (diffDay.Days != 0)
                         {
                             MessageBoxResult returnStr = Utility.showMessageAsync(MessageInfo.getMessageInfo("Q0024"), Constant.MESSAGE_BUTTONS.YESNO, "温馨提示");
-                            // An answer of Yes or No both abort with flag 3. Only a result other
-                            // than those two leaves the loop and lets the import go on with the
-                            // mismatched date.
-                            if (!returnStr.Equals(MessageBoxResult.No) && !returnStr.Equals(MessageBoxResult.Yes))
+                            // The question asks whether to choose the roster file again. An answer
+                            // of No leaves the loop and lets the import go on with the mismatched
+                            // date; Yes, or a closed dialog, aborts with flag 3.
+                            if (returnStr.Equals(MessageBoxResult.No))
                             {
                                 break;
                             }
@@ -599,7 +599,7 @@ namespace SolnoLor.Business.Services.MTGInfo
                             // Q0025 is the B-share version of the record-date question. The Yes
                             // and No handling is the same as for A.
                             MessageBoxResult returnStr = Utility.showMessageAsync(MessageInfo.getMessageInfo("Q0025"), Constant.MESSAGE_BUTTONS.YESNO, "温馨提示");
-                            if (!returnStr.Equals(MessageBoxResult.No) && !returnStr.Equals(MessageBoxResult.Yes))
+                            if (returnStr.Equals(MessageBoxResult.No))
                             {
                                 break;
                             }
@@ -780,7 +780,7 @@ namespace SolnoLor.Business.Services.MTGInfo
                         if (diffDay.Days != 0)
                         {
                             MessageBoxResult returnStr = Utility.showMessageAsync(MessageInfo.getMessageInfo("Q0024"), Constant.MESSAGE_BUTTONS.YESNO, "温馨提示");
-                            if (!returnStr.Equals(MessageBoxResult.No) && !returnStr.Equals(MessageBoxResult.Yes))
+                            if (returnStr.Equals(MessageBoxResult.No))
                             {
                                 break;
                             }

@@ -524,8 +524,8 @@ namespace SolnoLor.Business.Services.MTGProgress
             {
                 // All attendance-type changes in the list, including any mandatary deletions, run
                 // inside one database transaction, so either every row is updated or, after an
-                // exception, the database rolls back. The exception is not rethrown or logged
-                // here, so callers cannot tell a rolled-back batch from a committed one.
+                // exception, the database rolls back. The exception is then logged; callers reload
+                // the list from the database, which shows the rolled-back state.
                 DBService.beginTrans();
                 foreach (var implicationHolderEntity in implicationHolderEntityList)
                 {
@@ -561,9 +561,10 @@ namespace SolnoLor.Business.Services.MTGProgress
                 // abandons the remaining rows as well.
                 DBService.commitTrans();
             }
-            catch
+            catch (Exception ex)
             {
                 DBService.rollbackTrans();
+                m_Logger.Error("现场签到 批量修改出席股东状态 异常", ex);
             }
             m_Logger.Info("现场签到 批量修改出席股东状态 结束");
         }

@@ -99,6 +99,32 @@ INSERT INTO motion_net_count_detail_table (meeting_id, motion_id, a_net_agree_cn
         }
 
         [Fact]
+        public void ExportExcel_PassRules_UseTheUnroundedRatio_TwoThirdsIncluded()
+        {
+            NewMeeting();
+            // Live votes only, 30,000,000 shares: 张三 for both motions, 李四 against 1.00 and for 2.00, 王五 against both.
+            DBService.ExecuteSql(@"DELETE FROM live_net_conflict_manage_table; DELETE FROM network_voters_table; DELETE FROM motion_net_count_detail_table; DELETE FROM network_vote_info_table;
+UPDATE implication_holder_table SET attend_type = 1, attend_cnt = CASE holder_name WHEN '张三' THEN 15000001 WHEN '李四' THEN 4999998 ELSE 10000001 END;
+UPDATE holder_vote_detail_table SET holder_account_agree_cnt = 15000001 WHERE holder_name = '张三' AND motion_id IN ('m1', 'm2');
+UPDATE holder_vote_detail_table SET holder_account_agree_cnt = 0, holder_account_oppose_cnt = 4999998 WHERE holder_name = '李四' AND motion_id = 'm1';
+UPDATE holder_vote_detail_table SET holder_account_agree_cnt = 4999998, holder_account_oppose_cnt = 0 WHERE holder_name = '李四' AND motion_id = 'm2';
+INSERT INTO holder_vote_detail_table (meeting_id, holder_name, certificate_id, a_b_distinguish, motion_id, holder_account_agree_cnt, holder_account_oppose_cnt, holder_account_waiver_cnt) VALUES
+ ('M1', '王五', 'C3', 0, 'm2', 0, 10000001, 0);
+UPDATE holder_vote_detail_table SET holder_account_agree_cnt = 0, holder_account_oppose_cnt = 10000001 WHERE holder_name = '王五' AND motion_id = 'm1';");
+
+            ISheet sheet = ExportExcel().GetSheet("表决结果汇总");
+            // 15,000,001 of 30,000,000 is over half though shown as 50.0000%; 19,999,999 is under two thirds though shown as 66.6667%.
+            Assert.Equal(new[] { "50.0000%", "通过" }, new[] { Cells(sheet.GetRow(2), 11)[5], Cells(sheet.GetRow(2), 11)[10] });
+            Assert.Equal(new[] { "66.6667%", "不通过" }, new[] { Cells(sheet.GetRow(3), 11)[5], Cells(sheet.GetRow(3), 11)[10] });
+
+            // Exactly two thirds (20,000,000) passes.
+            DBService.ExecuteSql(@"UPDATE implication_holder_table SET attend_cnt = attend_cnt + 1 WHERE holder_name = '李四';
+UPDATE implication_holder_table SET attend_cnt = attend_cnt - 1 WHERE holder_name = '王五';
+UPDATE holder_vote_detail_table SET holder_account_agree_cnt = 4999999 WHERE holder_name = '李四' AND motion_id = 'm2';");
+            Assert.Equal("通过", Cells(ExportExcel().GetSheet("表决结果汇总").GetRow(3), 11)[10]);
+        }
+
+        [Fact]
         public void ExportExcel_AAndBShares_AddsSheetsPerClass()
         {
             NewMeeting();

@@ -251,11 +251,10 @@ namespace SolnoLor.Business.Services.MTGProgress
                         else
                         {
                             entity.vote_status_yes_ratio = (Math.Round(Convert.ToDecimal(entity.vote_status_yes_cnt) * 100 / Convert.ToDecimal(entity.effective_vote_cnt), 4)).ToString("#0.0000") + "%";
-                            // This recomputes the same rounded figure as a decimal for the pass
-                            // test. It uses the same rounding to 4 places as the displayed string,
-                            // so the percentage on the sheet and the pass or fail decision always
-                            // agree.
-                            VoteStatusYesRatio = Math.Round(Convert.ToDecimal(entity.vote_status_yes_cnt) * 100 / Convert.ToDecimal(entity.effective_vote_cnt), 4);
+                            // This recomputes the figure as a decimal for the pass test. It is not
+                            // rounded, so the pass or fail decision uses the exact ratio rather
+                            // than the 4-place figure shown on the sheet.
+                            VoteStatusYesRatio = Convert.ToDecimal(entity.vote_status_yes_cnt) * 100 / Convert.ToDecimal(entity.effective_vote_cnt);
                         }
 
                         entity.vote_status_no_cnt = DAO.getVoteResultCnt(Context.currentMeetingID, meetingInfoEntity.motion_id, 0, (int)meetingInfoEntity.motion_type);
@@ -280,10 +279,10 @@ namespace SolnoLor.Business.Services.MTGProgress
 
                         if (meetingInfoEntity.motion_type == 0)//普通议案
                         {
-                            // A type 0 motion passes only when the rounded yes ratio is strictly
-                            // above 50, so exactly half fails. Rounding happens first: 5,000,001
-                            // yes out of 10,000,000 eligible is 50.00001%, which rounds to 50.0000
-                            // and is reported as not passed.
+                            // A type 0 motion passes only when the unrounded yes ratio is strictly
+                            // above 50, so exactly half fails. No rounding happens first: 5,000,001
+                            // yes out of 10,000,000 eligible is 50.00001%, which passes even though
+                            // the sheet shows 50.0000%.
                             if (VoteStatusYesRatio > Convert.ToDecimal(50))
                             {
                                 entity.vote_result = "通过";
@@ -295,12 +294,11 @@ namespace SolnoLor.Business.Services.MTGProgress
                         }
                         else
                         {
-                            // The pass line for motions other than type 0 is a strict "greater
-                            // than" against two thirds, checked on the ratio already rounded to 4
-                            // places. For example, 2 of 3 eligible shares voting for gives
-                            // 66.6666…%, which rounds to 66.6667 and passes. A ratio that rounds
-                            // down to 66.6666 fails.
-                            if (VoteStatusYesRatio > Convert.ToDecimal(66.66666666666666666666666667))
+                            // The pass line for motions other than type 0 is two thirds or more,
+                            // checked on the unrounded ratio. For example, 2 of 3 eligible shares
+                            // voting for is exactly two thirds and passes, while 66.66665% fails
+                            // although the sheet shows 66.6667%.
+                            if (VoteStatusYesRatio >= Convert.ToDecimal(200) / 3)
                             {
                                 entity.vote_result = "通过";
                             }

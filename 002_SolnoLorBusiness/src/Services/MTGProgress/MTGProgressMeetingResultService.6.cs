@@ -639,10 +639,10 @@ namespace SolnoLor.Business.Services.MTGProgress
                             case "System.Int32":
                             case "System.Int64":
                             case "System.Byte":
-                                // Int64 values are parsed as int. A value beyond int range fails
-                                // TryParse and is written as 0.
-                                int intV = 0;
-                                int.TryParse(drValue, out intV);
+                                // Integer values are parsed as long, so Int64 values keep their
+                                // full range. A value that fails TryParse is written as 0.
+                                long intV = 0;
+                                long.TryParse(drValue, out intV);
                                 cell.SetCellValue(intV);
                                 break;
                             case "System.Decimal"://浮点型 

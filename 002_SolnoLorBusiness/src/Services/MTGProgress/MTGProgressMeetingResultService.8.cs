@@ -131,6 +131,11 @@ namespace SolnoLor.Business.Services.MTGProgress
                                 lstMotion.Clear();
 
                             }
+                            else
+                            {
+                                j = 0;
+                                lstMotion.Clear();
+                            }
 
 
                             // Only motions with need_vote == 1 get vote figures. Every other

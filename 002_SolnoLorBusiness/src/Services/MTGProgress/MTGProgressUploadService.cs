@@ -608,14 +608,19 @@ namespace SolnoLor.Business.Services.MTGProgress
                         // the caller.
                         eMsg = Utility.convertBr(errorMsg);
                     }
-                    // -3 is set only when the server answered with success false. An empty or null
-                    // response skips this block and returns 0.
+                    // -3 is set here when the server answered with success false. An empty or null
+                    // response is handled after this block.
                     flag = -3;
 
 
                 }
             }
 
+            if (HTTPresponse == null || HTTPresponse.Length == 0)
+            {
+                eMsg = "参会股东信息_网络请求失败";
+                flag = -3;
+            }
             return flag;
         }
         public String CompileMeetingInfoDataToYD(MTGProgressUploadMeetingDTO data)
@@ -686,6 +691,11 @@ namespace SolnoLor.Business.Services.MTGProgress
                 }
             }
 
+            if (HTTPresponse == null || HTTPresponse.Length == 0)
+            {
+                eMsg = "议案数据统计_网络请求失败";
+                flag = -3;
+            }
             return flag;
         }
         public String CompileBillDataToYD(List<MTGProgressUploadBillDataDTO> datalist)
@@ -748,6 +758,11 @@ namespace SolnoLor.Business.Services.MTGProgress
                 }
             }
 
+            if (HTTPresponse == null || HTTPresponse.Length == 0)
+            {
+                eMsg = "董监高律出席情况_网络请求失败";
+                flag = -3;
+            }
             return flag;
         }
         public String CompileAttendMeetingInfoDataToYD(MTGProgressUploadAttendMeetingDTO data)

@@ -57,14 +57,15 @@ namespace SolnoLor.Business.Services.MTGProgress
                 networkVoteInfoEntity networkVoteInfo = voteTotalNetDAO.GetNetMeetingVoteInfo(meetingId);
 
                 // Code "0" reads the A fields, "1" reads the B fields, and any other non-empty
-                // value falls through to the combined fields.
+                // value falls through to the combined fields. The small-holder base is always the
+                // combined one, as the small-holder counts are.
                 if (a_b_distinguish.Equals("0"))
                 {
                     if (minHolderFlg)
                     {
                         // When no online vote record exists the base is 0; the assignment nested
                         // inside the conditional writes the same 0 to the field.
-                        m_net_attend_cnt = networkVoteInfo == null ? m_net_attend_cnt = 0 : networkVoteInfo.a_min_holder_vote_shares_cnt;
+                        m_net_attend_cnt = networkVoteInfo == null ? m_net_attend_cnt = 0 : networkVoteInfo.min_holder_vote_shares_cnt;
                     }
                     else
                     {
@@ -75,7 +76,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                 {
                     if (minHolderFlg)
                     {
-                        m_net_attend_cnt = networkVoteInfo == null ? m_net_attend_cnt = 0 : networkVoteInfo.b_min_holder_vote_shares_cnt;
+                        m_net_attend_cnt = networkVoteInfo == null ? m_net_attend_cnt = 0 : networkVoteInfo.min_holder_vote_shares_cnt;
                     }
                     else
                     {

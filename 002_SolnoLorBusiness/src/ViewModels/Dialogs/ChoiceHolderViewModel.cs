@@ -614,10 +614,12 @@ namespace SolnoLor.Business.ViewModels.Dialogs
                             string holder_name = user.holder_name;
                             string certificate_id = user.certificate_id;
                             string a_b_distinguish_hid = user.a_b_distinguish_hid;
-                            // The flag is overwritten for each removed holder. So the Q0018 prompt
-                            // depends on the value returned for the last removed holder that was
-                            // checked.
-                            t_delHolderflg = DeleteAttendService.checkDelHolderStatus(holder_name, certificate_id, a_b_distinguish_hid);
+                            // Once any removed holder returns 1, the flag keeps that value, so the
+                            // Q0018 prompt is shown if any removed holder needs it.
+                            if (t_delHolderflg != 1)
+                            {
+                                t_delHolderflg = DeleteAttendService.checkDelHolderStatus(holder_name, certificate_id, a_b_distinguish_hid);
+                            }
                         }
                     }
 
@@ -652,7 +654,10 @@ namespace SolnoLor.Business.ViewModels.Dialogs
                             string holder_name = user.holder_name;
                             string certificate_id = user.certificate_id;
                             string a_b_distinguish_hid = user.a_b_distinguish_hid;
-                            t_delHolderflg = DeleteAttendService.checkDelHolderStatus(holder_name, certificate_id, a_b_distinguish_hid);
+                            if (t_delHolderflg != 1)
+                            {
+                                t_delHolderflg = DeleteAttendService.checkDelHolderStatus(holder_name, certificate_id, a_b_distinguish_hid);
+                            }
                         }
                     }
 
@@ -700,7 +705,10 @@ namespace SolnoLor.Business.ViewModels.Dialogs
                             string holder_name = user.holder_name;
                             string certificate_id = user.certificate_id;
                             string a_b_distinguish_hid = user.a_b_distinguish_hid;
-                            t_delHolderflg = DeleteAttendService.checkDelHolderStatus(holder_name, certificate_id, a_b_distinguish_hid);
+                            if (t_delHolderflg != 1)
+                            {
+                                t_delHolderflg = DeleteAttendService.checkDelHolderStatus(holder_name, certificate_id, a_b_distinguish_hid);
+                            }
                         }
                     }
 
@@ -740,7 +748,10 @@ namespace SolnoLor.Business.ViewModels.Dialogs
                         string holder_name = user.holder_name;
                         string certificate_id = user.certificate_id;
                         string a_b_distinguish_hid = user.a_b_distinguish_hid;
-                        t_delHolderflg = DeleteAttendService.checkDelHolderStatus(holder_name, certificate_id, a_b_distinguish_hid);
+                        if (t_delHolderflg != 1)
+                        {
+                            t_delHolderflg = DeleteAttendService.checkDelHolderStatus(holder_name, certificate_id, a_b_distinguish_hid);
+                        }
                     }
                 }
 

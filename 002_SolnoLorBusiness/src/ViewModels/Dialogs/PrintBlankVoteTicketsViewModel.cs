@@ -551,35 +551,48 @@ namespace SolnoLor.Business.ViewModels.Dialogs
 
             // 创建报表实例
             ReportDocument myDataSet = new MTGProgressVoteTicketReport();
+            ReportDocument voteTicketReport = null;
+            try
+            {
+                // 报表模板路径
+                var strPath = Constant.TEMPLATE_PATH + "MTGProgressVoteTicketReport.rpt";
 
-            // 报表模板路径
-            var strPath = Constant.TEMPLATE_PATH + "MTGProgressVoteTicketReport.rpt";
+                m_Logger.Info("打印表决票 打印表决票模板路径：" + strPath);
+                m_Logger.Info("打印表决票 打印机名：" + _printerName);
 
-            m_Logger.Info("打印表决票 打印表决票模板路径：" + strPath);
-            m_Logger.Info("打印表决票 打印机名：" + _printerName);
+                // This compiled-report instance is filled but never printed; output comes from the
+                // .rpt file loaded below.
+                myDataSet.SetDataSource(ds);
 
-            // This compiled-report instance is filled but never printed; output comes from the
-            // .rpt file loaded below.
-            myDataSet.SetDataSource(ds);
+                // 初期化报表
+                voteTicketReport = new ReportDocument();
+                // The template path is read from disk at each ticket, so a missing file throws and
+                // fails the run with -1.
+                voteTicketReport.Load(strPath);
+                voteTicketReport.SetDataSource(ds);
 
-            // 初期化报表
-            ReportDocument voteTicketReport = new ReportDocument();
-            // The template path is read from disk at each ticket, so a missing file throws and
-            // fails the run with -1.
-            voteTicketReport.Load(strPath);
-            voteTicketReport.SetDataSource(ds);
+                // 设定打印机
+                voteTicketReport.PrintOptions.PrinterName = _printerName;
 
-            // 设定打印机
-            voteTicketReport.PrintOptions.PrinterName = _printerName;
+                // 打印机纸张大小设定(默认是A4)
+                voteTicketReport.PrintOptions.PaperSize = CrystalDecisions.Shared.PaperSize.PaperA4;
 
-            // 打印机纸张大小设定(默认是A4)
-            voteTicketReport.PrintOptions.PaperSize = CrystalDecisions.Shared.PaperSize.PaperA4;
+                // 纸张方向(默认)
+                voteTicketReport.PrintOptions.PaperOrientation = CrystalDecisions.Shared.PaperOrientation.DefaultPaperOrientation;
 
-            // 纸张方向(默认)
-            voteTicketReport.PrintOptions.PaperOrientation = CrystalDecisions.Shared.PaperOrientation.DefaultPaperOrientation;
-
-            // Prints one copy, uncollated, all pages (0, 0).
-            voteTicketReport.PrintToPrinter(1, false, 0, 0);
+                // Prints one copy, uncollated, all pages (0, 0).
+                voteTicketReport.PrintToPrinter(1, false, 0, 0);
+            }
+            finally
+            {
+                if (voteTicketReport != null)
+                {
+                    voteTicketReport.Close();
+                    voteTicketReport.Dispose();
+                }
+                myDataSet.Close();
+                myDataSet.Dispose();
+            }
         }
 
         /// <summary>
@@ -589,9 +602,8 @@ namespace SolnoLor.Business.ViewModels.Dialogs
         {
             m_Logger.Info("打印表决票 打印空白票事件 开始");
 
-            // An empty count and "0" are rejected with I0015. Non-numeric text reaches
-            // Convert.ToInt32 below and throws on the UI thread.
-            if (string.IsNullOrEmpty(sNumber) || sNumber.Equals("0"))
+            // An empty count, "0" and text that is not a whole number are rejected with I0015.
+            if (string.IsNullOrEmpty(sNumber) || sNumber.Equals("0") || !int.TryParse(sNumber, out _iNumber))
             {
                 Utility.ShowMessage(MessageInfo.getMessageInfo("I0015"), MessageBoxButton.OK);
                 return;
@@ -741,28 +753,41 @@ namespace SolnoLor.Business.ViewModels.Dialogs
 
             // 创建报表实例
             ReportDocument myDataSet = new MTGProgressVoteTicketReport();
+            ReportDocument voteTicketReport = null;
+            try
+            {
+                // 表决票样式
+                var strPath = Constant.TEMPLATE_PATH + "MTGProgressVoteTicketReport.rpt";
+                m_Logger.Info("打印表决票 打印表决票模板路径：" + strPath);
+                m_Logger.Info("打印表决票 打印机名：" + _printerName);
+                myDataSet.SetDataSource(ds);
 
-            // 表决票样式
-            var strPath = Constant.TEMPLATE_PATH + "MTGProgressVoteTicketReport.rpt";
-            m_Logger.Info("打印表决票 打印表决票模板路径：" + strPath);
-            m_Logger.Info("打印表决票 打印机名：" + _printerName);
-            myDataSet.SetDataSource(ds);
+                // 初期化报表
+                voteTicketReport = new ReportDocument();
+                voteTicketReport.Load(strPath);
+                voteTicketReport.SetDataSource(ds);
 
-            // 初期化报表
-            ReportDocument voteTicketReport = new ReportDocument();
-            voteTicketReport.Load(strPath);
-            voteTicketReport.SetDataSource(ds);
+                // 设定打印机
+                voteTicketReport.PrintOptions.PrinterName = _printerName;
 
-            // 设定打印机
-            voteTicketReport.PrintOptions.PrinterName = _printerName;
+                // 打印机纸张大小设定(默认是A4)
+                voteTicketReport.PrintOptions.PaperSize = CrystalDecisions.Shared.PaperSize.PaperA4;
 
-            // 打印机纸张大小设定(默认是A4)
-            voteTicketReport.PrintOptions.PaperSize = CrystalDecisions.Shared.PaperSize.PaperA4;
+                // 纸张方向(默认)
+                voteTicketReport.PrintOptions.PaperOrientation = CrystalDecisions.Shared.PaperOrientation.DefaultPaperOrientation;
 
-            // 纸张方向(默认)
-            voteTicketReport.PrintOptions.PaperOrientation = CrystalDecisions.Shared.PaperOrientation.DefaultPaperOrientation;
-
-            voteTicketReport.PrintToPrinter(1, false, 0, 0);
+                voteTicketReport.PrintToPrinter(1, false, 0, 0);
+            }
+            finally
+            {
+                if (voteTicketReport != null)
+                {
+                    voteTicketReport.Close();
+                    voteTicketReport.Dispose();
+                }
+                myDataSet.Close();
+                myDataSet.Dispose();
+            }
         }
 
         #endregion

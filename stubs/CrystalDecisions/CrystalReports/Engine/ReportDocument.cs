@@ -1,7 +1,9 @@
 // Stand-in for CrystalDecisions.CrystalReports.Engine.ReportDocument of the Crystal Reports runtime
 // (not served). No report layout is read: Load only remembers the .rpt path, and the report is
 // rendered as its data (each table: name, columns, rows, tab-separated). PrintToPrinter appends
-// that text, once per copy, to "<printer name>.txt" in the current directory.
+// that text, once per copy, to "<printer name>.txt" in the current directory. Close and Dispose
+// forget the loaded path and data.
+using System;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -9,7 +11,7 @@ using System.Text;
 
 namespace CrystalDecisions.CrystalReports.Engine
 {
-    public class ReportDocument
+    public class ReportDocument : IDisposable
     {
         private string _fileName;
         private DataSet _dataSet;
@@ -48,6 +50,17 @@ namespace CrystalDecisions.CrystalReports.Engine
                 output.Append(text);
             }
             File.AppendAllText(printer + ".txt", output.ToString());
+        }
+
+        public void Close()
+        {
+            _fileName = null;
+            _dataSet = null;
+        }
+
+        public void Dispose()
+        {
+            Close();
         }
 
         /// <summary>

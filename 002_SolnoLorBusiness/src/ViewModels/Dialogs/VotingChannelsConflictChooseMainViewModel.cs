@@ -199,9 +199,9 @@ namespace SolnoLor.Business.ViewModels.Dialogs
             // itself.
             string sHolder_name = (dgList.SelectedItem as VotingChannelsConflictChooseMainDTO).holder_name;
             string sCertificate_id = (dgList.SelectedItem as VotingChannelsConflictChooseMainDTO).certificate_id;
-            // SingleOrDefault throws if two rows share a name and certificate, and returns null if
-            // none match.
-            votingChannelsConflictChooseDetail = votingChannelsConflictChooseList.SingleOrDefault(x=>x.holder_name==sHolder_name
+            // FirstOrDefault takes the first row that shares the name and certificate, and returns
+            // null if none match.
+            votingChannelsConflictChooseDetail = votingChannelsConflictChooseList.FirstOrDefault(x=>x.holder_name==sHolder_name
             && x.certificate_id==sCertificate_id);
         }
 

@@ -282,11 +282,12 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
             if (_voteInputService.getCollectionStatus(_holderName, _certificateID, _aborbDistinguish))//集合类账户设置状态为已设置
             {
                 dialogResult = Utility.ShowMessage(MessageInfo.getMessageInfo("Q0020"), MessageBoxButton.YesNo);//该账户已被设为集合类账户,是否取消设置为集合类账户？(是：仍设为集合类账户，否：取消设置为集合类账户)
-                // No, or a closed dialog, clears the flag on the matching row only; nothing is
-                // written to the service, and the reload below then rebuilds the list from the
+                // No, or a closed dialog, writes status 0 to the service and clears the flag on the
+                // matching row, and the reload below then rebuilds the list from the
                 // service.
                 if (MessageBoxResult.No == dialogResult || MessageBoxResult.Cancel == dialogResult)
                 {
+                    _voteInputService.UpdateCollectionStatus(_holderName, _certificateID, _aborbDistinguish, 0);
                     foreach (var voteInputDTO in _holderList)
                     {
                         if (voteInputDTO.holder_name.Equals(_holderName) && voteInputDTO.certificate_id.Equals(_certificateID) && voteInputDTO.a_b_distinguish_name.Equals(_aborbDistinguish))

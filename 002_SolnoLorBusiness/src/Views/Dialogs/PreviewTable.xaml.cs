@@ -348,5 +348,12 @@ namespace SolnoLor.Business.Views.Dialogs
         }
         #endregion==========关闭按钮单击==========
 
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            myReport.Close();
+            myReport.Dispose();
+        }
+
     }
 }

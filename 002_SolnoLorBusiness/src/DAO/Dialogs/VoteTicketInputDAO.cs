@@ -204,8 +204,8 @@ namespace SolnoLor.Business.DAO.Dialogs
         {
             m_Logger.Info("获取互斥议案信息 开始");
             // The inner query finds the mutex groups that contain the given motion. The outer join
-            // then lists every motion in those groups, and that list includes the given motion
-            // itself.
+            // then lists every motion of this meeting in those groups, and that list includes the
+            // given motion itself.
             string strSQL = @"    SELECT mmt.group_id
                                            ,mmt.motion_id 
                                        FROM (SELECT mmt.group_id       
@@ -216,7 +216,8 @@ namespace SolnoLor.Business.DAO.Dialogs
                                               WHERE mmt.meeting_id = @meeting_id
                                                 AND mmt.motion_id =@motion_id) m1
                                   LEFT JOIN mutex_motion_table mmt
-                                         ON mmt.group_id = m1.group_id    				";
+                                         ON mmt.group_id = m1.group_id
+                                        AND mmt.meeting_id = @meeting_id    				";
             SQLiteParameter[] parameters =
             {
                        new SQLiteParameter("@meeting_id",meeting_id)

@@ -255,10 +255,10 @@ namespace SolnoLor.Business.Services.MTGProgress
                         case "System.Int32":
                         case "System.Int64":
                         case "System.Byte":
-                            int intV = 0;
-                            // Int64 values are parsed as int. Any value outside the int range
-                            // fails TryParse and is written as 0.
-                            int.TryParse(drValue, out intV);
+                            long intV = 0;
+                            // Integer values are parsed as long, so Int64 values keep their full
+                            // range. A value that fails TryParse is written as 0.
+                            long.TryParse(drValue, out intV);
                             newCell1.SetCellValue(intV);
                             break;
                         case "System.Decimal"://浮点型

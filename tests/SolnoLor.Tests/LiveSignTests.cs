@@ -19,7 +19,7 @@ using static SolnoLor.Business.Common.Constant;
 namespace SolnoLor.Tests
 {
     /// <summary>
-    /// On-site sign-in (live.md J1-J8): sign-in list and totals, batch attendance, row edits,
+    /// On-site sign-in: sign-in list and totals, batch attendance, row edits,
     /// ID card through the reader stand-in, proxies, directors and lawyers.
     /// </summary>
     [Collection("db")]
@@ -65,7 +65,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J1_ContainerNavigate_SetsTheStageShown()
+        public void ContainerNavigate_SetsTheStageShown()
         {
             NewMeeting();
             Context.meetinginfo["M1"] = new meetingInfoEntity { meeting_name = "2026年第一次临时股东大会" };
@@ -77,7 +77,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J2_SignList_TotalsAndSearch()
+        public void SignList_TotalsAndSearch()
         {
             NewMeeting();
             Attend("张三", ZHANG, 0, 300, 1);
@@ -100,7 +100,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J3_BatchAttendance_SignsTickedRowsAndDropsProxiesOfFormerEntrustRows()
+        public void BatchAttendance_SignsTickedRowsAndDropsProxiesOfFormerEntrustRows()
         {
             NewMeeting();
             Attend("张三", ZHANG, 0, 300, 2);
@@ -123,7 +123,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J4_RowEdits_ChangeCheckAttendedSharesCollectiveFlagAndDelete()
+        public void RowEdits_ChangeCheckAttendedSharesCollectiveFlagAndDelete()
         {
             NewMeeting();
             Attend("张三", ZHANG, 0, 300, 1);
@@ -164,7 +164,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J5_SignInByIdCard_SignsEveryShareClassOfTheHolder()
+        public void SignInByIdCard_SignsEveryShareClassOfTheHolder()
         {
             NewMeeting();
             Attend("张三", ZHANG, 1, 100, 0);
@@ -183,7 +183,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J5_IdCardErrors_NoCardNotInRosterCreditHolder()
+        public void IdCardErrors_NoCardNotInRosterCreditHolder()
         {
             NewMeeting();
             DBService.ExecuteSql("INSERT INTO credit_detail_table (meeting_id, credit_account_name, certificate_id) VALUES ('M1', '王五', '3')");
@@ -204,7 +204,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J6_Proxies_ReadFromCardsAndSaved_InvalidOnesRefused()
+        public void Proxies_ReadFromCardsAndSaved_InvalidOnesRefused()
         {
             NewMeeting();
             Attend("张三", ZHANG, 0, 300, 2);
@@ -235,7 +235,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J7_Directors_AttendanceAndNonAttendanceReason()
+        public void Directors_AttendanceAndNonAttendanceReason()
         {
             NewMeeting();
             DBService.ExecuteSql("INSERT INTO directors_info_table (meeting_id, directors_id, number_id, directors_name, attend_status) VALUES ('M1', 'D1', 1, '孙八', 4), ('M1', 'D2', 2, '周九', 4)");
@@ -256,7 +256,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J8_Lawyers_AddedCountedAndDeleted()
+        public void Lawyers_AddedCountedAndDeleted()
         {
             NewMeeting();
             string name = "吴十", firm = "示例律师事务所";

@@ -20,7 +20,7 @@ using Xunit;
 namespace SolnoLor.Tests
 {
     /// <summary>
-    /// Meeting set-up (mtginfo.md J1-J12): roster import from DBF files the tests write, the
+    /// Meeting set-up: roster import from DBF files the tests write, the
     /// imported roster, motions and avoid voters, pre-registration, directors, non-minority holders.
     /// </summary>
     [Collection("db")]

@@ -18,7 +18,7 @@ using Xunit;
 namespace SolnoLor.Tests
 {
     /// <summary>
-    /// Network votes (issue 6): import of the exchange's DBF detail files, live/net conflicts and
+    /// Network votes: import of the exchange's DBF detail files, live/net conflicts and
     /// the committed totals, totals entry per motion, the per-holder detail.
     /// </summary>
     [Collection("db")]

@@ -19,7 +19,7 @@ using Xunit;
 namespace SolnoLor.Tests
 {
     /// <summary>
-    /// Results jobs (net.md J5-J7, J9) on a meeting with live and net votes.
+    /// Results jobs on a meeting with live and net votes.
     /// </summary>
     [Collection("db")]
     public class ResultsTests

@@ -21,7 +21,7 @@ using Xunit;
 namespace SolnoLor.Tests
 {
     /// <summary>
-    /// On-site jobs J9-J19 (notes/live.md): printing, paper vote entry, live and overall totals.
+    /// On-site jobs: printing, paper vote entry, live and overall totals.
     /// </summary>
     [Collection("db")]
     public class VoteInputTests
@@ -96,7 +96,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J09_SignTables_ListSignedHoldersAndDirectorsUnderTheMeetingName()
+        public void SignTables_ListSignedHoldersAndDirectorsUnderTheMeetingName()
         {
             Exec("INSERT INTO directors_info_table (meeting_id, directors_id, number_id, directors_name, certificate_id, directors_position) VALUES ('M1', '1', 1, '张三', '110101', '董事长')");
             Exec("INSERT INTO merge_holding_info_table (meeting_id, holder_name, certificate_id, a_b_distinguish, holding_cnt, holding_cnt_ratio) VALUES ('M1', '张三', '110101', 0, 1000, 1.0)");
@@ -108,7 +108,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J10_J11_VoteTickets_FilledAndBlankTicketsGoToThePrinterPerMotion()
+        public void VoteTickets_FilledAndBlankTicketsGoToThePrinterPerMotion()
         {
             PrintBlankVoteTicketsViewModel printer = new PrintBlankVoteTicketsViewModel();
             printer.Initializing("Ticket Printer", ComGetPrintInfoServices.getMutexMotionInfo(), ComGetPrintInfoServices.getVoteDataList(), true, null);
@@ -128,7 +128,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J12_VoteInputScreen_TotalsAndAttendingHoldersWithSearch()
+        public void VoteInputScreen_TotalsAndAttendingHoldersWithSearch()
         {
             SaveTicket();
             MTGProgressVoteInputService service = new MTGProgressVoteInputService();
@@ -146,7 +146,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J13_PaperTicket_RefusesCumulativeOverTheLimitAndTwoMutexAgrees_ThenSaves()
+        public void PaperTicket_RefusesCumulativeOverTheLimitAndTwoMutexAgrees_ThenSaves()
         {
             VoteTicketInputService service = new VoteTicketInputService();
             MTGProgressVoteInputDTO param = Holder("张三", "110101");
@@ -177,7 +177,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J14_OneKeyAgree_RefusedWithSpecialMotions_ElseEveryAttendingHolderAgreesToEveryMotion()
+        public void OneKeyAgree_RefusedWithSpecialMotions_ElseEveryAttendingHolderAgreesToEveryMotion()
         {
             MTGProgressVoteInputService service = new MTGProgressVoteInputService();
             ObservableCollection<MTGProgressVoteInputDTO> holders = null;
@@ -196,7 +196,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J15_CollectiveFlag_SetAndUnsetDropTheHoldersVotes()
+        public void CollectiveFlag_SetAndUnsetDropTheHoldersVotes()
         {
             SaveTicket();
             MTGProgressVoteInputService service = new MTGProgressVoteInputService();
@@ -211,7 +211,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J16_ExportSse2vote_OneLinePerVoteDirectionOrCumulativeCount()
+        public void ExportSse2vote_OneLinePerVoteDirectionOrCumulativeCount()
         {
             SaveTicket();
 
@@ -222,7 +222,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J17_FinishVoteInput_StopsOnAHolderWithNoVotes()
+        public void FinishVoteInput_StopsOnAHolderWithNoVotes()
         {
             MTGProgressVoteInputService service = new MTGProgressVoteInputService();
             SaveTicket();
@@ -233,7 +233,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J18_LiveTotals_PerMotionAndTheMotionsLiveDetail()
+        public void LiveTotals_PerMotionAndTheMotionsLiveDetail()
         {
             SaveTicket();
             MTGProgressVoteTotalLiveService service = new MTGProgressVoteTotalLiveService();
@@ -253,7 +253,7 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void J19_OverallTotals_AndAllVoteDetailShowsTheConflictStatus()
+        public void OverallTotals_AndAllVoteDetailShowsTheConflictStatus()
         {
             SaveTicket();
             Exec("INSERT INTO network_vote_info_table (meeting_id, a_network_vote_shares_cnt, a_network_vote_holder_cnt, a_min_holder_vote_shares_cnt, a_min_holder_vote_holder_cnt) VALUES ('M1', 0, 0, 0, 0)");

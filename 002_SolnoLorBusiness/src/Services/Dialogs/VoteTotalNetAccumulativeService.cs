@@ -200,8 +200,8 @@ namespace SolnoLor.Business.Services.Dialogs
         {
             holdingTotalInfoEntity holdEntity = new holdingTotalInfoEntity();
             holdEntity = dao.getHoldingInfo(param.meeting_id);
-            int A = 1;
-            int p = 2;
+            int special = 1;
+            int accumulative = 2;
             entity = new VoteTotalNetAccumulativeEntity();
             entity.motion_name = voteInputDTO.motion_name;                 //议案名称
             entity.motion_no = voteInputDTO.motion_no;
@@ -214,11 +214,11 @@ namespace SolnoLor.Business.Services.Dialogs
             }
             else if ("特别议案".Equals(voteInputDTO.motion_type))
             {
-                entity.motion_type = A;
+                entity.motion_type = special;
             }
             else
             {
-                entity.motion_type = p;
+                entity.motion_type = accumulative;
             }
 
             entity.a_net_agree_cnt = ComDecisNullServices.getStringDataIn(voteInputDTO.a_net_agree_cnt);       //同意数
@@ -314,8 +314,8 @@ namespace SolnoLor.Business.Services.Dialogs
 
             }
 
-            int A = 1;
-            int p = 2;
+            int special = 1;
+            int accumulative = 2;
             entity = new VoteTotalNetAccumulativeEntity();
             entity.motion_name = voteInputDTO.motion_name;                 //议案名称
             entity.motion_no = voteInputDTO.motion_no;
@@ -326,11 +326,11 @@ namespace SolnoLor.Business.Services.Dialogs
             }
             else if ("特别议案".Equals(voteInputDTO.motion_type))
             {
-                entity.motion_type = A;
+                entity.motion_type = special;
             }
             else
             {
-                entity.motion_type = p;
+                entity.motion_type = accumulative;
             }
 
             entity.a_net_agree_cnt = ComDecisNullServices.getStringDataIn(voteInputDTO.a_net_agree_cnt);       //同意数

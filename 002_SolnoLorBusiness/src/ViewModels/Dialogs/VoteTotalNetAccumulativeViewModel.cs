@@ -126,7 +126,7 @@ namespace SolnoLor.Business.ViewModels.Dialogs
         private void NextData()
         {
             #region
-            const int not = 1;
+            const int special = 1;
             const int accumulative = 2;
 
             this.m_Logger.Info("编辑录入-点击下一项录入 开始");
@@ -187,12 +187,12 @@ namespace SolnoLor.Business.ViewModels.Dialogs
             param.motion_type = Context.rootNodeMotion.findNodeById(voteTotalList[result].motion_id).findTopParentMotion().info.motion_type.ToString();
             // Type 0 or 1 opens the ordinary entry dialog and type 2 the cumulative one; any other
             // type leaves window unassigned, or still holding a dialog from an earlier step.
-            if (type == 0 || type == (decimal)not)
+            if (type == 0 || type == special)
             {
                 window = new VoteTotalNetInput();
                 ((VoteTotalNetInputViewModel)window.DataContext).Initializing(param, voteTotalList);
             }
-            else if (type == (decimal)accumulative)
+            else if (type == accumulative)
             {
                 window = new Views.Dialogs.VoteTotalNetAccumulative();
                 ((VoteTotalNetAccumulativeViewModel)window.DataContext).Initializing(param, voteTotalList);

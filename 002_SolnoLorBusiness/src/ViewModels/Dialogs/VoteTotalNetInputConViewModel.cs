@@ -183,7 +183,7 @@ namespace SolnoLor.Business.ViewModels.Dialogs
         private void NextData() 
         {
             #region
-            const int not = 1;
+            const int special = 1;
             const int accumulative = 2;
 
             this.m_Logger.Info("编辑录入-下一项录入 开始");
@@ -243,12 +243,12 @@ namespace SolnoLor.Business.ViewModels.Dialogs
             param.motion_type = Context.rootNodeMotion.findNodeById(voteTotalList[result].motion_id).findTopParentMotion().info.motion_type.ToString();
             // Types 0 and 1 open VoteTotalNetInputCon and type 2 opens
             // VoteTotalNetAccumulativeCon; no other type assigns window.
-            if (type == 0 || type == (decimal)not)
+            if (type == 0 || type == special)
             {
                 window = new VoteTotalNetInputCon();
                 ((VoteTotalNetInputConViewModel)window.DataContext).Initializing(param, voteTotalList);
             }
-            else if (type == (decimal)accumulative)
+            else if (type == accumulative)
             {
                 window = new VoteTotalNetAccumulativeCon();
                 ((VoteTotalNetAccumulativeConViewModel)window.DataContext).Initializing(param, voteTotalList);

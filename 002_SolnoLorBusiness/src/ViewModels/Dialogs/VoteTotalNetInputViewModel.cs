@@ -190,7 +190,7 @@ namespace SolnoLor.Business.ViewModels.Dialogs
         private void NextData() 
         {
             #region
-            const int not = 1;
+            const int special = 1;
             const int accumulative = 2;
 
             this.m_Logger.Info("编辑录入-下一项录入 开始");
@@ -248,12 +248,12 @@ namespace SolnoLor.Business.ViewModels.Dialogs
             // Types 0 and 1 open VoteTotalNetInput again and type 2 opens
             // VoteTotalNetAccumulative; any other type leaves window null, or pointing at an
             // earlier dialog.
-            if (type == 0 || type == (decimal)not)
+            if (type == 0 || type == special)
             {
                 window = new VoteTotalNetInput();
                 ((VoteTotalNetInputViewModel)window.DataContext).Initializing(param, voteTotalList);
             }
-            else if (type == (decimal)accumulative)
+            else if (type == accumulative)
             {
                 window = new VoteTotalNetAccumulative();
                 ((VoteTotalNetAccumulativeViewModel)window.DataContext).Initializing(param, voteTotalList);

@@ -257,9 +257,9 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
             m_Logger.Info("编辑录入Pop画面跳转 开始");
             decimal? motion_type = Context.rootNodeMotion.findNodeById(motionId).info.motion_type;
             // These are the motion_type codes that select the dialog; 0 is handled together with
-            // education.
-            int education = 1;
-            int welfare = 2;
+            // special.
+            int special = 1;
+            int accumulative = 2;
             var dtoParam = new MTGProgressNetworkVoteParamDTO
             {
                 meeting_id = Context.currentMeetingID,
@@ -290,10 +290,10 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
                     dtoParam.b_min_holder_vote_shares_cnt = ComDecisNullServices.getStringData(dtoParam.min_holder_vote_shares_cnt).ToString();
                 }
              
-                // Types 0 and 1 (education) open the normal entry dialog, and type 2 (welfare)
+                // Types 0 and 1 (special) open the normal entry dialog, and type 2 (accumulative)
                 // opens the accumulative one. With "2" the A/B-split dialog is used, otherwise the
                 // combined (Con) dialog.
-                if (motion_type == 0 || motion_type == education)
+                if (motion_type == 0 || motion_type == special)
                 {
                     if (Context.a_b_distinguish.Equals("2"))
                     {
@@ -307,7 +307,7 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
                         
                     }
                 }
-                else if (motion_type == welfare)
+                else if (motion_type == accumulative)
                 {
                     if (Context.a_b_distinguish.Equals("2"))
                     {

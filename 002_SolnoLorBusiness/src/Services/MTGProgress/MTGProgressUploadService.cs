@@ -609,14 +609,13 @@ namespace SolnoLor.Business.Services.MTGProgress
                         eMsg = Utility.convertBr(errorMsg);
                     }
                     // -3 is set here when the server answered with success false. An empty or null
-                    // response is handled after this block.
+                    // response is handled by the else below.
                     flag = -3;
 
 
                 }
             }
-
-            if (HTTPresponse == null || HTTPresponse.Length == 0)
+            else
             {
                 eMsg = "参会股东信息_网络请求失败";
                 flag = -3;
@@ -690,8 +689,7 @@ namespace SolnoLor.Business.Services.MTGProgress
 
                 }
             }
-
-            if (HTTPresponse == null || HTTPresponse.Length == 0)
+            else
             {
                 eMsg = "议案数据统计_网络请求失败";
                 flag = -3;
@@ -757,8 +755,7 @@ namespace SolnoLor.Business.Services.MTGProgress
 
                 }
             }
-
-            if (HTTPresponse == null || HTTPresponse.Length == 0)
+            else
             {
                 eMsg = "董监高律出席情况_网络请求失败";
                 flag = -3;

@@ -85,13 +85,13 @@ namespace SolnoLor.Business.DAO.Dialogs
                                       AND certificate_id = @certificate_id
                                       AND a_b_distinguish = 0";
 
-                    // GetSingle runs the same query twice, once for the null test and once for the
-                    // value, so each holder costs two round trips per count.
-                    if ( VOCore.Services.DBService.GetSingle(sqlLive, paramArr) != null && VOCore.Services.DBService.GetSingle(sqlLive, paramArr).ToString() != "--")
+                    // Each count is read once and then tested and parsed.
+                    object liveCnt = VOCore.Services.DBService.GetSingle(sqlLive, paramArr);
+                    if (liveCnt != null && liveCnt.ToString() != "--")
                     {
                         // N0 groups the digits and drops the decimals, so 1234567 is shown as
                         // "1,234,567" in the current culture.
-                        mainDto[i].a_live_attend_cnt = string.Format("{0:N0}", decimal.Parse((VOCore.Services.DBService.GetSingle(sqlLive, paramArr)).ToString()));
+                        mainDto[i].a_live_attend_cnt = string.Format("{0:N0}", decimal.Parse(liveCnt.ToString()));
                     }
                     else
                     {
@@ -109,9 +109,10 @@ namespace SolnoLor.Business.DAO.Dialogs
                                          AND voter_identification = 1
                                          limit 1";
 
-                    if (VOCore.Services.DBService.GetSingle(sqlNet, paramArr) != null && VOCore.Services.DBService.GetSingle(sqlNet, paramArr).ToString() != "--")
+                    object netCnt = VOCore.Services.DBService.GetSingle(sqlNet, paramArr);
+                    if (netCnt != null && netCnt.ToString() != "--")
                     {
-                        mainDto[i].a_net_attend_cnt = string.Format("{0:N0}", decimal.Parse((VOCore.Services.DBService.GetSingle(sqlNet, paramArr)).ToString()));
+                        mainDto[i].a_net_attend_cnt = string.Format("{0:N0}", decimal.Parse(netCnt.ToString()));
                     }
                     else
                     {
@@ -139,9 +140,10 @@ namespace SolnoLor.Business.DAO.Dialogs
                                       AND certificate_id = @certificate_id
                                       AND a_b_distinguish = 1";
 
-                    if (VOCore.Services.DBService.GetSingle(sqlLive, paramArr) != null && VOCore.Services.DBService.GetSingle(sqlLive, paramArr).ToString() != "--")
+                    object liveCnt = VOCore.Services.DBService.GetSingle(sqlLive, paramArr);
+                    if (liveCnt != null && liveCnt.ToString() != "--")
                     {
-                        mainDto[i].b_live_attend_cnt = string.Format("{0:N0}", decimal.Parse((VOCore.Services.DBService.GetSingle(sqlLive, paramArr)).ToString()));
+                        mainDto[i].b_live_attend_cnt = string.Format("{0:N0}", decimal.Parse(liveCnt.ToString()));
                     }
                     else
                     {
@@ -157,9 +159,10 @@ namespace SolnoLor.Business.DAO.Dialogs
                                          AND voter_identification = 1
                                          limit 1";
 
-                    if (VOCore.Services.DBService.GetSingle(sqlNet, paramArr) != null && VOCore.Services.DBService.GetSingle(sqlNet, paramArr).ToString() != "--")
+                    object netCnt = VOCore.Services.DBService.GetSingle(sqlNet, paramArr);
+                    if (netCnt != null && netCnt.ToString() != "--")
                     {
-                        mainDto[i].b_net_attend_cnt = string.Format("{0:N0}", decimal.Parse((VOCore.Services.DBService.GetSingle(sqlNet, paramArr)).ToString()));
+                        mainDto[i].b_net_attend_cnt = string.Format("{0:N0}", decimal.Parse(netCnt.ToString()));
                     }
                     else
                     {

@@ -123,19 +123,14 @@ namespace SolnoLor.Business.Services.MTGProgress
 
                                     wordFactory.setText("minHolderCumulative", m_Dic);
                                 }
-                                // Resetting here stops the same group being written again by a
-                                // later flush or by the check after the loop.
-                                j = 0;
-                                // Clearing keeps the children of one group from carrying over into
-                                // the next group.
-                                lstMotion.Clear();
 
                             }
-                            else
-                            {
-                                j = 0;
-                                lstMotion.Clear();
-                            }
+                            // Resetting here, flushed or not, stops the same group being written
+                            // again by a later flush or by the check after the loop.
+                            j = 0;
+                            // Clearing keeps the children of one group from carrying over into
+                            // the next group.
+                            lstMotion.Clear();
 
 
                             // Only motions with need_vote == 1 get vote figures. Every other

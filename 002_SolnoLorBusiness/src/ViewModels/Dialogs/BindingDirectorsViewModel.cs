@@ -174,7 +174,7 @@ namespace SolnoLor.Business.ViewModels.Dialogs
                 m_Logger.Warn("有董监高未绑定股东数据");
                 result = Utility.ShowMessage(MessageInfo.getMessageInfo("Q0021"), MessageBoxButton.OKCancel, "温馨提示", "确认", "取消", "是", "否");
             }
-            // 选择取消时，
+            // 选择确认（返回继续绑定）时，
             if (MessageBoxResult.OK == result)
             {
                 m_Logger.Info("保存处理 结束");

@@ -579,7 +579,7 @@ namespace SolnoLor.Business.Services
                                     });
                         }
                     }
-                    else if (entity.motion_type == 0 || entity.motion_type == noticeLiveVoteType)
+                    else if (entity.motion_type == (int)Constant.MotionType.General || entity.motion_type == noticeLiveVoteType)
                     {
                         // Stored status 1 maps to "1" (for), 0 to "2" (against), and 2 to "3"
                         // (abstain). Any other status, including none, writes no line.

@@ -80,7 +80,7 @@ namespace SolnoLor.Business.Services.Dialogs
                 //出席股数
                 voteDetailDTO.attend_cnt = string.Format("{0:N0}", liveVoteDetailEntity.attend_cnt);
                 //表决股数
-                if (liveVoteDetailEntity.motion_type == 2)
+                if (liveVoteDetailEntity.motion_type == (int)Constant.MotionType.Cumulative)
                 {
                     //-- 获取累积投票议案可投票股份数
                     decimal select_person_num = node.findTopParentMotion().info.select_person_num;

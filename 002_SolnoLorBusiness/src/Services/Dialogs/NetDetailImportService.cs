@@ -546,7 +546,7 @@ namespace SolnoLor.Business.Services.Dialogs
                         entity.motion_id = no.motion_id;
 
                         // 累计投票场合
-                        if (entity.motion_type == 2)
+                        if (entity.motion_type == (int)Constant.MotionType.Cumulative)
                         {
                             entity.vote_result = null;
                             entity.holder_account_oppose_cnt = null;
@@ -726,7 +726,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     ndis.attend_cnt = entityList[i].attend_cnt;
                     ndis.ndiList = new List<NetDetailImportDTO>();
                     ndi = new NetDetailImportDTO();
-                    if (entityList[i].motion_type == 2)
+                    if (entityList[i].motion_type == (int)Constant.MotionType.Cumulative)
                     {
                         ndi.motion_no = entityList[i].motion_no;
                     }
@@ -753,7 +753,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     else
                     {
                         ndi = new NetDetailImportDTO();
-                        if (entityList[i].motion_type == 2)
+                        if (entityList[i].motion_type == (int)Constant.MotionType.Cumulative)
                         {
                             ndi.motion_no = entityList[i].motion_no;
                         }
@@ -776,7 +776,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     ndis.attend_cnt = entityList[i].attend_cnt;
                     ndis.ndiList = new List<NetDetailImportDTO>();
                     ndi = new NetDetailImportDTO();
-                    if (entityList[i].motion_type == 2)
+                    if (entityList[i].motion_type == (int)Constant.MotionType.Cumulative)
                     {
                         ndi.motion_no = entityList[i].motion_no;
                     }
@@ -872,7 +872,7 @@ namespace SolnoLor.Business.Services.Dialogs
                             ndisList[k].ndiList[i].mniList[0].holder_account_waiver_cnt = holderAccountWaiverCnt;
                             ndisList[k].ndiList[i].mniList[0].collection_account_flg = 1;
                             ndisList[k].ndiList[i].mniList[0].vote_result = null;
-                            ndisList[k].ndiList[i].mniList[0].vote_count = ndisList[k].ndiList[i].mniList[0].motion_type == 2 ? holderAccountAgreeCnt : 0;
+                            ndisList[k].ndiList[i].mniList[0].vote_count = ndisList[k].ndiList[i].mniList[0].motion_type == (int)Constant.MotionType.Cumulative ? holderAccountAgreeCnt : 0;
                         }
                         // Shares not covered by the merged totals become non-votes. For example,
                         // attend 1000 with agree 300 and oppose 200 gives non_vote_cnt 500.
@@ -924,7 +924,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     else
                     {
                         // 将累计投票类表决票表决数统计累积至本次，再取得议案总表决权数
-                        if (ndisList[k].ndiList[i].mniList[0].motion_type == 2)
+                        if (ndisList[k].ndiList[i].mniList[0].motion_type == (int)Constant.MotionType.Cumulative)
                         {
                             // A new parent motion resets the running totals. The allowed total is
                             // the number of seats times the attended shares, for example 3 seats
@@ -1088,7 +1088,7 @@ namespace SolnoLor.Business.Services.Dialogs
                             // A missing cumulative sub-motion is filled in with 0 shares under its
                             // parent. A missing ordinary motion is filled in as an abstention on
                             // all attended shares, with repair_vote_flg set to yes.
-                            if (Context.rootNodeMotion.findNodeByMotionNO(miList0[j].motion_no).info.motion_type == 2)
+                            if (Context.rootNodeMotion.findNodeByMotionNO(miList0[j].motion_no).info.motion_type == (int)Constant.MotionType.Cumulative)
                             {
                                 entity.total_father_motion_no = Context.rootNodeMotion.findNodeByMotionNO(miList0[j].motion_no).parentNode.info.motion_no;
                                 entity.motion_no = miList0[j].motion_no;

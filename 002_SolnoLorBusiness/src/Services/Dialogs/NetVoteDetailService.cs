@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using SolnoLor.Business.Common;
 
 namespace SolnoLor.Business.Services.Dialogs
 {
@@ -89,7 +90,7 @@ namespace SolnoLor.Business.Services.Dialogs
                 netVoteDetailDto.attend_cnt = string.Format("{0:N0}",netVoteDetailEntity.attend_cnt);
                 // For motion type 2 the result column shows the vote count itself. For example,
                 // 12345 shows as "12,345".
-                if (netVoteDetailEntity.motion_type == 2)
+                if (netVoteDetailEntity.motion_type == (int)Constant.MotionType.Cumulative)
                 {
                     netVoteDetailDto.vote_count = netVoteDetailEntity.vote_count;
                     netVoteDetailDto.vote_result = string.Format("{0:N0}", netVoteDetailEntity.vote_count);
@@ -187,7 +188,7 @@ namespace SolnoLor.Business.Services.Dialogs
             }
 
             // 集合投票部分表决
-            if (netVoteDetailEntity.non_vote_cnt > 0 && netVoteDetailEntity.motion_type == 2)
+            if (netVoteDetailEntity.non_vote_cnt > 0 && netVoteDetailEntity.motion_type == (int)Constant.MotionType.Cumulative)
             {
                 if ((netVoteDetailEntity.vote_status == 99 || netVoteDetailEntity.vote_status == 1))
                 {
@@ -201,7 +202,7 @@ namespace SolnoLor.Business.Services.Dialogs
             }
 
             // 部分表决
-            if (netVoteDetailEntity.non_vote_cnt > 0 && netVoteDetailEntity.motion_type != 2)
+            if (netVoteDetailEntity.non_vote_cnt > 0 && netVoteDetailEntity.motion_type != (int)Constant.MotionType.Cumulative)
             {
                 if ((netVoteDetailEntity.vote_status == 99 || netVoteDetailEntity.vote_status == 1))
                 {

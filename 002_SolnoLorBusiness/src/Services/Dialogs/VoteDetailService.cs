@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using SolnoLor.Business.DTO.Dialogs;
+using SolnoLor.Business.Common;
 using SolnoLor.Business.Common.Services;
 
 namespace SolnoLor.Business.Services.Dialogs
@@ -79,7 +80,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     voteDetailDto.a_b_distinguish = "B股";
                 }
                 voteDetailDto.attend_cnt = string.Format("{0:N0}",voteDetailEntity.attend_cnt);
-                if (voteDetailEntity.motion_type == 2)
+                if (voteDetailEntity.motion_type == (int)Constant.MotionType.Cumulative)
                 {
                     // The casts to Decimal mean the entity counts may be of another numeric type;
                     // they are converted before being stored in the DTO.
@@ -179,7 +180,7 @@ namespace SolnoLor.Business.Services.Dialogs
             }
 
             // 集合投票部分表决
-            if (voteDetailEntity.non_vote_cnt > 0 && voteDetailEntity.motion_type == 2)
+            if (voteDetailEntity.non_vote_cnt > 0 && voteDetailEntity.motion_type == (int)Constant.MotionType.Cumulative)
             {
                 if ((voteDetailEntity.vote_status == 99 || voteDetailEntity.vote_status == 0 || voteDetailEntity.vote_status == 1))
                 {
@@ -193,7 +194,7 @@ namespace SolnoLor.Business.Services.Dialogs
             }
 
             // 部分表决
-            if (voteDetailEntity.non_vote_cnt > 0 && voteDetailEntity.motion_type != 2)
+            if (voteDetailEntity.non_vote_cnt > 0 && voteDetailEntity.motion_type != (int)Constant.MotionType.Cumulative)
             {
                 if ((voteDetailEntity.vote_status == 99 || voteDetailEntity.vote_status == 0 || voteDetailEntity.vote_status == 1))
                 {

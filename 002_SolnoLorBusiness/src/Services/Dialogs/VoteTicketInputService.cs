@@ -204,7 +204,7 @@ namespace SolnoLor.Business.Services.Dialogs
                         motionInfoObj.motion_type_flag = (0).ToString();
                     }
                     else if ((motionInfo.motion_type == Type_N) ||
-                             (motionInfo.motion_type == 0))
+                             (motionInfo.motion_type == (int)Constant.MotionType.General))
                     {
                         if (motionInfo.if_collection_account == 0)
                         {
@@ -364,7 +364,7 @@ namespace SolnoLor.Business.Services.Dialogs
                             // Only motion types 1 and 0 are touched, so cumulative rows keep what
                             // was entered.
                             if ((motionList.ElementAt(i).motion_type != Type_Y)
-                                && (motionList.ElementAt(i).motion_type != 0))
+                                && (motionList.ElementAt(i).motion_type != (int)Constant.MotionType.General))
                             {
                                 continue;
                             }
@@ -376,7 +376,7 @@ namespace SolnoLor.Business.Services.Dialogs
                         if (motionList.ElementAt(i).mutex_motion == 0)
                         {
                             if ((motionList.ElementAt(i).motion_type != Type_Y)
-                                && (motionList.ElementAt(i).motion_type != 0))
+                                && (motionList.ElementAt(i).motion_type != (int)Constant.MotionType.General))
                             {
                                 continue;
                             }
@@ -423,7 +423,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     if (motionList.ElementAt(i).if_collection_account == 0)
                     {
                         if ((motionList.ElementAt(i).motion_type == Type_Y)
-                            || (motionList.ElementAt(i).motion_type == 0))
+                            || (motionList.ElementAt(i).motion_type == (int)Constant.MotionType.General))
                         {
                             motionList.ElementAt(i).Vote_status = Type_q;
                             continue;
@@ -438,7 +438,7 @@ namespace SolnoLor.Business.Services.Dialogs
                         if (motionList.ElementAt(i).mutex_motion == 0)
                         {
                             if ((motionList.ElementAt(i).motion_type == Type_Y)
-                                || (motionList.ElementAt(i).motion_type == 0))
+                                || (motionList.ElementAt(i).motion_type == (int)Constant.MotionType.General))
                             {
                                 motionList.ElementAt(i).Holder_account_agree_cnt = "0";
                                 motionList.ElementAt(i).Holder_account_oppose_cnt = "0";
@@ -827,7 +827,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     }
                     #endregion
                     else if ((motionList.ElementAt(i).motion_type == Type_N) ||
-                             motionList.ElementAt(i).motion_type == 0)
+                             motionList.ElementAt(i).motion_type == (int)Constant.MotionType.General)
                     {
                         if (motionList.ElementAt(i).need_vote == 1)
                         {
@@ -1332,7 +1332,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     // Ordinary motions and cumulative parents store 0 as the cumulative count.
                     // Children store the entered count with the separators removed.
                     if ((motionList.ElementAt(i).motion_type == Type_N)
-                        || (motionList.ElementAt(i).motion_type == 0)
+                        || (motionList.ElementAt(i).motion_type == (int)Constant.MotionType.General)
                         || ((motionList.ElementAt(i).motion_type == Type_Y)
                             && string.IsNullOrEmpty(motionList.ElementAt(i).father_motion_id)))
                         //如果是普通议案或者累积父议案则为0
@@ -1486,7 +1486,7 @@ namespace SolnoLor.Business.Services.Dialogs
                 // This relies on resultList having the same row order and count as motionList.
                 // getMotionList and saveAndNextMotion both build it in the same order.
                 if ((((motionList.ElementAt(i).motion_type == Type_Y)
-                      || (motionList.ElementAt(i).motion_type == 0))
+                      || (motionList.ElementAt(i).motion_type == (int)Constant.MotionType.General))
                      && ((motionList.ElementAt(i).Vote_status == resultList.ElementAt(i).Vote_status))
                      && (motionList.ElementAt(i).Holder_account_agree_cnt == resultList.ElementAt(i).Holder_account_agree_cnt)
                      && (motionList.ElementAt(i).Holder_account_oppose_cnt == resultList.ElementAt(i).Holder_account_oppose_cnt)

@@ -176,11 +176,11 @@ namespace SolnoLor.Business.Services.Dialogs
             voteInputDTO.all_net_agree_cnt_ratio = string.Format("{0:P4}", double.Parse(voteInputDTO.all_net_agree_cnt_ratio));                     //网络投票占本次会议表决权总股本（或总票数）的比例
 
             //画面议案类型区分
-            if (decimal.Parse(param.motion_type) == 0)
+            if (decimal.Parse(param.motion_type) == (int)Constant.MotionType.General)
             {
                 voteInputDTO.motion_type = "普通议案";
             }
-            else if (decimal.Parse(param.motion_type) == 1)
+            else if (decimal.Parse(param.motion_type) == (int)Constant.MotionType.Special)
             {
                 voteInputDTO.motion_type = "特别议案";
             }
@@ -200,8 +200,6 @@ namespace SolnoLor.Business.Services.Dialogs
         {
             holdingTotalInfoEntity holdEntity = new holdingTotalInfoEntity();
             holdEntity = dao.getHoldingInfo(param.meeting_id);
-            int special = 1;
-            int accumulative = 2;
             entity = new VoteTotalNetAccumulativeEntity();
             entity.motion_name = voteInputDTO.motion_name;                 //议案名称
             entity.motion_no = voteInputDTO.motion_no;
@@ -209,16 +207,16 @@ namespace SolnoLor.Business.Services.Dialogs
             // mirroring the text set at load.
             if ("普通议案".Equals(voteInputDTO.motion_type))
             {
-                entity.motion_type = 0;
+                entity.motion_type = (int)Constant.MotionType.General;
 
             }
             else if ("特别议案".Equals(voteInputDTO.motion_type))
             {
-                entity.motion_type = special;
+                entity.motion_type = (int)Constant.MotionType.Special;
             }
             else
             {
-                entity.motion_type = accumulative;
+                entity.motion_type = (int)Constant.MotionType.Cumulative;
             }
 
             entity.a_net_agree_cnt = ComDecisNullServices.getStringDataIn(voteInputDTO.a_net_agree_cnt);       //同意数
@@ -314,23 +312,21 @@ namespace SolnoLor.Business.Services.Dialogs
 
             }
 
-            int special = 1;
-            int accumulative = 2;
             entity = new VoteTotalNetAccumulativeEntity();
             entity.motion_name = voteInputDTO.motion_name;                 //议案名称
             entity.motion_no = voteInputDTO.motion_no;
             if ("普通议案".Equals(voteInputDTO.motion_type))
             {
-                entity.motion_type = 0;
+                entity.motion_type = (int)Constant.MotionType.General;
 
             }
             else if ("特别议案".Equals(voteInputDTO.motion_type))
             {
-                entity.motion_type = special;
+                entity.motion_type = (int)Constant.MotionType.Special;
             }
             else
             {
-                entity.motion_type = accumulative;
+                entity.motion_type = (int)Constant.MotionType.Cumulative;
             }
 
             entity.a_net_agree_cnt = ComDecisNullServices.getStringDataIn(voteInputDTO.a_net_agree_cnt);       //同意数

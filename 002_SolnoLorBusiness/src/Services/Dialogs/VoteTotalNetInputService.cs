@@ -490,11 +490,11 @@ namespace SolnoLor.Business.Services.Dialogs
 
             // decimal.Parse throws if motion_type is empty or not numeric. Code 0 and code 1 get
             // their own labels, and any other number gets the third label.
-            if (decimal.Parse(param.motion_type) == 0)
+            if (decimal.Parse(param.motion_type) == (int)Constant.MotionType.General)
             {
                 voteInputDTO.motion_type = "普通议案";
             }
-            else if (decimal.Parse(param.motion_type) == 1)
+            else if (decimal.Parse(param.motion_type) == (int)Constant.MotionType.Special)
             {
                 voteInputDTO.motion_type = "特别议案";
             }
@@ -1507,13 +1507,6 @@ namespace SolnoLor.Business.Services.Dialogs
         public int setVoteTotalInputInfo(VoteTotalNetInputDTO voteInputDTO,
                 MTGProgressNetworkVoteParamDTO param)
         {
-            //普通议案
-            int motionTypeNormal = 0;
-            //特别议案
-            int motionTypeBig = 1;
-            //累计议案
-            int motionTypeTotal = 2;
-
             //根据会议ID检索合计表信息
             holdingTotalInfoEntity holdTotalEntity = new holdingTotalInfoEntity();
 
@@ -1561,15 +1554,15 @@ namespace SolnoLor.Business.Services.Dialogs
             // than the first two labels, including null, is saved as code 2.
             if ("普通议案".Equals(voteInputDTO.motion_type))
             {
-                entity.motion_type = motionTypeNormal;
+                entity.motion_type = (int)Constant.MotionType.General;
             }
             else if ("特别议案".Equals(voteInputDTO.motion_type))
             {
-                entity.motion_type = motionTypeBig;
+                entity.motion_type = (int)Constant.MotionType.Special;
             }
             else
             {
-                entity.motion_type = motionTypeTotal;
+                entity.motion_type = (int)Constant.MotionType.Cumulative;
             }
             // getStringDataIn converts the count text to the entity value. The checks below read
             // these converted values, not the DTO text.
@@ -1664,13 +1657,6 @@ namespace SolnoLor.Business.Services.Dialogs
         public int setVoteTotalInputNextInfo(VoteTotalNetInputDTO voteInputDTO,
                 MTGProgressNetworkVoteParamDTO param, ObservableCollection<MTGProgressNetworkVoteDTO> voteTotalList, int Flg)
         {
-            //普通议案
-            int motionTypeNormal = 0;
-            //特别议案
-            int motionTypeBig = 1;
-            //累计议案
-            int motionTypeTotal = 2;
-
             //根据会议ID检索合计表信息
             holdingTotalInfoEntity holdTotalEntity = new holdingTotalInfoEntity();
 
@@ -1686,15 +1672,15 @@ namespace SolnoLor.Business.Services.Dialogs
             // must match the text assigned in setVoteTotalNetInitialize exactly.
             if ("普通议案".Equals(voteInputDTO.motion_type))
             {
-                entity.motion_type = motionTypeNormal;
+                entity.motion_type = (int)Constant.MotionType.General;
             }
             else if ("特别议案".Equals(voteInputDTO.motion_type))
             {
-                entity.motion_type = motionTypeBig;
+                entity.motion_type = (int)Constant.MotionType.Special;
             }
             else
             {
-                entity.motion_type = motionTypeTotal;
+                entity.motion_type = (int)Constant.MotionType.Cumulative;
             }
             entity.a_net_agree_cnt = ComDecisNullServices.getStringDataIn(voteInputDTO.a_net_agree_cnt);
             // The stored ratio is the percentage value left after removing the sign, as in

@@ -241,7 +241,7 @@ namespace SolnoLor.Business.Services.Dialogs
                             // The motion is looked up in the global motion tree by number. For
                             // this type, the summary is either the plain share count or "--",
                             // depending on need_vote.
-                            if (Context.rootNodeMotion.findNodeByMotionNO(result[i].motionDtoList[j].motion_no).info.motion_type == 2)//非议案
+                            if (Context.rootNodeMotion.findNodeByMotionNO(result[i].motionDtoList[j].motion_no).info.motion_type == (int)Constant.MotionType.Cumulative)//非议案
                             {
                                 if (Context.rootNodeMotion.findNodeByMotionNO(result[i].motionDtoList[j].motion_no).info.need_vote == 1)
                                 { result[i].motionDtoList[j].live_vote_situation = string.Format("{0:N0}", result[i].motionDtoList[j].live_vote_count); }
@@ -302,7 +302,7 @@ namespace SolnoLor.Business.Services.Dialogs
                     switch (result[i].motionDtoList[j].net_vote_status.ToString())
                     {
                         case "--":
-                            if (Context.rootNodeMotion.findNodeByMotionNO(result[i].motionDtoList[j].motion_no).info.motion_type == 2)//非议案
+                            if (Context.rootNodeMotion.findNodeByMotionNO(result[i].motionDtoList[j].motion_no).info.motion_type == (int)Constant.MotionType.Cumulative)//非议案
                             {
                                 if (Context.rootNodeMotion.findNodeByMotionNO(result[i].motionDtoList[j].motion_no).info.need_vote == 1)
                                 {

@@ -126,7 +126,7 @@ namespace SolnoLor.Business.Services.MTGInfo
 
                         // Type 2 replaces the vote label with a count remark and overrides the
                         // mutex remark set above; e.g. select_person_num 3 gives "应选3人".
-                        if (decimal.ToInt32(motionInfo.motion_type) == 2)
+                        if (decimal.ToInt32(motionInfo.motion_type) == (int)Constant.MotionType.Cumulative)
                         {
                             motionInfoDTO.need_vote_name = "";
                             motionInfoDTO.remark = string.Format("应选{0}人", motionInfo.select_person_num.ToString());
@@ -212,7 +212,7 @@ namespace SolnoLor.Business.Services.MTGInfo
 
                         // Unlike roots, a type 2 child always hides the minority-holder checkbox,
                         // even when it needs a vote.
-                        if (decimal.ToInt32(childrenMotionInfoDTO.motion_type) == 2)
+                        if (decimal.ToInt32(childrenMotionInfoDTO.motion_type) == (int)Constant.MotionType.Cumulative)
                         {
                             childrenMotionInfoDTO.min_holder_independent_cnt_visibility = Visibility.Collapsed;
                         }

@@ -97,7 +97,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                                                                                                 (int)eachData.motion_type, iA_BKbn, false);
 
                     // 如果议案为普通议案
-                    if (eachData.motion_type == 2)
+                    if (eachData.motion_type == (int)Constant.MotionType.Cumulative)
                     {
                         // 获取有效表决票数（从议案汇总结果表中读取）（投票结果：1赞成）
                         eachMotionData.vote_status_yes_cnt = meetingResultDAO.getNetVoteResultCntByAOrB(Context.currentMeetingID, eachData.motion_id, 1, (int)eachData.motion_type, iA_BKbn);

@@ -352,7 +352,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                 dto_record.effective_vote_cnt_compute_ratio = dao_meetingResult.getLiveEffectiveVoteCntByAOrB(Context.currentMeetingID, motionInfo.father_motion_id, motionInfo.motion_id, (int)motionInfo.motion_type, iA_BKbn, false);
                 // Motion type 2 reports only the count and ratio for "for". The against, abstain
                 // and result fields are left empty.
-                if (motionInfo.motion_type == 2)
+                if (motionInfo.motion_type == (int)Constant.MotionType.Cumulative)
                 {
                     dto_record.vote_status_yes_cnt = dao_meetingResult.getLiveVoteResultCntByAOrB(Context.currentMeetingID, motionInfo.motion_id, 1, (int)motionInfo.motion_type,iA_BKbn);
                     // An empty or "0" denominator yields "0.0000%" instead of dividing by zero.

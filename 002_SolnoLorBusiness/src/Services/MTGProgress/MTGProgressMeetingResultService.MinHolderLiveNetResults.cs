@@ -72,7 +72,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                     // strings through without parsing them. The divisor here is
                     // effective_vote_cnt_compute_ratio, not the displayed eligible count, so the
                     // ratio can differ from yes divided by the shown eligible shares.
-                    if (entity.motion_type == 2)
+                    if (entity.motion_type == (int)Constant.MotionType.Cumulative)
                     {
                         // 同意
                         smallAndMediumShareholdersVoteResultsDTO.vote_status_yes_cnt = mtgProgressMeetingResultDAO.getVoteResultCntBySmallAndMediumShare(Context.currentMeetingID, entity.motion_id, 1, (int)entity.motion_type);
@@ -334,7 +334,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                     // For motion_type 2 only yes and its ratio are filled, and the ratio divides
                     // by the compute-ratio figure. The no and abstain fields are empty strings,
                     // which the display loop copies through as they are.
-                    if (entity.motion_type == 2)
+                    if (entity.motion_type == (int)Constant.MotionType.Cumulative)
                     {
                         // 同意
                         liveVoteResultsDTO.vote_status_yes_cnt = mtgProgressMeetingResultDAO.getLiveVoteResultCnt(Context.currentMeetingID, entity.motion_id, 1, (int)entity.motion_type);
@@ -554,7 +554,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                     // For motion_type 2 only yes and its ratio are filled, divided by the
                     // compute-ratio figure. The other count and ratio fields are empty strings,
                     // which pass through the display loop unchanged.
-                    if (entity.motion_type == 2)
+                    if (entity.motion_type == (int)Constant.MotionType.Cumulative)
                     {
                         // 同意
                         netVoteResultsDTO.vote_status_yes_cnt = mtgProgressMeetingResultDAO.getNetVoteResultCnt(Context.currentMeetingID, entity.motion_id, 1, (int)entity.motion_type);

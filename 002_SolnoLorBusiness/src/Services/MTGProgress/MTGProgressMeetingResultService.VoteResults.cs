@@ -210,7 +210,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                     // denominator fetched with the false flag, not the displayed eligible shares.
                     // The no, abstain, result and remark cells get empty strings rather than "--",
                     // and the table loop passes them through unformatted.
-                    if (meetingInfoEntity.motion_type == 2)
+                    if (meetingInfoEntity.motion_type == (int)Constant.MotionType.Cumulative)
                     {
                         entity.vote_status_yes_cnt = DAO.getVoteResultCnt(Context.currentMeetingID, meetingInfoEntity.motion_id, 1, (int)meetingInfoEntity.motion_type);
                         // This guards against dividing by zero when the denominator comes back as
@@ -277,7 +277,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                             entity.vote_status_waive_ratio = (Math.Round(Convert.ToDecimal(entity.vote_status_waive_cnt) * 100 / Convert.ToDecimal(entity.effective_vote_cnt), 4)).ToString("#0.0000") + "%";
                         }
 
-                        if (meetingInfoEntity.motion_type == 0)//普通议案
+                        if (meetingInfoEntity.motion_type == (int)Constant.MotionType.General)//普通议案
                         {
                             // A type 0 motion passes only when the unrounded yes ratio is strictly
                             // above 50, so exactly half fails. No rounding happens first: 5,000,001
@@ -464,7 +464,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                     entity.effective_vote_cnt_compute_ratio = DAO.getEffectiveVoteCntByAOrB(Context.currentMeetingID, meetingInfoEntity.father_motion_id, meetingInfoEntity.motion_id, (int)meetingInfoEntity.motion_type, iA_BKbn, false);
                     // Type 2 follows the same rules as the summary sheet, but every count here is
                     // limited to the share class in iA_BKbn.
-                    if (meetingInfoEntity.motion_type == 2)
+                    if (meetingInfoEntity.motion_type == (int)Constant.MotionType.Cumulative)
                     {
                         entity.vote_status_yes_cnt = DAO.getVoteResultCntByAOrB(Context.currentMeetingID, meetingInfoEntity.motion_id, 1, (int)meetingInfoEntity.motion_type, iA_BKbn);
                         if ((entity.effective_vote_cnt_compute_ratio == "0") || (string.IsNullOrEmpty(entity.effective_vote_cnt_compute_ratio)))

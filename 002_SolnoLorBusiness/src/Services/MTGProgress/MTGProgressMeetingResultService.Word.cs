@@ -268,7 +268,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                                 }
 
                                 //中小股东
-                                if (item.motion_type == 2)
+                                if (item.motion_type == (int)Constant.MotionType.Cumulative)
                                 {
                                     // A top-level non-voting cumulative motion opens a group. j
                                     // takes the parent's min_holder_independent_cnt, and only a
@@ -279,7 +279,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                                 }
                             }
                         }
-                        else if (item.motion_type == 2)
+                        else if (item.motion_type == (int)Constant.MotionType.Cumulative)
                         {
                             /////累计投票议案直接当做子制议案
                             if (string.IsNullOrEmpty(item.motion_no))

@@ -245,7 +245,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                             // Type 2 at the top level is a grouping row. It has no counts or
                             // ratios, the button is disabled, and its flag is 0, so it never
                             // triggers the not-entered prompt.
-                            if (motionInfoDTO.motion_type == 2)
+                            if (motionInfoDTO.motion_type == (int)Constant.MotionType.Cumulative)
                         {
                             motionInfoDTO.button_Enabled = false;
                             motionInfoDTO.vote_shares_cnt = "";
@@ -730,7 +730,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                     #region 定状态
                     // Under a type-2 parent only the agree column is used. The entry-state rules
                     // below look at the agree fields alone, and the other columns show "--".
-                    if (motionInfoDTO.motion_type == 2)//特殊议案
+                    if (motionInfoDTO.motion_type == (int)Constant.MotionType.Cumulative)//累计议案
                     {
                         motionInfoDTO.oppose_cnt = "--";
                         motionInfoDTO.waiver_cnt = "--";
@@ -937,7 +937,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                     if (s == decimal.One)//投某议案是否投所有股东，是则内页输入框股数为所有
                     {
                         motionInfoDTO.button_Enabled = true;//网络投票按钮启用
-                        if (motionInfoDTO.motion_type == 2)
+                        if (motionInfoDTO.motion_type == (int)Constant.MotionType.Cumulative)
                         {
                             // The required shares for this branch = shares per holder ×
                             // select_person_num of the top-level ancestor. For example, 1,000,000

@@ -192,12 +192,12 @@ namespace SolnoLor.Business.ViewModels.Dialogs
             param.motion_type = Context.rootNodeMotion.findNodeById(voteTotalList[flag].motion_id).findTopParentMotion().info.motion_type.ToString();
             // Types 0 and 1 open the plain input window and type 2 opens this cumulative window.
             // Any other type leaves window as it was.
-            if (motionType == 0 || motionType == 1)
+            if (motionType == (int)Constant.MotionType.General || motionType == (int)Constant.MotionType.Special)
             {
                 window = new VoteTotalNetInputCon();
                 ((VoteTotalNetInputConViewModel)window.DataContext).Initializing(param, voteTotalList);
             }
-            else if (motionType == 2)
+            else if (motionType == (int)Constant.MotionType.Cumulative)
             {
                 window = new VoteTotalNetAccumulativeCon();
                 ((VoteTotalNetAccumulativeConViewModel)window.DataContext).Initializing(param, voteTotalList);

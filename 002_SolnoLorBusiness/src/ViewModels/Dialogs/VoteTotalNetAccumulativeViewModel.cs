@@ -126,8 +126,6 @@ namespace SolnoLor.Business.ViewModels.Dialogs
         private void NextData()
         {
             #region
-            const int special = 1;
-            const int accumulative = 2;
 
             this.m_Logger.Info("编辑录入-点击下一项录入 开始");
             // 验证用户是否输入数据
@@ -187,12 +185,12 @@ namespace SolnoLor.Business.ViewModels.Dialogs
             param.motion_type = Context.rootNodeMotion.findNodeById(voteTotalList[result].motion_id).findTopParentMotion().info.motion_type.ToString();
             // Type 0 or 1 opens the ordinary entry dialog and type 2 the cumulative one; any other
             // type leaves window unassigned, or still holding a dialog from an earlier step.
-            if (type == 0 || type == special)
+            if (type == (int)Constant.MotionType.General || type == (int)Constant.MotionType.Special)
             {
                 window = new VoteTotalNetInput();
                 ((VoteTotalNetInputViewModel)window.DataContext).Initializing(param, voteTotalList);
             }
-            else if (type == accumulative)
+            else if (type == (int)Constant.MotionType.Cumulative)
             {
                 window = new Views.Dialogs.VoteTotalNetAccumulative();
                 ((VoteTotalNetAccumulativeViewModel)window.DataContext).Initializing(param, voteTotalList);

@@ -183,8 +183,6 @@ namespace SolnoLor.Business.ViewModels.Dialogs
         private void NextData() 
         {
             #region
-            const int special = 1;
-            const int accumulative = 2;
 
             this.m_Logger.Info("编辑录入-下一项录入 开始");
             // 验证用户是否输入数据
@@ -243,12 +241,12 @@ namespace SolnoLor.Business.ViewModels.Dialogs
             param.motion_type = Context.rootNodeMotion.findNodeById(voteTotalList[result].motion_id).findTopParentMotion().info.motion_type.ToString();
             // Types 0 and 1 open VoteTotalNetInputCon and type 2 opens
             // VoteTotalNetAccumulativeCon; no other type assigns window.
-            if (type == 0 || type == special)
+            if (type == (int)Constant.MotionType.General || type == (int)Constant.MotionType.Special)
             {
                 window = new VoteTotalNetInputCon();
                 ((VoteTotalNetInputConViewModel)window.DataContext).Initializing(param, voteTotalList);
             }
-            else if (type == accumulative)
+            else if (type == (int)Constant.MotionType.Cumulative)
             {
                 window = new VoteTotalNetAccumulativeCon();
                 ((VoteTotalNetAccumulativeConViewModel)window.DataContext).Initializing(param, voteTotalList);

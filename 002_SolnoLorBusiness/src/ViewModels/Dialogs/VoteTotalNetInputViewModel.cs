@@ -190,8 +190,6 @@ namespace SolnoLor.Business.ViewModels.Dialogs
         private void NextData() 
         {
             #region
-            const int special = 1;
-            const int accumulative = 2;
 
             this.m_Logger.Info("编辑录入-下一项录入 开始");
             // 验证用户是否输入数据
@@ -248,12 +246,12 @@ namespace SolnoLor.Business.ViewModels.Dialogs
             // Types 0 and 1 open VoteTotalNetInput again and type 2 opens
             // VoteTotalNetAccumulative; any other type leaves window null, or pointing at an
             // earlier dialog.
-            if (type == 0 || type == special)
+            if (type == (int)Constant.MotionType.General || type == (int)Constant.MotionType.Special)
             {
                 window = new VoteTotalNetInput();
                 ((VoteTotalNetInputViewModel)window.DataContext).Initializing(param, voteTotalList);
             }
-            else if (type == accumulative)
+            else if (type == (int)Constant.MotionType.Cumulative)
             {
                 window = new VoteTotalNetAccumulative();
                 ((VoteTotalNetAccumulativeViewModel)window.DataContext).Initializing(param, voteTotalList);

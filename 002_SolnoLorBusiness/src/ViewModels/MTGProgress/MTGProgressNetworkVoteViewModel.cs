@@ -256,10 +256,6 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
         {
             m_Logger.Info("编辑录入Pop画面跳转 开始");
             decimal? motion_type = Context.rootNodeMotion.findNodeById(motionId).info.motion_type;
-            // These are the motion_type codes that select the dialog; 0 is handled together with
-            // special.
-            int special = 1;
-            int accumulative = 2;
             var dtoParam = new MTGProgressNetworkVoteParamDTO
             {
                 meeting_id = Context.currentMeetingID,
@@ -293,7 +289,7 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
                 // Types 0 and 1 (special) open the normal entry dialog, and type 2 (accumulative)
                 // opens the accumulative one. With "2" the A/B-split dialog is used, otherwise the
                 // combined (Con) dialog.
-                if (motion_type == 0 || motion_type == special)
+                if (motion_type == (int)Constant.MotionType.General || motion_type == (int)Constant.MotionType.Special)
                 {
                     if (Context.a_b_distinguish.Equals("2"))
                     {
@@ -307,7 +303,7 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
                         
                     }
                 }
-                else if (motion_type == accumulative)
+                else if (motion_type == (int)Constant.MotionType.Cumulative)
                 {
                     if (Context.a_b_distinguish.Equals("2"))
                     {

@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using SolnoLor.Business.DTO.MTGProgress;
+using SolnoLor.Business.Common;
 using SolnoLor.Business.Services.MTGProgress;
 using System.Windows;
 using System;
@@ -304,7 +305,7 @@ namespace SolnoLor.Business.Views.MTGProgress
                         h_paragraph.Padding = new System.Windows.Thickness(0, 12, 0, 0);
                         section.Blocks.Add(h_paragraph);
                         //是否存在子议案投票信息
-                        if (bll.motion_type == 2)
+                        if (bll.motion_type == (int)Constant.MotionType.Cumulative)
                         {
                             // The cast keeps the raw count. The flush tests for == 1, so a count
                             // of 2 or more suppresses the minority block.
@@ -315,7 +316,7 @@ namespace SolnoLor.Business.Views.MTGProgress
                 else
                 {
                     //判断议案类型
-                    if (bll.motion_type == 2)
+                    if (bll.motion_type == (int)Constant.MotionType.Cumulative)
                     {
                         if (string.IsNullOrEmpty(bll.motion_no) == true)
                         {

@@ -87,7 +87,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                                                                                                 eachData.father_motion_id,
                                                                                                 eachData.motion_id,
                                                                                                 (int)eachData.motion_type, iA_BKbn, true);
-                    // The same count is fetched again with the last argument false. For ordinary
+                    // The same count is fetched again with the last argument false. For cumulative
                     // motions (type 2), this second value is the denominator of the approval
                     // ratio. The value with true is the one shown in the "可表决股数" column.
                     eachMotionData.effective_vote_cnt_compute_ratio = meetingResultDAO.getNetEffectiveVoteCntByAOrB(
@@ -96,7 +96,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                                                                                                 eachData.motion_id,
                                                                                                 (int)eachData.motion_type, iA_BKbn, false);
 
-                    // 如果议案为普通议案
+                    // 如果议案为累计议案
                     if (eachData.motion_type == (int)Constant.MotionType.Cumulative)
                     {
                         // 获取有效表决票数（从议案汇总结果表中读取）（投票结果：1赞成）
@@ -117,7 +117,7 @@ namespace SolnoLor.Business.Services.MTGProgress
                         }
                         // 反对
                         eachMotionData.vote_status_no_cnt = ""; ;
-                        // Ordinary motions report only approval. Against and abstain stay as empty
+                        // Cumulative motions report only approval. Against and abstain stay as empty
                         // strings, and the row-building loop copies them unchanged.
                         eachMotionData.vote_status_no_ratio = "";
                         // 弃权
@@ -125,12 +125,12 @@ namespace SolnoLor.Business.Services.MTGProgress
                         eachMotionData.vote_status_waive_ratio = "";
                         eachMotionData.vote_remark = "";
                     }
-                    // 如果议案为非普通议案
+                    // 如果议案为非累计议案
                     else
                     {
                         // 同意 
                         eachMotionData.vote_status_yes_cnt = meetingResultDAO.getNetVoteResultCntByAOrB(Context.currentMeetingID, eachData.motion_id, 1, (int)eachData.motion_type, iA_BKbn);
-                        // Non-ordinary motions divide by the displayed effective count. A "0" or
+                        // Other motions divide by the displayed effective count. A "0" or
                         // empty value gives "0.0000%" instead of a division by zero.
                         if (eachMotionData.effective_vote_cnt == "0" || String.IsNullOrEmpty(eachMotionData.effective_vote_cnt))
                         {

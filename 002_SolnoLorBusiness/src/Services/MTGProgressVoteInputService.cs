@@ -434,11 +434,18 @@ namespace SolnoLor.Business.Services
                 // a failed read from unfinished entry.
                 return -2;
             }
+            ObservableCollection<MTGProgressVoteInputEntity> holderMotionList = mtgProgressVoteInputDAO.getHolderMotionInfo(Common.Context.currentMeetingID);
             foreach (MTGProgressVoteInputEntity entity in holderList)
             {
-                // A partly entered holder (a non-zero flag) passes this check. Only holders with
-                // nothing entered stop it.
-                if (entity.vote_cnt_flag == 0)
+                // A holder with nothing entered, or whose entered motions differ in number from the
+                // motions that need a vote and that the holder need not avoid (the holder list's
+                // "继续录入" rule), stops this check.
+                if (entity.vote_cnt_flag == 0
+                    || entity.vote_cnt_flag != holderMotionList.Count(item => item.holder_name == entity.holder_name
+                        && item.certificate_id == entity.certificate_id
+                        && item.a_b_distinguish == entity.a_b_distinguish
+                        && item.need_vote == 1
+                        && string.IsNullOrEmpty(item.aVoidFlag)))
                 {
                     // 当有一个股东没录入时 返回
                     m_Logger.Info("校验是否所有股东全部录入完成 结束");

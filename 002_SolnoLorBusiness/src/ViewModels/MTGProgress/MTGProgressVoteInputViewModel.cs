@@ -333,12 +333,12 @@ namespace SolnoLor.Business.ViewModels.MTGProgress
             string _holderName = (dgList.SelectedItem as MTGProgressVoteInputDTO).holder_name;
             string _certificateID = (dgList.SelectedItem as MTGProgressVoteInputDTO).certificate_id;
             string _aborbDistinguish = (dgList.SelectedItem as MTGProgressVoteInputDTO).a_b_distinguish.ToString();
-            // This mirrors the set handler with the meanings swapped: No keeps the collective flag
-            // on the local row, and Yes writes status 0.
+            // As Q0020 says, Yes keeps the account collective (the local row keeps its flag), and
+            // No, or a closed dialog, writes status 0, as in the set handler.
             if (_voteInputService.getCollectionStatus(_holderName, _certificateID, _aborbDistinguish))//集合类账户设置状态为已设置
             {
                 dialogResult = Utility.ShowMessage(MessageInfo.getMessageInfo("Q0020"), MessageBoxButton.YesNo);//该账户已被设为集合类账户,是否取消设置为集合类账户？(是：仍设为集合类账户，否：取消设置为集合类账户)
-                if (MessageBoxResult.No == dialogResult || MessageBoxResult.Cancel == dialogResult)
+                if (MessageBoxResult.Yes == dialogResult)
                 {
                     foreach (var voteInputDTO in _holderList)
                     {

@@ -13,6 +13,7 @@ using SolnoLor.Business.Services.Dialogs;
 using SolnoLor.Business.Services.MTGInfo;
 using SolnoLor.Business.Services.MTGProgress;
 using SolnoLor.Business.ViewModels.Dialogs;
+using SolnoLor.Business.ViewModels.MTGProgress;
 using Unity;
 using VOCore.Services;
 using VOUI.Controls;
@@ -208,6 +209,15 @@ namespace SolnoLor.Tests
 
             service.UpdateCollectionStatus("张三", "110101", "0", 0);
             Assert.Equal(0L, System.Convert.ToInt64(DBService.GetSingle("SELECT if_collection_account FROM implication_holder_table WHERE holder_name = '张三'")));
+
+            // Unset on a collective account with votes asks Q0020; Yes means it stays collective.
+            SaveTicket();
+            Exec("UPDATE implication_holder_table SET if_collection_account = 1 WHERE holder_name = '张三'");
+            MTGProgressVoteInputViewModel vm = new MTGProgressVoteInputViewModel(service);
+            vm.UnSetAsCollectionVoterCmd.Execute(new System.Windows.Controls.DataGrid { SelectedItem = vm.HolderList.First(h => h.holder_name == "张三") });
+            Assert.Equal(MessageInfo.getMessageInfo("Q0020"), _messages.Last());
+            Assert.Equal(1L, System.Convert.ToInt64(DBService.GetSingle("SELECT if_collection_account FROM implication_holder_table WHERE holder_name = '张三'")));
+            Assert.True(service.getCollectionStatus("张三", "110101", "0"));
         }
 
         [Fact]
@@ -222,13 +232,18 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
-        public void FinishVoteInput_StopsOnAHolderWithNoVotes()
+        public void FinishVoteInput_StopsOnAHolderWithNoVotesOrVotesForOnlySomeMotions()
         {
             MTGProgressVoteInputService service = new MTGProgressVoteInputService();
             SaveTicket();
             Assert.Equal(-1, service.checkVoteInputHolder());
 
             Exec("INSERT INTO holder_vote_detail_table (meeting_id, holder_name, certificate_id, a_b_distinguish, security_account, motion_id, vote_status, if_collection_account) VALUES ('M1', '李四', '110102', 0, 'A002', 'a', 2, 0)");
+            Assert.Equal(-1, service.checkVoteInputHolder());
+
+            Exec(@"INSERT INTO holder_vote_detail_table (meeting_id, holder_name, certificate_id, a_b_distinguish, security_account, motion_id, vote_status, if_collection_account) VALUES
+                ('M1', '李四', '110102', 0, 'A002', 'b', 2, 0), ('M1', '李四', '110102', 0, 'A002', 'c', 2, 0), ('M1', '李四', '110102', 0, 'A002', 'd', NULL, 0),
+                ('M1', '李四', '110102', 0, 'A002', 'd1', NULL, 0), ('M1', '李四', '110102', 0, 'A002', 'd2', NULL, 0)");
             Assert.Equal(0, service.checkVoteInputHolder());
         }
 

@@ -398,9 +398,14 @@ namespace SolnoLor.Business.ViewModels.Dialogs
 
         public void backWork_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Any exception thrown in DoWork reaches only e.Error, which this handler does not
-            // inspect.
+            // An exception thrown in DoWork reaches only e.Error; it counts as a failed import and
+            // is reported.
             WaittingDlgHelper.CloseWaitDialog(window);
+            if (e.Error != null)
+            {
+                errorFlg = 1;
+                Utility.ShowMessage(MessageInfo.getMessageInfo("E0010"));
+            }
         }
     }
 }

@@ -397,8 +397,8 @@ namespace SolnoLor.Business.ViewModels.MTGInfo
 
             EventAggregator.GetEvent<DataProcessingEvent>().Publish(false);
 
-            // errorFlg is set through ref by the import service and is never reset here, so a
-            // nonzero value from an earlier failed import still ends later runs at this point.
+            // errorFlg is set on every run: through ref by the import service (0 once the import
+            // commits), or to 1 by the completed handler when the service throws.
             if (errorFlg != 0)
             {
                 this.isBusy = false;
@@ -454,8 +454,13 @@ namespace SolnoLor.Business.ViewModels.MTGInfo
         public void backWork_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Runs once the worker finishes, including when DoWork throws. Closing the dialog is
-            // what lets Import continue.
+            // what lets Import continue; a thrown import counts as failed and is reported.
             WaittingDlgHelper.CloseWaitDialog(this.window);
+            if (e.Error != null)
+            {
+                errorFlg = 1;
+                Utility.ShowMessage(MessageInfo.getMessageInfo("E0010"));
+            }
         }
         
         public void TextDisPlay(string text)

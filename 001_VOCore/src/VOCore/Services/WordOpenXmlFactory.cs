@@ -222,6 +222,12 @@ namespace VOCore.Services
             {
                 //打开子模板
                 m_Docx = WordprocessingDocument.Open(templatefilename, false);
+                MainDocumentPart source = m_Docx.MainDocumentPart, target = this.m_Docx.MainDocumentPart;
+                // List numbering is carried over only when the main document has none of its own.
+                if (source.NumberingDefinitionsPart != null && target.NumberingDefinitionsPart == null)
+                {
+                    target.AddPart(source.NumberingDefinitionsPart);
+                }
                 // Clones are needed because the originals belong to a document that is closed in
                 // finally. Clones also detach the elements, so they can be inserted into m_Docx.
                 foreach (OpenXmlCompositeElement e in m_Docx.MainDocumentPart.Document.Body.Elements<OpenXmlCompositeElement>())
@@ -230,6 +236,19 @@ namespace VOCore.Services
                     //!!!这里特别注意：必须用Clone，不可以直接使用元素，因为，必须在这里先关闭子模板的句柄！
 
                     OpenXmlCompositeElement clone = (OpenXmlCompositeElement)e.Clone();
+                    // Relationship ids (pictures, hyperlinks) name the sub-template's parts and
+                    // links: these are copied into the main document and the ids replaced.
+                    foreach (OpenXmlElement d in clone.Descendants())
+                    {
+                        foreach (OpenXmlAttribute a in d.GetAttributes().Where(x => x.NamespaceUri == "http://schemas.openxmlformats.org/officeDocument/2006/relationships"))
+                        {
+                            IdPartPair part = source.Parts.FirstOrDefault(p => p.RelationshipId == a.Value);
+                            HyperlinkRelationship link = source.HyperlinkRelationships.FirstOrDefault(h => h.Id == a.Value);
+                            string id = part != null ? target.GetIdOfPart(target.AddPart(part.OpenXmlPart))
+                                : link != null ? target.AddHyperlinkRelationship(link.Uri, link.IsExternal).Id : a.Value;
+                            d.SetAttribute(new OpenXmlAttribute(a.Prefix, a.LocalName, a.NamespaceUri, id));
+                        }
+                    }
                     elementsList.Add(clone);
                 }//foreach OK
                 return;
